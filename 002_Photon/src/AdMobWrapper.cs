@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class AdMobWrapper : AdsProvider
+{
+    [SerializeField]
+    private string _key = null;
+
+    public override void InitProvider()
+    {
+    }
+
+    public override void PreloadFullscreen()
+    {
+        AdMobAndroid.requestInterstital(_key);
+    }
+
+    public override void ShowFullscreen()
+    {
+        // Does nothing when no ad is ready; nothing here requests another.
+        if (AdMobAndroid.isInterstitalReady())
+        {
+            AdMobAndroid.displayInterstital();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// Empty component. Attaching it adds no behaviour.
+/// </summary>
+public class CaptureFrame : MonoBehaviour
+{
+}

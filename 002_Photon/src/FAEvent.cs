@@ -1,0 +1,11 @@
+/// <summary>
+/// Payload for FlooryAnalytics.EventType.Event. It carries a single string value.
+/// </summary>
+public class FAEvent
+{
+    public string value;
+
+    public FAEvent()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+/*
+ * Derives from Asset and adds no members of its own.
+ */
+using UnityEngine;
+
+public class LoadScreenInfo : Asset
+{
+}

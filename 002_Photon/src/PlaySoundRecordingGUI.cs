@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component. Attaching it adds no behaviour.
+/// </summary>
+public class PlaySoundRecordingGUI : MonoBehaviour
+{
+
+}

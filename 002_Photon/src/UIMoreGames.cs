@@ -1,0 +1,17 @@
+/*
+ * Lists other-game links that are enabled and have a URL, ordered by their index.
+ */
+using UnityEngine;
+
+public class UIMoreGames : MonoBehaviour {
+
+	[SerializeField] private Transform _linksContainer;
+	[SerializeField] private UIListBase _linkList;
+
+	private AGameLink[] _aGameLinks;
+	private void OnShow() {
+		var links = Assets.GetItems<AGameLink>().Where(l => l.enabled && l.hasUrl);
+		AGameLink[] _aGameLinks = links.ToArraySorted(l => l.index);
+		_linkList.UpdateList(_aGameLinks);
+	}
+}
