@@ -4,6 +4,7 @@ using System.Collections;
 using System.Runtime.InteropServices;
 
 using UnityEngine;
+using Vellatix.Json;
 
 public interface ICoding {
     void Encode(Node node);

@@ -1,0 +1,8 @@
+/*
+ * A sprite in an NGUI atlas, loaded as an item's "sprite" resource.
+ */
+using UnityEngine;
+
+public class AtlasSpriteInfo : ScriptableObject
+{
+}

@@ -1,0 +1,235 @@
+/*
+ * The start: does the engine's part of a Unity player for the game's scripts. It sets the
+ * stand-in's folders, creates the game's persistent objects as the first scene would, runs frames
+ * and reads typed commands from standard input, one a line (see README).
+ */
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Engine.persistentDataPath = Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? Path.GetFullPath("GameData");
+        Engine.resourcesPath = FindResources();
+        Start();
+        Engine.Frame();
+
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (!Run(line, Console.Out))
+            {
+                return 0;
+            }
+        }
+
+        Quit();
+        return 0;
+    }
+
+    /// <summary>
+    /// Creates the persistent objects, as the game's first scene does.
+    /// </summary>
+    public static void Start()
+    {
+        Messenger.log = true;
+
+        Create<App>("App");
+        Create<Profile>("Profile");
+        Create<Scenes>("Scenes");
+    }
+
+    static T Create<T>(string name) where T : Component
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+
+    static string FindResources()
+    {
+        foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+        {
+            for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+            {
+                var path = Path.Combine(dir.FullName, "Resources");
+                if (File.Exists(Path.Combine(dir.FullName, "Game.csproj")) && Directory.Exists(path))
+                {
+                    return path;
+                }
+            }
+        }
+        return Path.GetFullPath("Resources");
+    }
+
+    static void Quit()
+    {
+        Application.Quit();
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// Runs one typed command; false after quit.
+    /// </summary>
+    public static bool Run(string line, TextWriter output)
+    {
+        var words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#"))
+        {
+            return true;
+        }
+
+        string rest = words.Length > 1 ? words[1].Trim() : "";
+        switch (words[0])
+        {
+            case "frame":
+                int count;
+                Engine.Frames(int.TryParse(rest, out count) ? count : 1);
+                break;
+            case "click":
+                Act(rest, output, go => go.SendMessage("OnClick", SendMessageOptions.RequireReceiver));
+                break;
+            case "send":
+                var parts = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length < 2)
+                {
+                    output.WriteLine("usage: send <object path> <message> [arg]");
+                    break;
+                }
+                Act(parts[0], output, go =>
+                {
+                    if (parts.Length > 2) go.SendMessage(parts[1], Parse(parts[2]), SendMessageOptions.RequireReceiver);
+                    else go.SendMessage(parts[1], SendMessageOptions.RequireReceiver);
+                });
+                break;
+            case "input":
+                var input = rest.Split(' ', 2);
+                Act(input[0], output, go => Type(go, input.Length > 1 ? input[1] : "", output));
+                break;
+            case "gui":
+                Engine.ClickGui(rest);
+                Engine.Frame();
+                if (Engine.guiClickPending)
+                {
+                    output.WriteLine("no button: " + rest);
+                }
+                break;
+            case "load":
+                var prefab = Resources.Load(rest, typeof(GameObject)) as GameObject;
+                if (prefab == null)
+                {
+                    output.WriteLine("no prefab: " + rest);
+                    break;
+                }
+                UnityEngine.Object.Instantiate(prefab).name = prefab.name;
+                Engine.Frame();
+                break;
+            case "show":
+                Show(rest, output);
+                break;
+            case "quit":
+                Quit();
+                return false;
+            default:
+                output.WriteLine("unknown command: " + words[0]);
+                break;
+        }
+        return true;
+    }
+
+    static void Act(string path, TextWriter output, Action<GameObject> action)
+    {
+        var go = Engine.FindPath(path);
+        if (go == null)
+        {
+            output.WriteLine("no object: " + path);
+            return;
+        }
+        if (!go.activeInHierarchy)
+        {
+            output.WriteLine("not active: " + path);
+            return;
+        }
+        action(go);
+        Engine.Frame();
+    }
+
+    static object Parse(string arg)
+    {
+        int i;
+        float f;
+        bool b;
+        if (int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return i;
+        if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return f;
+        if (bool.TryParse(arg, out b)) return b;
+        return arg;
+    }
+
+    /// <summary>
+    /// Types into the object's input field, as a player's keyboard would.
+    /// </summary>
+    static void Type(GameObject go, string text, TextWriter output)
+    {
+        foreach (var component in go.GetComponents<Component>())
+        {
+            var property = component.GetType().GetProperty("value") ?? component.GetType().GetProperty("text");
+            if (component.GetType().Name == "UIInput" && property != null && property.CanWrite)
+            {
+                property.SetValue(component, text);
+                return;
+            }
+        }
+        output.WriteLine("no input field: " + go.name);
+    }
+
+    static void Show(string path, TextWriter output)
+    {
+        output.WriteLine(string.Format(CultureInfo.InvariantCulture, "frame {0} time {1:0.00} timeScale {2}",
+            Time.frameCount, Time.time, Time.timeScale));
+        if (path.Length == 0)
+        {
+            foreach (var root in Engine.Roots.ToArray())
+            {
+                Show(root, 0, output);
+            }
+            return;
+        }
+
+        var go = Engine.FindPath(path);
+        if (go == null) output.WriteLine("no object: " + path);
+        else Show(go, 0, output);
+    }
+
+    static readonly string[] _shown = { "text", "spriteName", "value", "mainTexture", "alpha" };
+
+    static void Show(GameObject go, int depth, TextWriter output)
+    {
+        var line = new StringBuilder(new string(' ', depth * 2)).Append(go.name);
+        if (!go.activeSelf) line.Append(" (inactive)");
+        foreach (var component in go.GetComponents<Component>())
+        {
+            if (component is Transform) continue;
+            line.Append(" [").Append(component.GetType().Name);
+            foreach (var name in _shown)
+            {
+                var property = component.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+                if (property != null && property.GetIndexParameters().Length == 0)
+                {
+                    line.Append(' ').Append(name).Append('=').Append(property.GetValue(component));
+                }
+            }
+            line.Append(']');
+        }
+        output.WriteLine(line);
+        foreach (Transform child in go.transform)
+        {
+            Show(child.gameObject, depth + 1, output);
+        }
+    }
+}

@@ -1,0 +1,142 @@
+// Stand-in for the Unity engine (UnityEngine): Component, Behaviour, MonoBehaviour and ScriptableObject. Not Unity's code.
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject m_gameObject;
+
+        public GameObject gameObject => m_gameObject;
+        public Transform transform => m_gameObject?.transform;
+        public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
+        public bool CompareTag(string tag) => m_gameObject.CompareTag(tag);
+        internal override string GetName() => m_gameObject is null ? base.GetName() : m_gameObject.name;
+        internal override void SetName(string value) { if (m_gameObject is null) base.SetName(value); else m_gameObject.name = value; }
+
+        public T GetComponent<T>() => m_gameObject.GetComponent<T>();
+        public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
+        public Component GetComponent(string type) => m_gameObject.GetComponent(type);
+        public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
+        public Component[] GetComponents(Type type) => m_gameObject.GetComponents(type);
+        public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive) => m_gameObject.GetComponentInChildren<T>(includeInactive);
+        public Component GetComponentInChildren(Type type) => m_gameObject.GetComponentInChildren(type);
+        public Component GetComponentInChildren(Type type, bool includeInactive) => m_gameObject.GetComponentInChildren(type, includeInactive);
+        public T[] GetComponentsInChildren<T>() => m_gameObject.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
+        public Component[] GetComponentsInChildren(Type type) => m_gameObject.GetComponentsInChildren(type);
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive) => m_gameObject.GetComponentsInChildren(type, includeInactive);
+        public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
+        public T GetComponentInParent<T>(bool includeInactive) => m_gameObject.GetComponentInParent<T>(includeInactive);
+        public Component GetComponentInParent(Type type) => m_gameObject.GetComponentInParent(type);
+        public T[] GetComponentsInParent<T>() => m_gameObject.GetComponentsInParent<T>();
+        public T[] GetComponentsInParent<T>(bool includeInactive) => m_gameObject.GetComponentsInParent<T>(includeInactive);
+        public Component[] GetComponentsInParent(Type type, bool includeInactive = false) => m_gameObject.GetComponentsInParent(type, includeInactive);
+
+        public void SendMessage(string methodName) => m_gameObject.SendMessage(methodName);
+        public void SendMessage(string methodName, object value) => m_gameObject.SendMessage(methodName, value);
+        public void SendMessage(string methodName, SendMessageOptions options) => m_gameObject.SendMessage(methodName, options);
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_gameObject.SendMessage(methodName, value, options);
+        public void BroadcastMessage(string methodName) => m_gameObject.BroadcastMessage(methodName);
+        public void BroadcastMessage(string methodName, object parameter) => m_gameObject.BroadcastMessage(methodName, parameter);
+        public void BroadcastMessage(string methodName, SendMessageOptions options) => m_gameObject.BroadcastMessage(methodName, options);
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => m_gameObject.BroadcastMessage(methodName, parameter, options);
+        public void SendMessageUpwards(string methodName) => m_gameObject.SendMessageUpwards(methodName);
+        public void SendMessageUpwards(string methodName, object value) => m_gameObject.SendMessageUpwards(methodName, value);
+        public void SendMessageUpwards(string methodName, SendMessageOptions options) => m_gameObject.SendMessageUpwards(methodName, options);
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => m_gameObject.SendMessageUpwards(methodName, value, options);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool m_enabled = true;
+        public bool enabled
+        {
+            get => m_enabled;
+            set
+            {
+                if (m_enabled == value) return;
+                m_enabled = value;
+                if (this is MonoBehaviour mb) Engine.EnabledChanged(mb);
+            }
+        }
+        public bool isActiveAndEnabled => m_enabled && m_gameObject is not null && m_gameObject.activeInHierarchy;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool m_awoken, m_started, m_enableSent;
+
+        public bool useGUILayout { get; set; } = true;
+        public static void print(object message) => Debug.Log(message);
+
+        public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
+        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var m = Messages.Find(GetType(), methodName).FirstOrDefault(mi => typeof(IEnumerator).IsAssignableFrom(mi.ReturnType)
+                && mi.GetParameters().Length == (value is null ? 0 : 1))
+                ?? Messages.Find(GetType(), methodName).FirstOrDefault(mi => typeof(IEnumerator).IsAssignableFrom(mi.ReturnType));
+            if (m is null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+            var args = m.GetParameters().Length == 0 ? new object[0] : new[] { value ?? Messages.DefaultOf(m.GetParameters()[0].ParameterType) };
+            IEnumerator routine;
+            try { routine = (IEnumerator)m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null); }
+            catch (Exception e) { Debug.LogException(e, this); return null; }
+            return Coroutines.Start(this, routine, methodName);
+        }
+        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, c => ReferenceEquals(c.m_root, routine));
+        public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, c => ReferenceEquals(c, routine));
+        public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.m_method == methodName);
+        public void StopAllCoroutines() => Coroutines.Stop(this, c => true);
+
+        public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time, 0f);
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => Invokes.Add(this, methodName, time, repeatRate);
+        public void CancelInvoke() => Invokes.Cancel(this, null);
+        public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
+        public bool IsInvoking() => Invokes.IsInvoking(this, null);
+        public bool IsInvoking(string methodName) => Invokes.IsInvoking(this, methodName);
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            if (type is null || !typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract)
+            {
+                Debug.LogError("Instance of " + type + " couldn't be created because it is not a ScriptableObject type.");
+                return null;
+            }
+            var so = CreateRaw(type);
+            Init(so);
+            return so;
+        }
+        public static ScriptableObject CreateInstance(string className)
+        {
+            var type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(SafeTypes)
+                .FirstOrDefault(t => (t.Name == className || t.FullName == className) && typeof(ScriptableObject).IsAssignableFrom(t));
+            if (type is null) { Debug.LogError("Instance of " + className + " couldn't be created because there is no script with that name."); return null; }
+            return CreateInstance(type);
+        }
+        static Type[] SafeTypes(Assembly a)
+        {
+            try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t is not null).ToArray(); }
+        }
+
+        internal static ScriptableObject CreateRaw(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Engine.scriptables.Add(so);
+            return so;
+        }
+        internal static void Init(ScriptableObject so)
+        {
+            Messages.Call(so, "Awake");
+            if (!so.m_destroyed) Messages.Call(so, "OnEnable");
+        }
+    }
+}
