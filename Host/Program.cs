@@ -52,7 +52,7 @@ public static class Program
         return new GameObject(name).AddComponent<T>();
     }
 
-    static string FindResources()
+    public static string FindResources()
     {
         foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
         {
@@ -176,14 +176,11 @@ public static class Program
     /// </summary>
     static void Type(GameObject go, string text, TextWriter output)
     {
-        foreach (var component in go.GetComponents<Component>())
+        var input = go.GetComponent<UIInput>();
+        if (input != null)
         {
-            var property = component.GetType().GetProperty("value") ?? component.GetType().GetProperty("text");
-            if (component.GetType().Name == "UIInput" && property != null && property.CanWrite)
-            {
-                property.SetValue(component, text);
-                return;
-            }
+            input.text = text;
+            return;
         }
         output.WriteLine("no input field: " + go.name);
     }
@@ -192,6 +189,10 @@ public static class Program
     {
         output.WriteLine(string.Format(CultureInfo.InvariantCulture, "frame {0} time {1:0.00} timeScale {2}",
             Time.frameCount, Time.time, Time.timeScale));
+        if (Engine.guiLabels.Count + Engine.guiButtons.Count > 0)
+        {
+            output.WriteLine("gui: " + string.Join(" | ", Engine.guiLabels.Concat(Engine.guiButtons.Select(b => "[" + b + "]"))));
+        }
         if (path.Length == 0)
         {
             foreach (var root in Engine.Roots.ToArray())
@@ -206,23 +207,40 @@ public static class Program
         else Show(go, 0, output);
     }
 
-    static readonly string[] _shown = { "text", "spriteName", "value", "mainTexture", "alpha" };
+    static readonly string[] _shown = { "text", "spriteName", "value", "mainTexture", "alpha", "flag", "sharedMaterial", "replacement" };
+
+    /// <summary>
+    /// A public property or field of a component, if it has one by that name.
+    /// </summary>
+    static MemberInfo Member(Component component, string name)
+    {
+        const BindingFlags flags = BindingFlags.Public | BindingFlags.Instance;
+        var property = component.GetType().GetProperty(name, flags);
+        if (property != null && property.GetIndexParameters().Length == 0) return property;
+        return component.GetType().GetField(name, flags);
+    }
+
+    static object Value(MemberInfo member, Component component)
+    {
+        var value = member is PropertyInfo ? ((PropertyInfo)member).GetValue(component) : ((FieldInfo)member).GetValue(component);
+        var material = value as Material;
+        return material != null ? material.name + " offset " + material.mainTextureOffset : value;
+    }
 
     static void Show(GameObject go, int depth, TextWriter output)
     {
         var line = new StringBuilder(new string(' ', depth * 2)).Append(go.name);
         if (!go.activeSelf) line.Append(" (inactive)");
+        if (go.transform.localPosition != Vector3.zero) line.Append(" at ").Append(go.transform.localPosition);
+        if (go.transform.localRotation != Quaternion.identity) line.Append(" turned ").Append(go.transform.localEulerAngles);
         foreach (var component in go.GetComponents<Component>())
         {
             if (component is Transform) continue;
             line.Append(" [").Append(component.GetType().Name);
             foreach (var name in _shown)
             {
-                var property = component.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
-                if (property != null && property.GetIndexParameters().Length == 0)
-                {
-                    line.Append(' ').Append(name).Append('=').Append(property.GetValue(component));
-                }
+                var member = Member(component, name);
+                if (member != null) line.Append(' ').Append(name).Append('=').Append(Value(member, component));
             }
             line.Append(']');
         }

@@ -33,13 +33,13 @@ public class AppTests : GameTest
     public void PauseSavedWithSceneDataIsBackAfterRestart()
     {
         Program.Start();
-        Engine.Frame();
+        Engine.Frames(20);
         Program.Run("send App Pause", TextWriter.Null);
         Program.Run("quit", TextWriter.Null);
 
         Restart();
         Program.Start();
-        Engine.Frame();
+        Engine.Frames(20);
 
         Assert.True(App.instance.pause);
         Assert.Equal(0f, Time.timeScale);

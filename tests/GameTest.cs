@@ -16,6 +16,7 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         Engine.persistentDataPath = dataPath;
+        Engine.resourcesPath = Program.FindResources();
         Registry.ClearCache();
         Time.timeScale = 1;
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vellatix;
 
 /// <summary>
 /// Forwards one chosen lifecycle, physics or input event as a message named by function to a

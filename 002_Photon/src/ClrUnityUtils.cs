@@ -28,6 +28,57 @@ public static class ClrUnityUtils
 		}
 	}
 
+	public static IEnumerable<T> Where<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+	{
+		foreach (var item in source) {
+			if (predicate(item)) {
+				yield return item;
+			}
+		}
+	}
+
+	public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+	{
+		foreach (var item in source) {
+			action(item);
+		}
+	}
+
+	public static T RandomItem<T>(this IList<T> source)
+	{
+		return source[UnityEngine.Random.Range(0, source.Count)];
+	}
+
+	/// <summary>
+	/// The item with the greatest key, or the default when there is none.
+	/// </summary>
+	public static T MaxElementOrDefault<T>(this IEnumerable<T> source, Func<T, int> key)
+	{
+		T result = default(T);
+		bool found = false;
+		foreach (var item in source) {
+			if (!found || key(item) > key(result)) {
+				result = item;
+				found = true;
+			}
+		}
+		return result;
+	}
+
+	public static T MaxElement<T>(this IEnumerable<T> source, Func<T, int> key)
+	{
+		return source.MinElement(i => -key(i));
+	}
+
+	public static T MinElement<T>(this IEnumerable<T> source, Func<T, int> key)
+	{
+		var list = new List<T>(source);
+		if (list.Count == 0) {
+			throw new InvalidOperationException("The sequence is empty");
+		}
+		return list.MaxElementOrDefault(i => -key(i));
+	}
+
 	public static IEnumerable<T> Cast<T>(this IEnumerable source)
 	{
 		foreach (var item in source) {

@@ -3,7 +3,6 @@
  * good with its cargo count.
  */
 using Vellatix;
-using P31.RestKit;
 using System;
 using UnityEngine;
 

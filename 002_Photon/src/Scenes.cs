@@ -1,8 +1,11 @@
 /*
- * Moves the game between scenes. Leaving a scene raises SceneSaveData with the scene's node in the
- * profile data and saves it, then SceneHide; entering one raises SceneLoadData with its saved
- * node, SceneParams with the arguments and SceneShow. Quitting saves the current scene.
+ * Moves the game between scenes, behind the loading screen. Leaving a scene raises SceneSaveData
+ * with the scene's node in the profile data and saves it, raises SceneHide and destroys the
+ * scene's objects; entering one clones its objects (the prefab Scenes/<name>), raises
+ * SceneLoadData with its saved node, SceneParams with the arguments and SceneShow. Quitting saves
+ * the current scene.
  */
+using System.Collections;
 using UnityEngine;
 
 public class Scenes : MonoBehaviour
@@ -27,6 +30,8 @@ public class Scenes : MonoBehaviour
 
 	private string _current;
 
+	private GameObject _sceneObjects;
+
 	public string current
 	{
 		get { return _current; }
@@ -49,16 +54,37 @@ public class Scenes : MonoBehaviour
 
 	public void LoadSceneWithArgs(string scene, params object[] args)
 	{
+		StartCoroutine(CoLoadScene(scene, args));
+	}
+
+	private IEnumerator CoLoadScene(string scene, object[] args)
+	{
+		var loadScreen = LoadScreen.Create();
+		if (loadScreen != null)
+		{
+			yield return StartCoroutine(loadScreen.CoShow());
+			loadScreen.Progress(0f);
+		}
+
 		if (_current != null)
 		{
 			SaveScene();
 			Messenger.Invoke(EventType.SceneHide);
+			Destroy(_sceneObjects);
 		}
 
 		_current = scene;
+		var prefab = Resources.Load("Scenes/" + scene, typeof(GameObject)) as GameObject;
+		_sceneObjects = prefab != null ? prefab.Clone() : null;
 		Messenger.Invoke(EventType.SceneLoadData, GetSceneData(scene));
 		Messenger.Invoke(EventType.SceneParams, args);
 		Messenger.Invoke(EventType.SceneShow);
+
+		if (loadScreen != null)
+		{
+			loadScreen.Progress(1f);
+			yield return StartCoroutine(loadScreen.CoHide());
+		}
 	}
 
 	public void SaveScene()

@@ -38,7 +38,7 @@ namespace UnityEngine
         public static void LogError(object message) => Write(LogType.Error, Text(message), "");
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception)
-            => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
+            => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message + " " + (exception.StackTrace ?? "").Split('\n')[0].Trim(), exception.StackTrace ?? "");
         public static void LogException(Exception exception, Object context) => LogException(exception);
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));

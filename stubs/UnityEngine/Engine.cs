@@ -45,7 +45,19 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) => objects.Add(go);
 
-        public static IEnumerable<GameObject> Roots => objects.Where(g => !g.m_destroyed && g.transform.m_parent is null).ToArray();
+        public static IEnumerable<GameObject> Roots => objects.Where(g => !g.m_destroyed && g.transform.m_parent is null && g != s_assetRoot).ToArray();
+
+        // Prefabs loaded from Resources live under this inactive root, out of the scene.
+        static GameObject s_assetRoot;
+        internal static Transform AssetRoot
+        {
+            get
+            {
+                if (!Object.Alive(s_assetRoot)) { s_assetRoot = new GameObject("@Resources"); s_assetRoot.SetActive(false); }
+                return s_assetRoot.transform;
+            }
+        }
+        static bool IsAsset(GameObject g) => s_assetRoot is not null && g.transform.root == s_assetRoot.transform;
 
         // ---- frame step ----
         public static void Frame()
@@ -240,10 +252,9 @@ namespace UnityEngine
                 go.m_destroyed = true;
                 foreach (var c in go.m_components) c.m_destroyed = true;
             }
-            foreach (var so in scriptables) so.m_destroyed = true;
             objects.Clear();
             behaviours.Clear();
-            scriptables.Clear();
+            // Assets (ScriptableObjects) stay loaded, as the game's static caches keep them.
             s_pendingDestroys.Clear();
             Coroutines.Clear();
             Invokes.Clear();
@@ -278,7 +289,7 @@ namespace UnityEngine
             var parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length == 0) return null;
             if (parts.Length == 1 && !rooted)
-                return objects.FirstOrDefault(g => !g.m_destroyed && g.name == parts[0] && (includeInactive || g.activeInHierarchy));
+                return objects.FirstOrDefault(g => !g.m_destroyed && g.name == parts[0] && (includeInactive || g.activeInHierarchy) && !IsAsset(g));
             foreach (var root in Roots)
             {
                 if (root.name != parts[0] || !(includeInactive || root.m_activeSelf)) continue;

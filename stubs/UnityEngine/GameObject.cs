@@ -31,6 +31,7 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public bool CompareTag(string tag) => this.tag == tag;
         public int layer { get; set; }
+        public bool isStatic { get; set; }
 
         // ---- activation ----
         public bool activeSelf => m_activeSelf;

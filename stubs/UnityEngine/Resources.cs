@@ -1,12 +1,27 @@
 // Stand-in for the Unity engine (UnityEngine): Resources, the game's Resources folder read from
 // Engine.resourcesPath. Not Unity's code.
+//
+// A resource is the file <path>.json. A TextAsset is the file's text as it is (.json or .txt).
+// Any other object is a JSON object whose "$type" names its class and whose other members are its
+// serialized fields; a GameObject (a prefab) has "name", "tag", "active", "position",
+// "components" and "children" instead. In a field, {"$ref": "path"} is another resource and
+// {"$path": "a/b"} an object (or its component of the field's type) inside the same prefab, ""
+// being its root.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
 
 namespace UnityEngine
 {
     public static class Resources
     {
+        static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
+
         public static Object Load(string path)
         {
             return Load(path, typeof(Object));
@@ -22,20 +37,171 @@ namespace UnityEngine
         /// </summary>
         public static Object Load(string path, Type type)
         {
-            string file = Path.Combine(Engine.resourcesPath, path + ".json");
-            if (!File.Exists(file))
+            bool text = typeof(TextAsset).IsAssignableFrom(type);
+            string key = (text ? "text:" : "") + path;
+            Object result;
+            if (!s_cache.TryGetValue(key, out result) || !Object.Alive(result))
             {
-                return placeholder(path, type);
+                result = read(path, key, text) ?? placeholder(type);
+                if (result != null && !s_cache.ContainsKey(key)) result.name = Path.GetFileName(path);
+                s_cache[key] = result;
             }
-            throw new NotImplementedException("Resources data: " + file);
+            return type.IsInstanceOfType(result) ? result : null;
         }
 
-        static Object placeholder(string path, Type type)
+        static Object read(string path, string key, bool text)
         {
-            Object result = null;
-            if (type == typeof(Texture) || type == typeof(Texture2D)) result = new Texture2D(1, 1);
-            if (result != null) result.name = Path.GetFileName(path);
+            s_cache.Remove(key);
+            string file = Path.Combine(Engine.resourcesPath, path + ".json");
+            if (text && !File.Exists(file)) file = Path.ChangeExtension(file, ".txt");
+            if (!File.Exists(file)) return null;
+            if (text) return new TextAsset(File.ReadAllText(file));
+
+            using (var document = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+            {
+                var json = document.RootElement;
+                if (typeName(json) == "GameObject")
+                {
+                    var fields = new List<KeyValuePair<object, JsonElement>>();
+                    var prefab = createObject(json, Engine.AssetRoot, fields);
+                    foreach (var pair in fields) setFields(pair.Key, pair.Value, prefab.transform);
+                    return prefab;
+                }
+                // Cached before its fields are read, so items may refer to each other.
+                var type = findType(typeName(json));
+                var asset = (Object)(typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Activator.CreateInstance(type, true));
+                asset.name = Path.GetFileName(path);
+                s_cache[key] = asset;
+                setFields(asset, json, null);
+                return asset;
+            }
+        }
+
+        static Object placeholder(Type type)
+        {
+            if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(1, 1);
+            if (type == typeof(TextAsset)) return null;
+            if (type == typeof(Material)) return new Material((Shader)null);
+            if (type == typeof(Font) || type == typeof(Sprite) || type == typeof(Shader)) return (Object)Activator.CreateInstance(type, true);
+            return null;
+        }
+
+        static string typeName(JsonElement json)
+        {
+            JsonElement name;
+            return json.TryGetProperty("$type", out name) ? name.GetString() : "GameObject";
+        }
+
+        static Type findType(string name)
+        {
+            Type type;
+            if (!s_types.TryGetValue(name, out type))
+            {
+                type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+                    .FirstOrDefault(t => t.FullName == name) ?? AppDomain.CurrentDomain.GetAssemblies()
+                    .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name);
+                if (type == null) throw new InvalidDataException("Resources: no type " + name);
+                s_types[name] = type;
+            }
+            return type;
+        }
+
+        // Builds the GameObject tree; the fields are set afterwards, when every object exists.
+        static GameObject createObject(JsonElement json, Transform parent, List<KeyValuePair<object, JsonElement>> fields)
+        {
+            JsonElement value;
+            var go = new GameObject(json.TryGetProperty("name", out value) ? value.GetString() : "GameObject");
+            go.transform.SetParent(parent, false);
+            if (json.TryGetProperty("tag", out value)) go.tag = value.GetString();
+            if (json.TryGetProperty("position", out value)) go.transform.localPosition = (Vector3)convert(value, typeof(Vector3), null);
+            if (json.TryGetProperty("components", out value))
+            {
+                foreach (var component in value.EnumerateArray())
+                {
+                    var type = findType(typeName(component));
+                    fields.Add(new KeyValuePair<object, JsonElement>(go.GetComponent(type) ?? go.AddComponent(type), component));
+                }
+            }
+            if (json.TryGetProperty("children", out value))
+            {
+                foreach (var child in value.EnumerateArray()) createObject(child, go.transform, fields);
+            }
+            if (json.TryGetProperty("active", out value) && !value.GetBoolean()) go.SetActive(false);
+            return go;
+        }
+
+        static object createValue(JsonElement json, Type type, Transform prefab)
+        {
+            var actual = json.TryGetProperty("$type", out _) ? findType(typeName(json)) : type;
+            object result = typeof(ScriptableObject).IsAssignableFrom(actual) ? ScriptableObject.CreateInstance(actual)
+                : typeof(Object).IsAssignableFrom(actual) ? Activator.CreateInstance(actual, true)
+                : Activator.CreateInstance(actual);
+            setFields(result, json, prefab);
             return result;
+        }
+
+        static void setFields(object target, JsonElement json, Transform prefab)
+        {
+            foreach (var member in json.EnumerateObject())
+            {
+                if (member.Name.StartsWith("$")) continue;
+                var field = findField(target.GetType(), member.Name);
+                if (field != null)
+                {
+                    field.SetValue(target, convert(member.Value, field.FieldType, prefab));
+                    continue;
+                }
+                var property = target.GetType().GetProperty(member.Name, BindingFlags.Public | BindingFlags.Instance);
+                if (property == null || !property.CanWrite) throw new InvalidDataException("Resources: " + target.GetType().Name + " has no field " + member.Name);
+                property.SetValue(target, convert(member.Value, property.PropertyType, prefab));
+            }
+        }
+
+        static FieldInfo findField(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (field != null) return field;
+            }
+            return null;
+        }
+
+        static object convert(JsonElement json, Type type, Transform prefab)
+        {
+            if (json.ValueKind == JsonValueKind.Null) return null;
+            if (type == typeof(string)) return json.GetString();
+            if (type == typeof(bool)) return json.GetBoolean();
+            if (type.IsEnum) return json.ValueKind == JsonValueKind.String ? Enum.Parse(type, json.GetString()) : Enum.ToObject(type, json.GetInt32());
+            if (type.IsPrimitive) return Convert.ChangeType(json.GetDouble(), type);
+            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4) || type == typeof(Color) || type == typeof(Quaternion) || type == typeof(Rect))
+            {
+                var n = json.EnumerateArray().Select(e => e.GetSingle()).Concat(new[] { 0f, 0f, 0f, 1f }).ToArray();
+                if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
+                if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
+                if (type == typeof(Vector4)) return new Vector4(n[0], n[1], n[2], n[3]);
+                if (type == typeof(Rect)) return new Rect(n[0], n[1], n[2], n[3]);
+                if (type == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n[2]);
+                return new Color(n[0], n[1], n[2], json.GetArrayLength() > 3 ? n[3] : 1f);
+            }
+            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                var element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                var items = json.EnumerateArray().Select(e => convert(e, element, prefab)).ToArray();
+                var array = Array.CreateInstance(element, items.Length);
+                Array.Copy(items, array, items.Length);
+                return type.IsArray ? array : Activator.CreateInstance(type, array);
+            }
+
+            JsonElement reference;
+            if (json.TryGetProperty("$ref", out reference)) return Load(reference.GetString(), type);
+            if (json.TryGetProperty("$path", out reference))
+            {
+                var found = reference.GetString().Length == 0 ? prefab : prefab.Find(reference.GetString());
+                if (found == null) throw new InvalidDataException("Resources: no object " + reference.GetString() + " in " + prefab.name);
+                return type == typeof(GameObject) || type == typeof(Object) ? found.gameObject : (object)found.GetComponent(type);
+            }
+            return createValue(json, type, prefab);
         }
     }
 }

@@ -191,6 +191,15 @@ namespace UnityEngine
             m_floats = new Dictionary<string, float>(source.m_floats);
             m_textures = new Dictionary<string, Texture>(source.m_textures);
         }
+        public void CopyPropertiesFromMaterial(Material source)
+        {
+            mainTextureOffset = source.mainTextureOffset;
+            mainTextureScale = source.mainTextureScale;
+            m_colors = new Dictionary<string, Color>(source.m_colors);
+            m_floats = new Dictionary<string, float>(source.m_floats);
+            m_textures = new Dictionary<string, Texture>(source.m_textures);
+        }
+
         internal override Object CloneRaw()
         {
             var m = (Material)base.CloneRaw();

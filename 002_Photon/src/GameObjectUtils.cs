@@ -1,0 +1,34 @@
+/*
+ * Calls a method by name on the object's scripts directly, which works while the object is being
+ * destroyed or is inactive, falling back to SendMessage when no script has it.
+ */
+using System.Reflection;
+using UnityEngine;
+
+public static class GameObjectUtils
+{
+	const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+	public static void InvokeOrMessage(this GameObject go, string function, SendMessageOptions options)
+	{
+		bool invoked = false;
+		foreach (var script in go.GetComponents<MonoBehaviour>()) {
+			var method = script.GetType().GetMethod(function, Flags, null, System.Type.EmptyTypes, null);
+			if (method != null) {
+				method.Invoke(script, null);
+				invoked = true;
+			}
+		}
+
+		if (!invoked) {
+			go.SendMessage(function, options);
+		}
+	}
+
+	public static void ChildrenInvoke(this GameObject go, string function, bool includeInactive, SendMessageOptions options)
+	{
+		foreach (var child in go.GetComponentsInChildren<Transform>(includeInactive)) {
+			child.gameObject.InvokeOrMessage(function, options);
+		}
+	}
+}

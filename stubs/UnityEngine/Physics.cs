@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine (UnityEngine): colliders and collisions. Not Unity's code.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        [SerializeField] bool m_enabled = true;
+
+        public bool enabled { get => m_enabled; set => m_enabled = value; }
+        public bool isTrigger;
+    }
+
+    public class Collision
+    {
+        public Collider collider;
+        public GameObject gameObject => collider != null ? collider.gameObject : null;
+        public Transform transform => collider != null ? collider.transform : null;
+    }
+}

@@ -1,0 +1,298 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Vellatix;
+using Xunit;
+
+public class AssetTests : GameTest
+{
+    class SavedItem : Asset
+    {
+        public int Read(string key) { return GetInNode(key, n => int.Parse(n.text), -1); }
+        public void Write(string key, int value) { node[key].text = value.ToString(); }
+        public void Forget(string key) { RemoveInNode(key); }
+        public bool saved { get { return haveNode; } }
+    }
+
+    [Fact]
+    public void CatalogueFindsItemsByNameAndType()
+    {
+        Assert.Equal("Languages/English", Assets.GetItem<LanguageInfo>("English").resourcePath);
+        Assert.Same(Assets.GetItem<Language>("English"), (Asset)"English");
+        Assert.Equal(2, new List<LanguageInfo>(Assets.GetItems<LanguageInfo>()).Count);
+        Assert.Equal("LodSD", Assets.GetSingleton<UILodInfo>().name);
+        Assert.Equal("English", (string)(Asset)Assets.GetItem<Asset>("English"));
+    }
+
+    [Fact]
+    public void WrongTypeOrMissingNameGivesNullWithAWarning()
+    {
+        var warnings = new List<string>();
+        Application.LogCallback log = (c, s, t) => { if (t == LogType.Warning) warnings.Add(c); };
+        Application.logMessageReceived += log;
+        Assert.Null(Assets.GetItem<UILodInfo>("English"));
+        Assert.Null(Assets.GetItem<Asset>("Atlantis"));
+        Assert.Null(Assets.GetItem<Asset>("", false));
+        Application.logMessageReceived -= log;
+        Assert.Equal(2, warnings.Count);
+    }
+
+    [Fact]
+    public void ResourcesAreLoadedByPathKeyAndLod()
+    {
+        var english = Assets.GetItem<LanguageInfo>("English");
+        Assert.Equal("Languages/English@icon@2", english.GetResourcePath("icon", 2));
+        Assert.Contains("\"English_title\"", english.Load<TextAsset>("text").text);
+        Assert.Equal("English@text", english.LoadLodOrDefault<TextAsset>("text", 3).name);
+        Assert.Null(english.LoadLod<TextAsset>("text", 3));
+        Assert.Null(english.LoadPrefab());
+        Assert.NotNull(english.LoadTexIconOrDefault());
+    }
+
+    [Fact]
+    public void IconFollowsAReferenceChain()
+    {
+        var first = ScriptableObject.CreateInstance<AssetReference>();
+        var second = ScriptableObject.CreateInstance<AssetReference>();
+        first.target = second;
+        second.target = Assets.GetItem<Asset>("Russian");
+        first.resourcePath = "Nowhere";
+
+        Assert.Equal("Russian@icon", first.LoadTexIcon().name);
+    }
+
+    [Fact]
+    public void ItemDataLivesInTheProfileUntilItsLastValueGoes()
+    {
+        var item = ScriptableObject.CreateInstance<SavedItem>();
+        item.name = "Compass";
+        Assert.Equal(-1, item.Read("uses"));
+
+        item.Write("uses", 3);
+        item.Write("found", 1);
+        Assert.Equal(3, item.Read("uses"));
+        item.Forget("uses");
+        Assert.True(item.saved);
+        item.Forget("found");
+
+        Assert.False(item.saved);
+        Assert.False(RegistryGame.GetAssetsData().HaveChildren("Compass"));
+    }
+
+    [Fact]
+    public void ClonedPrefabKeepsItsAssetTag()
+    {
+        var loadScreen = Assets.GetItem<LoadScreenInfo>("SeaLoadScreen");
+        var clone = AssetResource.Create(loadScreen, "prefab");
+        var tag = clone.AddComponent<AssetResource>();
+        var implementation = ScriptableObject.CreateInstance<ImplementationInfo>();
+        implementation.target = loadScreen;
+        tag.asset = implementation;
+
+        Assert.Equal("Sea@prefab", clone.name);
+        Assert.Same(loadScreen, clone.transform.Find("Title").GetComponentInParent<AssetResource>().GetAsset<LoadScreenInfo>());
+        Assert.Null(AssetResource.Create(null, "prefab"));
+        Assert.Null(AssetResource.Create(loadScreen, ""));
+    }
+
+    [Fact]
+    public void KeyPointsAreFoundByKeyWhileEnabled()
+    {
+        var go = new GameObject("Harbour");
+        var point = go.AddComponent<AssetKeyPoint>();
+        typeof(AssetKeyPoint).GetField("_asset", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(point, Assets.GetItem<Asset>("English"));
+
+        Assert.Same(point, AssetKeyPoint.Find(Assets.GetItem<Asset>("English")));
+        Assert.Same(go, KeyPoint.FindGO("English"));
+        go.SetActive(false);
+        Assert.Null(KeyPoint.FindGO("English"));
+    }
+
+    [Fact]
+    public void PlatformsDecideSupport()
+    {
+        var module = ScriptableObject.CreateInstance<AppModuleInfo>();
+        module.platfroms = new PlatformsData { platforms = new[] { RuntimePlatform.Android } };
+        Assert.False(module.Supported());
+        module.platfroms.platforms = new[] { RuntimePlatform.Android, Application.platform };
+        Assert.True(module.Supported());
+        module.platfroms = new PlatformsData { all = true };
+        Assert.True(module.Supported());
+    }
+
+    class Flag : Asset, IUILod
+    {
+        public IEnumerable<UILodInfo> lods { get { return Assets.GetItems<UILodInfo>(); } }
+    }
+
+    [Fact]
+    public void LevelOfDetailFollowsTheScreenHeight()
+    {
+        var flag = ScriptableObject.CreateInstance<Flag>();
+        flag.resourcePath = "Flags/Pirate";
+        Engine.screenHeight = 720;
+        Assert.Equal("sd", UILodInfo.GetCurrentLod().resourceCode);
+        Assert.Equal("Pirate@icon$sd", flag.LoadLod<Texture>("icon").name);
+
+        Engine.screenHeight = 1200;
+        Assert.Equal("hd", UILodInfo.GetCurrentLod().resourceCode);
+        Assert.Equal("Pirate@icon$hd", flag.LoadLod<Texture>("icon").name);
+        Engine.screenHeight = 720;
+    }
+}
+
+public class LanguageTests : GameTest
+{
+    public LanguageTests() { LanguageUtils.Reset(); }
+
+    public override void Dispose()
+    {
+        LanguageUtils.Reset();
+        base.Dispose();
+    }
+
+    [Fact]
+    public void StringsComeInTheChosenLanguageWithEnglishUnderneath()
+    {
+        Engine.systemLanguage = SystemLanguage.French;
+        var english = Assets.GetItem<LanguageInfo>("English");
+        Assert.Same(english, LanguageInfo.GetCurrentLanguage());
+        Assert.Equal("Russian", Assets.GetItem<Asset>("Russian").GetTitle());
+        int changes = 0;
+        System.Action changed = () => changes++;
+        LanguageInfo.LanguageChanged += changed;
+
+        LanguageInfo.SetCurrentLanguage(Assets.GetItem<LanguageInfo>("Russian"));
+        LanguageInfo.LanguageChanged -= changed;
+
+        Assert.Equal(1, changes);
+        Assert.Equal("Русский", Assets.GetItem<Asset>("Russian").GetTitle());
+        Assert.Equal("Raising the sails...", Assets.GetItem<Asset>("SeaLoadScreen").GetDescription());
+        Assert.Equal("Russian", Assets.GetItem<Asset>("Russian").GetDefaultTitle());
+        Assert.Equal("no_such_key", "no_such_key".Localize());
+        Assert.False(Assets.GetItem<Asset>("English").HasDescription());
+        Registry.ClearCache();
+        Assert.Equal(SystemLanguage.Russian, Language.GetCurrentSystemLanguage());
+        Engine.systemLanguage = null;
+    }
+
+    [Fact]
+    public void BadFormatGivesTheKey()
+    {
+        Assert.Equal("{0} {1}", "{0} {1}".Localize(1));
+        Assert.Equal("English 5", LanguageInfoUtils.Localize("English_title") + " " + "{0}".Localize(5));
+    }
+
+    [Fact]
+    public void ReferenceFontFollowsTheLanguage()
+    {
+        var go = new GameObject("Fonts");
+        var fonts = new UIFont[4];
+        for (int i = 0; i < 4; i++) fonts[i] = new GameObject("Font" + i).AddComponent<UIFont>();
+        var changer = go.AddComponent<LocalizationFontChanger>();
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        typeof(LocalizationFontChanger).GetField("_referencenFont", flags).SetValue(changer, fonts[0]);
+        typeof(LocalizationFontChanger).GetField("_europeFont", flags).SetValue(changer, fonts[1]);
+        typeof(LocalizationFontChanger).GetField("_chinaFont", flags).SetValue(changer, fonts[2]);
+        typeof(LocalizationFontChanger).GetField("_chinaLanguageInfo", flags).SetValue(changer, Assets.GetItem<LanguageInfo>("Russian"));
+        Engine.Frame();
+        Assert.Same(fonts[1], fonts[0].replacement);
+
+        LanguageInfo.SetCurrentLanguage(Assets.GetItem<LanguageInfo>("Russian"));
+
+        Assert.Same(fonts[2], fonts[0].replacement);
+    }
+}
+
+public class SceneObjectTests : GameTest
+{
+    [Fact]
+    public void SceneLoadRunsTheLoadingScreen()
+    {
+        Program.Start();
+        Engine.Frames(2);
+        var title = Engine.FindPath("Sea@prefab/Title").GetComponent<UILabel>();
+        var progress = Engine.FindPath("Sea@prefab/Progress").GetComponent<UISlider>();
+        Assert.True(title.alpha > 0f && title.alpha < 0.5f);
+        Assert.Null(Engine.FindPath("Main"));
+
+        Engine.Frames(16);
+        Assert.Equal(1f, progress.value);
+        Assert.NotNull(Engine.FindPath("Main"));
+        Engine.Frames(16);
+
+        Assert.Null(Engine.FindPath("Sea@prefab"));
+        Assert.Equal(0f, title.alpha);
+    }
+
+    [Fact]
+    public void MainSceneObjectsDoTheirJobs()
+    {
+        Program.Start();
+        Engine.Frames(40);
+        var sea = Engine.FindPath("Main/Sea").GetComponent<Renderer>();
+        var flag = Engine.FindPath("Main/Flag").transform;
+        var received = new List<string>();
+
+        Assert.Equal("Sea_Copy", sea.sharedMaterial.name);
+        Assert.True(sea.sharedMaterial.mainTextureOffset.x > 0.02f);
+        Assert.Equal(180f, flag.eulerAngles.y, 1);
+        Assert.Null(Engine.FindPath("Main/Island").GetComponent<RandomRotationY>());
+        Assert.Null(Engine.FindPath("Main/Clouds"));
+        System.Threading.Thread.Sleep(1100);
+        Engine.Frames(2);
+        Assert.Contains(Engine.guiLabels, l => float.Parse(l) > 0f);
+        Assert.Same(Engine.FindPath("Main/Fonts/Europe").GetComponent<UIFont>(), Engine.FindPath("Main/Fonts/Reference").GetComponent<UIFont>().replacement);
+
+        var copy = sea.sharedMaterial;
+        Object.Destroy(Engine.FindPath("Main"));
+        Engine.Frame();
+        Assert.True(copy == null);
+    }
+
+    class Receiver : MonoBehaviour
+    {
+        public List<string> got = new List<string>();
+        void OnMessage() { got.Add(name); }
+    }
+
+    [Fact]
+    public void ActionMessageRelaysToItsReceiver()
+    {
+        var target = new GameObject("Beacon");
+        target.AddComponent<KeyPoint>();
+        var child = new GameObject("Lamp");
+        child.transform.parent = target.transform;
+        var receivers = new[] { target.AddComponent<Receiver>(), child.AddComponent<Receiver>() };
+        var sender = new GameObject("Button").AddComponent<ActionMessage>();
+        sender.actionType = ActionMessage.ActionType.OnClick;
+        sender.function = "OnMessage";
+        sender.receiverKeyPoint = "";
+
+        sender.OnClick();
+        Assert.Empty(receivers[0].got);
+        sender.receiver = target;
+        sender.includeChildren = true;
+        sender.OnClick();
+        sender.OnPress(true);
+        sender.enabled = false;
+        sender.OnClick();
+
+        Assert.Equal(new[] { "Beacon" }, receivers[0].got);
+        Assert.Equal(new[] { "Lamp" }, receivers[1].got);
+    }
+
+    [Fact]
+    public void DestroyerFreesTheMaterialsItHolds()
+    {
+        var materials = new[] { new Material((Shader)null), new Material((Shader)null) };
+        var destroyer = new GameObject("Wreck").AddComponent<MaterialDestroyer>();
+        destroyer.SetMaterial(materials[0]);
+        destroyer.AddMaterial(materials[1]);
+
+        Object.Destroy(destroyer.gameObject);
+        Engine.Frame();
+
+        Assert.True(materials[0] == null && materials[1] == null);
+    }
+}
