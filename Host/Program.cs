@@ -43,8 +43,12 @@ public static class Program
         Messenger.log = true;
 
         Create<App>("App");
-        Create<Profile>("Profile");
-        Create<Scenes>("Scenes");
+        var profile = Create<Profile>("Profile");
+        profile.gameObject.AddComponent<AbilityContainer>();
+        profile.gameObject.AddComponent<Skills>();
+        Create<SpecialOffers>("SpecialOffers");
+        Create<ScenesGame>("Scenes");
+        Resources.Load<GameObject>("UI").Clone();
     }
 
     static T Create<T>(string name) where T : Component
@@ -121,13 +125,14 @@ public static class Program
                 }
                 break;
             case "load":
-                var prefab = Resources.Load(rest, typeof(GameObject)) as GameObject;
-                if (prefab == null)
+                var resource = Resources.Load(rest);
+                if (resource is UIFrameInfo) UI.instance.Show((UIFrameInfo)resource);
+                else if (resource is GameObject) ((GameObject)resource).Clone();
+                else
                 {
-                    output.WriteLine("no prefab: " + rest);
+                    output.WriteLine("no prefab or frame: " + rest);
                     break;
                 }
-                UnityEngine.Object.Instantiate(prefab).name = prefab.name;
                 Engine.Frame();
                 break;
             case "show":

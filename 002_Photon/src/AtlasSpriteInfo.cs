@@ -5,4 +5,5 @@ using UnityEngine;
 
 public class AtlasSpriteInfo : ScriptableObject
 {
+	public string spriteName;
 }

@@ -86,6 +86,27 @@ public static class ClrUnityUtils
 		}
 	}
 
+	public static T[] ToArraySorted<T>(this IEnumerable<T> source, Func<T, int> key)
+	{
+		var list = new List<T>(source);
+		list.Sort((a, b) => key(a).CompareTo(key(b)));
+		return list.ToArray();
+	}
+
+	public static int Count<T>(this IEnumerable<T> source)
+	{
+		int count = 0;
+		foreach (var item in source) {
+			count++;
+		}
+		return count;
+	}
+
+	public static int Count<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+	{
+		return source.Where(predicate).Count();
+	}
+
 	public static T[] ToArray<T>(this IEnumerable<T> source)
 	{
 		return new List<T>(source).ToArray();

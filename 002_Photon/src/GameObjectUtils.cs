@@ -1,6 +1,7 @@
 /*
- * Calls a method by name on the object's scripts directly, which works while the object is being
- * destroyed or is inactive, falling back to SendMessage when no script has it.
+ * GameObject helpers: activation that reports a change, and calling a method by name on the
+ * object's scripts directly, which works while the object is being destroyed or is inactive,
+ * falling back to SendMessage when no script has it.
  */
 using System.Reflection;
 using UnityEngine;
@@ -8,6 +9,18 @@ using UnityEngine;
 public static class GameObjectUtils
 {
 	const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+	/// <summary>
+	/// Sets the active flag; true when it changed.
+	/// </summary>
+	public static bool ChangeActive(this GameObject go, bool active)
+	{
+		if (go.activeSelf == active) {
+			return false;
+		}
+		go.SetActive(active);
+		return true;
+	}
 
 	public static void InvokeOrMessage(this GameObject go, string function, SendMessageOptions options)
 	{

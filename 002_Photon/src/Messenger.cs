@@ -67,6 +67,6 @@ public static class Messenger {
     }
 
     static void trace(Enum key, object arg) {
-        if (log) Debug.Log("Event " + key.GetType().DeclaringType?.Name + "." + key + (arg != null ? "(" + arg + ")" : ""));
+        if (log) Debug.Log("Event " + (key.GetType().DeclaringType ?? key.GetType()).Name + "." + key + (arg != null ? "(" + arg + ")" : ""));
     }
 }

@@ -1,5 +1,5 @@
 /*
- * Moves the game between scenes, behind the loading screen. Leaving a scene raises SceneSaveData
+ * Moves the game between scenes, behind the loading screen, keeping the scenes left on a stack. Leaving a scene raises SceneSaveData
  * with the scene's node in the profile data and saves it, raises SceneHide and destroys the
  * scene's objects; entering one clones its objects (the prefab Scenes/<name>), raises
  * SceneLoadData with its saved node, SceneParams with the arguments and SceneShow. Quitting saves
@@ -31,6 +31,8 @@ public class Scenes : MonoBehaviour
 	private string _current;
 
 	private GameObject _sceneObjects;
+
+	private readonly System.Collections.Generic.Stack<string> _stack = new System.Collections.Generic.Stack<string>();
 
 	public string current
 	{
@@ -71,6 +73,7 @@ public class Scenes : MonoBehaviour
 			SaveScene();
 			Messenger.Invoke(EventType.SceneHide);
 			Destroy(_sceneObjects);
+			_stack.Push(_current);
 		}
 
 		_current = scene;
@@ -85,6 +88,14 @@ public class Scenes : MonoBehaviour
 			loadScreen.Progress(1f);
 			yield return StartCoroutine(loadScreen.CoHide());
 		}
+	}
+
+	/// <summary>
+	/// Forgets the scenes left before the current one.
+	/// </summary>
+	public void ClearStack()
+	{
+		_stack.Clear();
 	}
 
 	public void SaveScene()

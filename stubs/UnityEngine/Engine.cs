@@ -302,7 +302,8 @@ namespace UnityEngine
         static Transform Walk(Transform t, string[] parts, int i, bool includeInactive)
         {
             if (i == parts.Length) return t;
-            foreach (var c in t.m_children)
+            // Active objects first, so a live object wins over an inactive one of the same name.
+            foreach (var c in t.m_children.OrderBy(c => !c.gameObject.m_activeSelf))
                 if (c.name == parts[i] && (includeInactive || c.gameObject.m_activeSelf))
                 {
                     var r = Walk(c, parts, i + 1, includeInactive);

@@ -46,6 +46,8 @@ namespace UnityEngine
                 if (result != null && !s_cache.ContainsKey(key)) result.name = Path.GetFileName(path);
                 s_cache[key] = result;
             }
+            // A component type asks for that component on a prefab's root.
+            if (result is GameObject && typeof(Component).IsAssignableFrom(type)) return ((GameObject)result).GetComponent(type);
             return type.IsInstanceOfType(result) ? result : null;
         }
 

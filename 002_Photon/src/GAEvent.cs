@@ -1,0 +1,31 @@
+/*
+ * An analytics event: category, action, label and value, as the analytics wrappers send them.
+ * Each kind sets its category and names its actions.
+ */
+public class GAEvent
+{
+	public string category;
+	public object action;
+	public string label;
+	public int value;
+
+	public override string ToString()
+	{
+		return category + "." + action + (label != null ? " " + label : "") + (value != 0 ? " " + value : "");
+	}
+}
+
+public class GAClick : GAEvent
+{
+	public enum ActionType
+	{
+		Settings,
+		Tavern,
+		QuestScreen,
+	}
+
+	public GAClick()
+	{
+		category = "Click";
+	}
+}

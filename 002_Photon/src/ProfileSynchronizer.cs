@@ -1,0 +1,12 @@
+/*
+ * Takes a player's profile from another device: its values become the local profile's, and the
+ * game starts again from the main scene.
+ */
+public static class ProfileSynchronizer
+{
+	public static void ImportAndRestart(LocalServerProfile profile)
+	{
+		Profile.instance.userName = profile.userName;
+		ScenesGame.instance.LoadMain();
+	}
+}

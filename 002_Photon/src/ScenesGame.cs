@@ -1,0 +1,23 @@
+/*
+ * The game's scenes: the main menu and the others a player moves between.
+ */
+public class ScenesGame : Scenes
+{
+	public const string Main = "Main";
+
+	public static new ScenesGame instance
+	{
+		get { return (ScenesGame)Scenes.instance; }
+	}
+
+	public bool NowMain()
+	{
+		return current == Main;
+	}
+
+	public void LoadMain()
+	{
+		ClearStack();
+		LoadScene(Main);
+	}
+}

@@ -1,0 +1,6 @@
+/*
+ * A catalogue item: a kind of ship.
+ */
+public class ShipInfo : Asset
+{
+}
