@@ -97,7 +97,13 @@ public static class Program
                 Engine.Frames(int.TryParse(rest, out count) ? count : 1);
                 break;
             case "click":
-                Act(rest, output, go => go.SendMessage("OnClick", SendMessageOptions.RequireReceiver));
+                var click = rest.Split(' ');
+                float x, y;
+                if (click.Length == 3 && float.TryParse(click[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(click[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+                {
+                    UICamera.lastTouchPosition = new Vector2(x, y);
+                }
+                Act(click[0], output, go => go.SendMessage("OnClick", SendMessageOptions.RequireReceiver));
                 break;
             case "send":
                 var parts = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);

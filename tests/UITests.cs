@@ -242,4 +242,84 @@ public class UITests : GameTest
         Program.Run("click UI/ProfileSyncMap/Back", TextWriter.Null);
         Assert.Equal("SelectProfile", UI.instance.currentFrameInfo.name);
     }
+
+    [Fact]
+    public void OptionsShowTheLanguageAndKeepTheirViews()
+    {
+        RegistryGame.LoadAppData()["lodWater"].text = "hd";
+        Start("MenuOptions");
+        Assert.Equal("English@icon", Engine.FindPath("UI/MenuOptions/Language").GetComponent<UITexture>().mainTexture.name);
+        Assert.Equal("hd", Text(Engine.FindPath("UI/MenuOptions").transform, "Ships/Value"));
+        Assert.Equal("hd", Text(Engine.FindPath("UI/MenuOptions").transform, "Water/Value"));
+
+        UI.instance.ShowPrev(false);
+        Registry.ClearCache();
+        Assert.Equal("hd", RegistryGame.LoadAppData()["lodShips"].text);
+    }
+
+    [Fact]
+    public void NewGameAfterConfirmationForgetsTheProfile()
+    {
+        Start("MenuOptions");
+        Profile.instance.userName = "Calico Jack";
+        Program.Run("click UI/MenuOptions/NewGame", TextWriter.Null);
+        Program.Run("click UI/Question/No", TextWriter.Null);
+        Assert.Equal("Calico Jack", Profile.instance.userName);
+
+        Program.Run("click UI/MenuOptions/NewGame", TextWriter.Null);
+        Program.Run("click UI/Question/Yes", TextWriter.Null);
+        Registry.ClearCache();
+
+        Assert.Equal("Captain", Profile.instance.userName);
+        Assert.Equal("MenuOptions", UI.instance.currentFrameInfo.name);
+    }
+
+    [Fact]
+    public void MapPressesSailTheShipOrStopIt()
+    {
+        Start();
+        Program.Run("send Scenes LoadScene Map", TextWriter.Null);
+        Engine.Frames(40);
+        Program.Run("load Items/FullMap", TextWriter.Null);
+        Program.Run("load Items/MapMain", TextWriter.Null);
+        var ship = Map.instance.playerShip;
+
+        Program.Run("click UI/MapMain/Sea 8 0", TextWriter.Null);
+        Assert.False(ship.isMoving);
+        Program.Run("click UI/MapMain/Sea 2 1", TextWriter.Null);
+        Engine.Frames(30);
+        Assert.Equal(new[] { 2, 1 }, new[] { ship.mapCol, ship.mapRow });
+        Program.Run("click UI/MapMain/Sea 7 1", TextWriter.Null);
+        Engine.Frames(8);
+        Program.Run("click UI/MapMain/Sea", TextWriter.Null);
+        Engine.Frames(30);
+
+        Assert.False(ship.isMoving);
+        Assert.Equal(3, ship.mapCol);
+        Program.Run("click UI/MapMain/Exit", TextWriter.Null);
+        Assert.Equal("Question", UI.instance.currentFrameInfo.name);
+    }
+
+    [Fact]
+    public void MapPauseHoldsThePauseWhileItsSceneIsAway()
+    {
+        Start();
+        Program.Run("send Scenes LoadScene Map", TextWriter.Null);
+        Engine.Frames(40);
+        Program.Run("load Items/MapPause", TextWriter.Null);
+        Assert.Equal(0f, Time.timeScale);
+
+        Program.Run("send Scenes LoadScene Main", TextWriter.Null);
+        Engine.Frames(40);
+        Assert.Equal(1f, Time.timeScale);
+        Program.Run("send Scenes LoadScene Map", TextWriter.Null);
+        Engine.Frames(40);
+        Assert.Equal("MapPause", UI.instance.currentFrameInfo.name);
+        Assert.Equal(0f, Time.timeScale);
+
+        Program.Run("click UI/MapPause/Exit", TextWriter.Null);
+        Engine.Frames(40);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(ScenesGame.instance.NowMain());
+    }
 }

@@ -2,7 +2,8 @@
  * Shows the UI's frames one at a time, under this object, each named after its frame item. Show
  * clones the frame's prefab, sends it OnParams with the arguments and OnShow, and hides the frame
  * it replaces (OnHide, then destroyed). Every shown frame goes on a history that ShowPrev walks
- * back.
+ * back. A scene's data keeps its current frame, which gets OnSaveData and OnLoadData with its own
+ * node; leaving a scene closes its frames.
  */
 using System;
 using System.Collections.Generic;
@@ -46,6 +47,47 @@ public class UI : MonoBehaviour
 	private void Awake()
 	{
 		this.CheckGlobalInstance(ref _instance);
+	}
+
+	private void OnEnable()
+	{
+		Messenger.AddListener<Node>(Scenes.EventType.SceneSaveData, OnSceneSaveData);
+		Messenger.AddListener<Node>(Scenes.EventType.SceneLoadData, OnSceneLoadData);
+		Messenger.AddListener(Scenes.EventType.SceneHide, OnSceneHide);
+	}
+
+	private void OnDisable()
+	{
+		Messenger.RemoveListener<Node>(Scenes.EventType.SceneSaveData, OnSceneSaveData);
+		Messenger.RemoveListener<Node>(Scenes.EventType.SceneLoadData, OnSceneLoadData);
+		Messenger.RemoveListener(Scenes.EventType.SceneHide, OnSceneHide);
+	}
+
+	private void OnSceneSaveData(Node node)
+	{
+		var ui = node["ui"];
+		ui.RemoveAll();
+		if (_currentFrame != null)
+		{
+			ui["frame"].asset = currentFrameInfo;
+			_currentFrame.BroadcastMessage("OnSaveData", ui["data"], SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	private void OnSceneLoadData(Node node)
+	{
+		var frameInfo = node["ui"]["frame"].GetAsset<UIFrameInfo>();
+		if (frameInfo != null)
+		{
+			Show(frameInfo, ShowOptions.Force);
+			_currentFrame.BroadcastMessage("OnLoadData", node["ui"]["data"], SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	private void OnSceneHide()
+	{
+		DestroyCurrentFrame(true);
+		_history.Clear();
 	}
 
 	public void Show(UIFrameInfo frameInfo, bool force, params object[] args)

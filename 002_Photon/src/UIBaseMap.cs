@@ -22,7 +22,12 @@ public class UIBaseMap : MonoBehaviour
 
 	protected virtual MapInfo mapInfo
 	{
-		get { return null; }
+		get { return map.mapInfo; }
+	}
+
+	protected Map map
+	{
+		get { return Map.instance; }
 	}
 
 	protected Transform playerTransform

@@ -57,4 +57,6 @@ public class UIPanel : MonoBehaviour
 
 public class UICamera : MonoBehaviour
 {
+    /// <summary>Where the last touch was; the host sets it with a click's position.</summary>
+    public static Vector2 lastTouchPosition;
 }

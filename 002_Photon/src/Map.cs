@@ -1,0 +1,65 @@
+/*
+ * The world map scene: its MapInfo grid and the player's ship. A press on the map (NGUI's last
+ * touch, in cells) picks the cell the ship sails to.
+ */
+using UnityEngine;
+
+public class Map : MonoBehaviour
+{
+	private static Map _instance;
+
+	public static Map instance
+	{
+		get { return _instance; }
+	}
+
+	[SerializeField] private MapInfo _mapInfo;
+	[SerializeField] private MapPlayerShip _playerShip;
+
+	public MapInfo mapInfo
+	{
+		get { return _mapInfo; }
+	}
+
+	public MapPlayerShip playerShip
+	{
+		get { return _playerShip; }
+	}
+
+	private int pressedCol
+	{
+		get { return Mathf.FloorToInt(UICamera.lastTouchPosition.x); }
+	}
+
+	private int pressedRow
+	{
+		get { return Mathf.FloorToInt(UICamera.lastTouchPosition.y); }
+	}
+
+	private void Awake()
+	{
+		_instance = this;
+	}
+
+	private void OnDestroy()
+	{
+		if (_instance == this)
+		{
+			_instance = null;
+		}
+	}
+
+	/// <summary>
+	/// The ship may sail when the pressed cell is on the map and not its own; force allows any.
+	/// </summary>
+	public bool CanPlayerMove(bool force)
+	{
+		bool onMap = pressedCol >= 0 && pressedCol < _mapInfo.cols && pressedRow >= 0 && pressedRow < _mapInfo.rows;
+		return force || (onMap && (pressedCol != _playerShip.mapCol || pressedRow != _playerShip.mapRow));
+	}
+
+	public void UpdatePressedCell()
+	{
+		_playerShip.MoveTo(pressedCol, pressedRow);
+	}
+}
