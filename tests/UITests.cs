@@ -322,4 +322,36 @@ public class UITests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.True(ScenesGame.instance.NowMain());
     }
+
+    class RemoveLog : MonoBehaviour
+    {
+        public int clicks;
+        void ClickRemoveGood() { clicks++; }
+    }
+
+    [Fact]
+    public void GoodsShowTheirCountPriceAndAbilityUses()
+    {
+        Start();
+        var gunpowder = Item<GoodInfo>("Gunpowder");
+        var goods = Show("Good", new MapGoodItem { good = gunpowder, count = 12 });
+        var log = goods.gameObject.AddComponent<RemoveLog>();
+        Assert.Equal("Gunpowder", Text(goods.GetChild(0), "Title"));
+        Assert.Equal("12", Text(goods.GetChild(0), "Count"));
+        goods.GetChild(0).Find("Remove").SendMessage("OnClick");
+        Assert.Equal(1, log.clicks);
+
+        var market = Show("MarketGood", new PortMarketItem { good = gunpowder, price = 30, count = 40, isMarket = true },
+            new PortMarketItem { good = gunpowder, price = 25, count = 12 }, new PortMarketItem { good = Item<GoodInfo>("Rum"), price = 5, count = 3 });
+        Func<int, string, bool> active = (i, p) => market.GetChild(i).Find(p).gameObject.activeSelf;
+        Assert.True(active(0, "Market") && !active(0, "Player") && !active(0, "Skill"));
+        Assert.Equal("30", Text(market.GetChild(0), "Price"));
+
+        RegistryGame.GetAssetsData()["OilBarrels"]["unlock"].boolean = true;
+        market.GetComponent<UIListBase>().UpdateList(new[] { new PortMarketItem { good = gunpowder, price = 30, count = 40, isMarket = true }, new PortMarketItem { good = gunpowder, price = 25, count = 12 } });
+        Engine.Frame();
+        Assert.Equal("x5", Text(market.GetChild(0), "SkillLabel"));
+        Assert.Equal("2", Text(market.GetChild(1), "SkillLabel"));
+        Assert.True(active(1, "Player") && active(1, "Skill"));
+    }
 }
