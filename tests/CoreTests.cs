@@ -52,13 +52,13 @@ public class RegistryTests : GameTest
     public void CodedRootIsReadBackAfterRestart()
     {
         var profile = RegistryGame.LoadProfileData();
-        profile["scenes"]["Main"]["app"]["pause"].boolean = true;
+        profile["scenes"]["Main"]["data"]["app"]["pause"].boolean = true;
         RegistryGame.SaveProfileData();
         Assert.DoesNotContain("scenes", PlayerPrefs.GetString("cryptSave"));
 
         Restart();
 
-        Assert.True(RegistryGame.LoadProfileData()["scenes"]["Main"]["app"]["pause"].boolean);
+        Assert.True(RegistryGame.LoadProfileData()["scenes"]["Main"]["data"]["app"]["pause"].boolean);
     }
 
     [Fact]

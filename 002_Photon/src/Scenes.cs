@@ -106,7 +106,7 @@ public class Scenes : MonoBehaviour
 
 	private Node GetSceneData(string scene)
 	{
-		return RegistryGame.LoadProfileData()["scenes"][scene];
+		return RegistryGame.LoadProfileData()["scenes"][scene]["data"];
 	}
 
 	private void OnApplicationQuit()

@@ -2,8 +2,8 @@
  * Shows the UI's frames one at a time, under this object, each named after its frame item. Show
  * clones the frame's prefab, sends it OnParams with the arguments and OnShow, and hides the frame
  * it replaces (OnHide, then destroyed). Every shown frame goes on a history that ShowPrev walks
- * back. A scene's data keeps its current frame, which gets OnSaveData and OnLoadData with its own
- * node; leaving a scene closes its frames.
+ * back. A scene keeps its current frame in the "ui" node beside its data, and the frame gets
+ * OnSaveData and OnLoadData with its own node there; leaving a scene closes its frames.
  */
 using System;
 using System.Collections.Generic;
@@ -65,7 +65,7 @@ public class UI : MonoBehaviour
 
 	private void OnSceneSaveData(Node node)
 	{
-		var ui = node["ui"];
+		var ui = node.parent["ui"];
 		ui.RemoveAll();
 		if (_currentFrame != null)
 		{
@@ -76,11 +76,12 @@ public class UI : MonoBehaviour
 
 	private void OnSceneLoadData(Node node)
 	{
-		var frameInfo = node["ui"]["frame"].GetAsset<UIFrameInfo>();
+		var ui = node.parent["ui"];
+		var frameInfo = ui["frame"].GetAsset<UIFrameInfo>();
 		if (frameInfo != null)
 		{
 			Show(frameInfo, ShowOptions.Force);
-			_currentFrame.BroadcastMessage("OnLoadData", node["ui"]["data"], SendMessageOptions.DontRequireReceiver);
+			_currentFrame.BroadcastMessage("OnLoadData", ui["data"], SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
