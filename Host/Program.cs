@@ -43,9 +43,7 @@ public static class Program
         Messenger.log = true;
 
         Create<App>("App");
-        var profile = Create<Profile>("Profile");
-        profile.gameObject.AddComponent<AbilityContainer>();
-        profile.gameObject.AddComponent<Skills>();
+        Resources.Load<GameObject>("Profile").Clone();
         Create<SpecialOffers>("SpecialOffers");
         Create<ScenesGame>("Scenes");
         Resources.Load<GameObject>("UI").Clone();

@@ -1,6 +1,7 @@
 /*
- * The player's profile, reached through the global instance. Its values live in the profile save
- * root of RegistryGame, under "profile", and each change is saved. loading is true while its data
+ * The player's profile, reached through the global instance. Its name lives in the profile save
+ * root of RegistryGame, under "profile", and is saved on each change; its resources are
+ * GameResourceInfo items, kept in their own profile data until Save. loading is true while its data
  * is being read, so scene data isn't written from a half-loaded profile.
  */
 using UnityEngine;
@@ -15,6 +16,10 @@ public class Profile : MonoBehaviour
 	}
 
 	[SerializeField] private string _defaultUserName = "Captain";
+	[SerializeField] private GameResourceInfo _money;
+	[SerializeField] private GameResourceInfo _specRes;
+	[SerializeField] private GameResourceInfo _battleRes;
+	[SerializeField] private GameResourceInfo _travelRes;
 
 	public bool loading { get; private set; }
 
@@ -31,6 +36,59 @@ public class Profile : MonoBehaviour
 			data["userName"].text = value;
 			RegistryGame.SaveProfileData();
 		}
+	}
+
+	public GameResourceInfo moneyGameResource
+	{
+		get { return _money; }
+	}
+
+	public int money
+	{
+		get { return _money.count; }
+		set { _money.count = value; }
+	}
+
+	public int specRes
+	{
+		get { return _specRes.count; }
+		set { _specRes.count = value; }
+	}
+
+	public int battleRes
+	{
+		get { return _battleRes.count; }
+		set { _battleRes.count = value; }
+	}
+
+	public int travelRes
+	{
+		get { return _travelRes.count; }
+		set { _travelRes.count = value; }
+	}
+
+	public int maxBattleRes
+	{
+		get { return _battleRes.max; }
+	}
+
+	public int maxTravelRes
+	{
+		get { return _travelRes.max; }
+	}
+
+	/// <summary>
+	/// Resupplies the fleet: battle and travel supplies back to their maximum.
+	/// </summary>
+	public void UpdateGameResources()
+	{
+		battleRes = maxBattleRes;
+		travelRes = maxTravelRes;
+	}
+
+	public void Save()
+	{
+		RegistryGame.SaveProfileData();
 	}
 
 	/// <summary>

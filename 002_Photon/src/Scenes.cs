@@ -91,6 +91,15 @@ public class Scenes : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Takes the scene left before the current one off the stack; the first scene when there is
+	/// none.
+	/// </summary>
+	protected string PopScene()
+	{
+		return _stack.Count > 0 ? _stack.Pop() : _firstScene;
+	}
+
+	/// <summary>
 	/// Forgets the scenes left before the current one.
 	/// </summary>
 	public void ClearStack()

@@ -20,4 +20,12 @@ public class ScenesGame : Scenes
 		ClearStack();
 		LoadScene(Main);
 	}
+
+	/// <summary>
+	/// Goes back to the scene left before this one, with the arguments given.
+	/// </summary>
+	public void LoadPrevGameScene(object arg)
+	{
+		LoadSceneWithArgs(PopScene(), arg);
+	}
 }

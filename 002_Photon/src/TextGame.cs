@@ -12,4 +12,22 @@ public static class TextGame
 	{
 		return "pr_map_exit".Localize();
 	}
+
+	public static string NeedBattleRes()
+	{
+		return "pr_need_battle_res".Localize();
+	}
+
+	/// <summary>
+	/// The same message, for a battle that needs count more supplies.
+	/// </summary>
+	public static string NeedBattleRes(int count)
+	{
+		return "pr_need_battle_res".Localize() + (count > 0 ? " (" + count + ")" : "");
+	}
+
+	public static string NeedTravelRes()
+	{
+		return "pr_need_travel_res".Localize();
+	}
 }

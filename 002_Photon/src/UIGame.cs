@@ -1,6 +1,6 @@
 /*
  * The game's own UI calls on top of UI: a question with yes and no commands, shown in the
- * question frame (UIQuestion).
+ * question frame (UIQuestion), and a message, shown in the message frame (UIMessage).
  */
 using game.registry.msgPack;
 using UnityEngine;
@@ -15,6 +15,7 @@ public class UIGame : MonoBehaviour
 	}
 
 	[SerializeField] private UIFrameInfo _questionFrame;
+	[SerializeField] private UIFrameInfo _messageFrame;
 
 	private void Awake()
 	{
@@ -24,5 +25,10 @@ public class UIGame : MonoBehaviour
 	public void ShowQuestion(string text, StaticCodingCommand yes, StaticCodingCommand no)
 	{
 		UI.instance.Show(_questionFrame, ShowOptions.Force, text, yes, no);
+	}
+
+	public void ShowMessage(string text, ShowOptions options)
+	{
+		UI.instance.Show(_messageFrame, options | ShowOptions.Force, text);
 	}
 }
