@@ -45,6 +45,7 @@ public static class Program
         Create<App>("App");
         Resources.Load<GameObject>("Profile").Clone();
         Create<SpecialOffers>("SpecialOffers");
+        Create<Storeline>("Storeline");
         Create<ScenesGame>("Scenes");
         Resources.Load<GameObject>("UI").Clone();
     }

@@ -286,10 +286,10 @@ public class UITests : GameTest
 
         Program.Run("click UI/MapMain/Sea 8 0", TextWriter.Null);
         Assert.False(ship.isMoving);
-        Program.Run("click UI/MapMain/Sea 2 1", TextWriter.Null);
-        Engine.Frames(30);
-        Assert.Equal(new[] { 2, 1 }, new[] { ship.mapCol, ship.mapRow });
-        Program.Run("click UI/MapMain/Sea 7 1", TextWriter.Null);
+        Program.Run("click UI/MapMain/Sea 2 2", TextWriter.Null);
+        Engine.Frames(40);
+        Assert.Equal(new[] { 2, 2 }, new[] { ship.mapCol, ship.mapRow });
+        Program.Run("click UI/MapMain/Sea 7 2", TextWriter.Null);
         Engine.Frames(8);
         Program.Run("click UI/MapMain/Sea", TextWriter.Null);
         Engine.Frames(30);

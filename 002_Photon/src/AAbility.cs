@@ -13,4 +13,9 @@ public class AAbility : Asset
 	{
 		get { return GetInNode("unlock", n => n.boolean, unlockedAtStart); }
 	}
+
+	public void Unlock()
+	{
+		node["unlock"].boolean = true;
+	}
 }

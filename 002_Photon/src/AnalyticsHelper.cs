@@ -6,6 +6,7 @@ public static class AnalyticsHelper
 	public enum EventType
 	{
 		Event,
+		GameAnalyticsEvent,
 	}
 
 	public static void FireGoogleAnalyticEvent(GAEvent e)
@@ -16,5 +17,25 @@ public static class AnalyticsHelper
 	public static void ClickEvent(string action, string label)
 	{
 		FireGoogleAnalyticEvent(new GAEvent { category = "Click", action = action, label = label });
+	}
+
+	public static void FireGameAnalyticsEvent(GAEvent e)
+	{
+		Messenger.Invoke(EventType.GameAnalyticsEvent, e);
+	}
+
+	public static void FireEventToAll(GAEvent e)
+	{
+		FireGoogleAnalyticEvent(e);
+		FireGameAnalyticsEvent(e);
+	}
+
+	/// <summary>
+	/// Reports the player's money and special resource after something took them.
+	/// </summary>
+	public static void CheckResourceReplenished(string where)
+	{
+		var profile = Profile.instance;
+		FireGameAnalyticsEvent(new GAEvent { category = "Resources", action = where, label = "money " + profile.money + ", specRes " + profile.specRes });
 	}
 }

@@ -86,6 +86,11 @@ public static class ClrUnityUtils
 		}
 	}
 
+	public static bool IsNullOrEmpty<T>(this ICollection<T> source)
+	{
+		return source == null || source.Count == 0;
+	}
+
 	public static T[] ToArraySorted<T>(this IEnumerable<T> source, Func<T, int> key)
 	{
 		var list = new List<T>(source);

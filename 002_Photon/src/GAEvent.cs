@@ -29,3 +29,16 @@ public class GAClick : GAEvent
 		category = "Click";
 	}
 }
+
+public class GAVideoQuest : GAEvent
+{
+	public enum ActionType
+	{
+		VideoClick,
+	}
+
+	public GAVideoQuest()
+	{
+		category = "Video";
+	}
+}

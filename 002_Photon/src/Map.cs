@@ -1,6 +1,7 @@
 /*
  * The world map scene: its MapInfo grid and the player's ship. A press on the map (NGUI's last
- * touch, in cells) picks the cell the ship sails to.
+ * touch, in cells) picks the cell the ship sails to; when the ship stops at a map object's cell,
+ * the map object's frame opens with its quests.
  */
 using UnityEngine;
 
@@ -15,6 +16,7 @@ public class Map : MonoBehaviour
 
 	[SerializeField] private MapInfo _mapInfo;
 	[SerializeField] private MapPlayerShip _playerShip;
+	[SerializeField] private UIFrameInfo _mapObjectFrame;
 
 	public MapInfo mapInfo
 	{
@@ -39,6 +41,30 @@ public class Map : MonoBehaviour
 	private void Awake()
 	{
 		_instance = this;
+	}
+
+	private void OnEnable()
+	{
+		Messenger.AddListener(MapPlayerShip.EventType.ChangePoint, OnChangePoint);
+	}
+
+	private void OnDisable()
+	{
+		Messenger.RemoveListener(MapPlayerShip.EventType.ChangePoint, OnChangePoint);
+	}
+
+	private void OnChangePoint()
+	{
+		if (_playerShip.isMoving)
+		{
+			return;
+		}
+
+		var mapObject = Assets.GetItems<MapObjectInfo>().FirstOrDefault(o => o.cell.col == _playerShip.mapCol && o.cell.row == _playerShip.mapRow);
+		if (mapObject != null)
+		{
+			UI.instance.Show(_mapObjectFrame, true, mapObject, true);
+		}
 	}
 
 	private void OnDestroy()

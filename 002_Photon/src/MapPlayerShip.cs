@@ -62,9 +62,12 @@ public class MapPlayerShip : MonoBehaviour
 			{
 				_mapRow += System.Math.Sign(row - _mapRow);
 			}
+			if (_mapCol == col && _mapRow == row)
+			{
+				_moving = null;
+			}
 			Messenger.Invoke(EventType.ChangePoint);
 		}
-		_moving = null;
 	}
 
 	private void OnEnable()

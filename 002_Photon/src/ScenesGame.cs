@@ -28,4 +28,9 @@ public class ScenesGame : Scenes
 	{
 		LoadSceneWithArgs(PopScene(), arg);
 	}
+
+	public void LoadBattle(BattleInfo quest)
+	{
+		LoadSceneWithArgs("Battle", quest);
+	}
 }

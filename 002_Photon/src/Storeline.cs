@@ -16,9 +16,26 @@ public class Storeline : MonoBehaviour
 
 	MethodDictionary _playMethods;
 
+	static Storeline _instance;
+
+	public static Storeline instance
+	{
+		get { return _instance; }
+	}
+
+	/// <summary>
+	/// The quest tracked on the map, kept in the profile data.
+	/// </summary>
+	public QuestInfo activeQuest
+	{
+		get { return RegistryGame.LoadProfileData()["storyline"]["activeQuest"].GetAsset<QuestInfo>(); }
+		set { RegistryGame.LoadProfileData()["storyline"]["activeQuest"].asset = value; }
+	}
+
 	#region MonoBehaviour
 	void Awake()
 	{
+		this.CheckGlobalInstance(ref _instance);
 		// Collects this class's "PlayQuest" overloads so StartPlayQuest can pick one by the
 		// quest's runtime type.
 		_playMethods = new MethodDictionary (this, "PlayQuest");
@@ -69,6 +86,9 @@ public class Storeline : MonoBehaviour
 
 	void OnQuestWin(QuestInfo questInfo)
 	{
+		// A won quest is completed, and the quests it opens are activated.
+		questInfo.state = QuestState.Completed;
+		Decode (RegistryGame.LoadProfileData ());
 		StartCoroutine (CoCompleteQuest (questInfo));
 	}
 

@@ -30,4 +30,9 @@ public static class TextGame
 	{
 		return "pr_need_travel_res".Localize();
 	}
+
+	public static string LoseQuest(QuestInfo quest)
+	{
+		return "pr_lose_quest".Localize(quest.GetTitle());
+	}
 }

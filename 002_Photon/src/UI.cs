@@ -80,14 +80,14 @@ public class UI : MonoBehaviour
 		var frameInfo = ui["frame"].GetAsset<UIFrameInfo>();
 		if (frameInfo != null)
 		{
-			Show(frameInfo, ShowOptions.Force);
-			_currentFrame.BroadcastMessage("OnLoadData", ui["data"], SendMessageOptions.DontRequireReceiver);
+			_history.Add(new Shown { info = frameInfo, args = new object[0] });
+			Open(frameInfo, new object[0], ui["data"]);
 		}
 	}
 
 	private void OnSceneHide()
 	{
-		DestroyCurrentFrame(true);
+		CloseCurrentFrame(true);
 		_history.Clear();
 	}
 
@@ -109,7 +109,7 @@ public class UI : MonoBehaviour
 		}
 
 		_history.Add(new Shown { info = frameInfo, args = args });
-		Open(frameInfo, args);
+		Open(frameInfo, args, null);
 	}
 
 	public void ShowPrev(bool force)
@@ -129,15 +129,28 @@ public class UI : MonoBehaviour
 
 		if (_history.Count == 0)
 		{
-			DestroyCurrentFrame(true);
+			CloseCurrentFrame(true);
 			return;
 		}
 
 		var prev = _history[_history.Count - 1];
-		Open(prev.info, prev.args);
+		Open(prev.info, prev.args, null);
 	}
 
+	/// <summary>
+	/// Closes the current frame for good: going back doesn't reopen it.
+	/// </summary>
 	public void DestroyCurrentFrame(bool hide)
+	{
+		if (_currentFrame == null)
+		{
+			return;
+		}
+		_history.RemoveAt(_history.Count - 1);
+		CloseCurrentFrame(hide);
+	}
+
+	private void CloseCurrentFrame(bool hide)
 	{
 		if (_currentFrame == null)
 		{
@@ -153,9 +166,12 @@ public class UI : MonoBehaviour
 		_currentFrame = null;
 	}
 
-	private void Open(UIFrameInfo frameInfo, object[] args)
+	/// <summary>
+	/// Opens the frame: OnParams with the arguments, OnLoadData with its saved node, then OnShow.
+	/// </summary>
+	private void Open(UIFrameInfo frameInfo, object[] args, Node data)
 	{
-		DestroyCurrentFrame(true);
+		CloseCurrentFrame(true);
 
 		_currentFrame = frameInfo.LoadPrefab().Clone();
 		_currentFrame.name = frameInfo.name;
@@ -163,6 +179,10 @@ public class UI : MonoBehaviour
 		if (args.Length > 0)
 		{
 			_currentFrame.BroadcastMessage("OnParams", args, SendMessageOptions.DontRequireReceiver);
+		}
+		if (data != null)
+		{
+			_currentFrame.BroadcastMessage("OnLoadData", data, SendMessageOptions.DontRequireReceiver);
 		}
 		_currentFrame.BroadcastMessage("OnShow", SendMessageOptions.DontRequireReceiver);
 	}

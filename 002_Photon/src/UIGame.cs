@@ -1,7 +1,10 @@
 /*
- * The game's own UI calls on top of UI: a question with yes and no commands, shown in the
- * question frame (UIQuestion), and a message, shown in the message frame (UIMessage).
+ * The game's own UI calls on top of UI: a question with yes and no commands (UIQuestion), a
+ * message (UIMessage, the page manager's message box), a quest's start screen (UIStartQuest), the
+ * rewards of a quest (given to the profile while their frame shows) and the screens to get more
+ * money or special resource.
  */
+using System.Collections;
 using game.registry.msgPack;
 using UnityEngine;
 
@@ -15,7 +18,10 @@ public class UIGame : MonoBehaviour
 	}
 
 	[SerializeField] private UIFrameInfo _questionFrame;
-	[SerializeField] private UIFrameInfo _messageFrame;
+	[SerializeField] private UIFrameInfo _startQuestFrame;
+	[SerializeField] private UIFrameInfo _rewardsFrame;
+	[SerializeField] private UIFrameInfo _getMoreMoneyFrame;
+	[SerializeField] private UIFrameInfo _getMoreSpecResFrame;
 
 	private void Awake()
 	{
@@ -29,6 +35,62 @@ public class UIGame : MonoBehaviour
 
 	public void ShowMessage(string text, ShowOptions options)
 	{
-		UI.instance.Show(_messageFrame, options | ShowOptions.Force, text);
+		UI.instance.Show(UIPageManager.instance.messageBoxView, options | ShowOptions.Force, text);
+	}
+
+	public bool IsShow(UIFrameInfo frameInfo)
+	{
+		return UI.instance.currentFrameInfo == frameInfo;
+	}
+
+	public void ShowStartQuest(QuestInfo quest, ShowOptions options)
+	{
+		UI.instance.Show(_startQuestFrame, options, quest);
+	}
+
+	public void ShowLoseQuest(QuestInfo quest, ShowOptions options)
+	{
+		ShowMessage(TextGame.LoseQuest(quest), options);
+	}
+
+	public void ShowGetMoreMoney(ShowOptions options)
+	{
+		UI.instance.Show(_getMoreMoneyFrame, options);
+	}
+
+	public void ShowGetMoreSpecRes(ShowOptions options)
+	{
+		UI.instance.Show(_getMoreSpecResFrame, options);
+	}
+
+	/// <summary>
+	/// Gives the rewards (resources are added, abilities unlocked) and shows them; the routine
+	/// returned ends when their frame is closed.
+	/// </summary>
+	public IEnumerator ShowRewards(QuestInfo.PrizeInfo[] rewards, MonoBehaviour owner, object context, ShowOptions options)
+	{
+		foreach (var reward in rewards)
+		{
+			var resource = reward.asset as GameResourceInfo;
+			if (resource != null)
+			{
+				resource.count += reward.count;
+			}
+			var ability = reward.asset as AAbility;
+			if (ability != null)
+			{
+				ability.Unlock();
+			}
+		}
+		UI.instance.Show(_rewardsFrame, options, (object)rewards);
+		return CoWaitClosed(_rewardsFrame);
+	}
+
+	private IEnumerator CoWaitClosed(UIFrameInfo frameInfo)
+	{
+		while (IsShow(frameInfo))
+		{
+			yield return null;
+		}
 	}
 }

@@ -32,7 +32,7 @@ public class UIJournalItem : UIListItem
 	{
 		QuestInfo questInfo = (QuestInfo)base.item;
 		_questName.text = AssetUtils.GetTitle(questInfo);
-		bool flag = Storyline.instance.activeQuest == questInfo;
+		bool flag = Storeline.instance.activeQuest == questInfo;
 		GameObjectUtils.ChangeActive(_mapActive, flag);
 		GameObjectUtils.ChangeActive(_mapInactive, !flag);
 		_specResIcon.SetActive(questInfo.specRes > 0);
@@ -44,7 +44,7 @@ public class UIJournalItem : UIListItem
 	private void OnActivateMinimap()
 	{
 		QuestInfo activeQuest = (QuestInfo)base.item;
-		Storyline.instance.activeQuest = activeQuest;
+		Storeline.instance.activeQuest = activeQuest;
 		// Redraws all entries so that the previously active quest's map marker switches off too.
 		list.UpdateViews();
 		AnalyticsHelper.FireEventToAll(new GAClick

@@ -94,6 +94,17 @@ public class UIListBase : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Shows every item again.
+	/// </summary>
+	public void UpdateViews()
+	{
+		foreach (var listItem in _items)
+		{
+			listItem.Redraw();
+		}
+	}
+
 	public Component GetListItem(object item)
 	{
 		return _items.Find(i => Equals(i.item, item));

@@ -30,6 +30,11 @@ public class UIListItem : MonoBehaviour
 		get { return _item; }
 	}
 
+	public UIListBase list
+	{
+		get { return _list; }
+	}
+
 	public bool selected
 	{
 		get { return _selected; }
@@ -54,6 +59,11 @@ public class UIListItem : MonoBehaviour
 	{
 		_list = list;
 		_item = item;
+		UpdateItem();
+	}
+
+	internal void Redraw()
+	{
 		UpdateItem();
 	}
 

@@ -1,0 +1,28 @@
+/*
+ * The kinds of quest Storeline plays: a battle, sailing somewhere, paying, a mini-game scene and
+ * watching a video advert.
+ */
+public class BattleInfo : QuestInfo
+{
+}
+
+public class QuestNavigationInfo : QuestInfo
+{
+}
+
+public class QuestPayInfo : QuestInfo
+{
+	public int payMoney;
+	public int paySpecialResource;
+}
+
+public class QuestMiniGameInfo : QuestInfo
+{
+	public int moneyPrice;
+	public int specResPrice;
+	public string scene;
+}
+
+public class QuestVideoAdvertInfo : QuestInfo
+{
+}

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class QuestTests : GameTest
+{
+    static T Item<T>(string name) where T : Asset { return Assets.GetItem<T>(name); }
+
+    static void StartOnMap()
+    {
+        Program.Start();
+        Engine.Frames(40);
+        Program.Run("send Scenes LoadScene Map", TextWriter.Null);
+        Engine.Frames(40);
+        Program.Run("load Items/MapMain", TextWriter.Null);
+    }
+
+    static string Current() { return UI.instance.currentFrameInfo.name; }
+
+    static void Sail(int col, int row)
+    {
+        Program.Run(string.Format("click UI/MapMain/Sea {0} {1}", col, row), TextWriter.Null);
+        Engine.Frames(60);
+    }
+
+    [Fact]
+    public void ArrivingAtAnIslandOffersItsOnlyQuestAndPlayingItPays()
+    {
+        StartOnMap();
+        int money = Profile.instance.money;
+        Sail(2, 1);
+        Assert.Equal("StartQuest", Current());
+
+        Program.Run("click UI/StartQuest/Play", TextWriter.Null);
+
+        Assert.True(Item<QuestInfo>("FirstVoyage").isComplted);
+        Assert.Equal(QuestState.Active, Item<QuestInfo>("SeaBattle").state);
+        Assert.Equal(money + 200, Profile.instance.money);
+        Assert.True(Item<AAbility>("OilBarrels").isUnlock);
+        Assert.Equal(3 * 8 + 5, Item<MapInfo>("WorldMap").activeCell);
+        Program.Run("click UI/Rewards/Ok", TextWriter.Null);
+        Assert.Equal("MapMain", Current());
+    }
+
+    [Fact]
+    public void EachQuestKindStartsOnlyWhenItsPriceIsThere()
+    {
+        StartOnMap();
+        var storeline = Storeline.instance;
+        Profile.instance.money = 250;
+        storeline.StartPlayQuest(Item<QuestInfo>("Tribute"));
+        Assert.Equal("GetMoreMoney", Current());
+        Profile.instance.money = 400;
+        Profile.instance.specRes = 0;
+        storeline.StartPlayQuest(Item<QuestInfo>("Tribute"));
+        Assert.Equal("GetMoreSpecRes", Current());
+        Profile.instance.specRes = 2;
+        storeline.StartPlayQuest(Item<QuestInfo>("Tribute"));
+        Assert.Equal(new[] { 100, 1 }, new[] { Profile.instance.money, Profile.instance.specRes });
+        Assert.True(Item<QuestInfo>("Tribute").isComplted);
+
+        storeline.StartPlayQuest(Item<QuestInfo>("MessageInABottle"));
+        Assert.False(Item<QuestInfo>("MessageInABottle").isComplted);
+        Assert.True(Item<QuestInfo>("MessageInABottle").isViewed);
+
+        Profile.instance.battleRes = 0;
+        storeline.StartPlayQuest(Item<QuestInfo>("SeaBattle"));
+        Assert.Equal("Message", Current());
+        Profile.instance.battleRes = 3;
+        storeline.StartPlayQuest(Item<QuestInfo>("SeaBattle"));
+        Engine.Frames(40);
+        Assert.Equal("Battle", Scenes.instance.current);
+
+        var args = new List<object>();
+        Action<object[]> onParams = a => args.AddRange(a);
+        Messenger.AddListener(Scenes.EventType.SceneParams, onParams);
+        storeline.StartPlayQuest(Item<QuestInfo>("DiceNight"));
+        Engine.Frames(40);
+        Messenger.RemoveListener(Scenes.EventType.SceneParams, onParams);
+        Assert.Equal("Tavern", Scenes.instance.current);
+        Assert.Same(Item<QuestInfo>("DiceNight"), Assert.Single(args));
+    }
+
+    [Fact]
+    public void MapObjectListsItsQuestsOrGoesBack()
+    {
+        StartOnMap();
+        UI.instance.Show(Item<UIFrameInfo>("MapObject"), true, Item<MapObjectInfo>("PortRoyalTown"), true);
+        var list = Engine.FindPath("UI/MapObject/List").transform;
+        Assert.Equal(3, list.childCount);
+        Assert.Equal("The governor's tribute", list.Find("Tribute/Title").GetComponent<UILabel>().text);
+        Assert.Equal("Governor@actor", Item<QuestInfo>("FirstVoyage").author.GetActorIcon().name);
+
+        Program.Run("click UI/MapObject/List/DiceNight", TextWriter.Null);
+        Assert.Equal("StartQuest", Current());
+        Assert.Equal("A night of dice", Engine.FindPath("UI/StartQuest/Title").GetComponent<UILabel>().text);
+
+        Item<QuestInfo>("FirstVoyage").state = QuestState.Completed;
+        UI.instance.Show(Item<UIFrameInfo>("MapObject"), true, Item<MapObjectInfo>("Tortuga"), true);
+        Assert.Equal("StartQuest", Current());
+    }
+
+    [Fact]
+    public void MapObjectFrameComesBackWithItsSceneAsAList()
+    {
+        StartOnMap();
+        UI.instance.Show(Item<UIFrameInfo>("MapObject"), true, Item<MapObjectInfo>("Tortuga"), false);
+        Assert.Equal("MapObject", Current());
+        Program.Run("send Scenes LoadScene Main", TextWriter.Null);
+        Engine.Frames(40);
+        Program.Run("send Scenes LoadScene Map", TextWriter.Null);
+        Engine.Frames(40);
+
+        Assert.Equal("MapObject", Current());
+        Assert.Equal(1, Engine.FindPath("UI/MapObject/List").transform.childCount);
+    }
+
+    [Fact]
+    public void JournalMarksTheTrackedQuestAndItsRewards()
+    {
+        StartOnMap();
+        var list = new GameObject("Journal").AddComponent<UIListGrid>();
+        typeof(UIListBase).GetField("_itemPrefab", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(list, Resources.Load<UIListItem>("Frames/Items/Journal"));
+        list.UpdateList(new[] { Item<QuestInfo>("FirstVoyage"), Item<QuestInfo>("SeaBattle") });
+        Func<string, bool> active = p => list.transform.Find(p).gameObject.activeSelf;
+        Assert.True(active("SeaBattle/MapInactive") && !active("SeaBattle/MapActive"));
+        Assert.True(active("SeaBattle/SpecRes") && active("SeaBattle/BattleRes") && !active("SeaBattle/Money"));
+
+        list.transform.Find("SeaBattle/Track").SendMessage("OnClick");
+
+        Assert.Same(Item<QuestInfo>("SeaBattle"), Storeline.instance.activeQuest);
+        Assert.True(active("SeaBattle/MapActive") && active("FirstVoyage/MapInactive"));
+    }
+}
