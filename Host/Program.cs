@@ -46,6 +46,7 @@ public static class Program
         Resources.Load<GameObject>("Profile").Clone();
         Create<SpecialOffers>("SpecialOffers");
         Create<Storeline>("Storeline");
+        Create<GameNetworkHelper>("GameNetworkHelper");
         Create<ScenesGame>("Scenes");
         Resources.Load<GameObject>("UI").Clone();
     }

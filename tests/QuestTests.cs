@@ -134,4 +134,22 @@ public class QuestTests : GameTest
         Assert.Same(Item<QuestInfo>("SeaBattle"), Storeline.instance.activeQuest);
         Assert.True(active("SeaBattle/MapActive") && active("FirstVoyage/MapInactive"));
     }
+
+    [Fact]
+    public void MapMenuOpensABattleOnlyAfterItsQuests()
+    {
+        StartOnMap();
+        Program.Run("load Items/MapMenu", TextWriter.Null);
+        Program.Run("click UI/MapMenu/Online", TextWriter.Null);
+        Assert.Equal("Complete The first voyage to open online battles.", Engine.FindPath("UI/Message/Text").GetComponent<UILabel>().text);
+        Program.Run("click UI/Message/Ok", TextWriter.Null);
+
+        Item<QuestInfo>("FirstVoyage").state = QuestState.Completed;
+        Program.Run("click UI/MapMenu/Online", TextWriter.Null);
+        Assert.Equal("StartQuest", Current());
+        Assert.True(Item<QuestInfo>("OnlineBattle").isViewed);
+        UI.instance.ShowPrev(true);
+        Program.Run("click UI/MapMenu/InfiniteBattle", TextWriter.Null);
+        Assert.Equal("Message", Current());
+    }
 }

@@ -1,6 +1,8 @@
 /*
  * The game's texts for its messages and questions, in the current language.
  */
+using System.Collections.Generic;
+
 public static class TextGame
 {
 	public static string StartNewGame()
@@ -34,5 +36,20 @@ public static class TextGame
 	public static string LoseQuest(QuestInfo quest)
 	{
 		return "pr_lose_quest".Localize(quest.GetTitle());
+	}
+
+	public static string LockInfiniteBattleByQuests(IEnumerable<QuestInfo> quests)
+	{
+		return "pr_lock_infinite_battle".Localize(Titles(quests));
+	}
+
+	public static string LockMultiplayerByQuests(IEnumerable<QuestInfo> quests)
+	{
+		return "pr_lock_multiplayer".Localize(Titles(quests));
+	}
+
+	private static string Titles(IEnumerable<QuestInfo> quests)
+	{
+		return string.Join(", ", quests.Select(q => q.GetTitle()).ToArray());
 	}
 }
