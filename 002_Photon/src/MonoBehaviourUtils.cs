@@ -1,6 +1,6 @@
 /*
- * Helpers for scripts: the global-instance check that keeps one persistent object of a kind, and
- * starting a coroutine from its method.
+ * Helpers for scripts: the instance checks that keep one object of a kind (a persistent one or one
+ * in the scene), starting a coroutine from its method, and calling an action after a wait.
  */
 using System;
 using System.Collections;
@@ -14,18 +14,44 @@ public static class MonoBehaviourUtils
 	/// </summary>
 	public static bool CheckGlobalInstance<T>(this T script, ref T instance) where T : MonoBehaviour
 	{
+		if (!CheckInstance(script, ref instance)) {
+			return false;
+		}
+
+		UnityEngine.Object.DontDestroyOnLoad(script.gameObject);
+		return true;
+	}
+
+	/// <summary>
+	/// Makes script the instance of its scene; a second one destroys its object and gets false.
+	/// </summary>
+	public static bool CheckInstance<T>(this T script, ref T instance) where T : MonoBehaviour
+	{
 		if (instance != null && instance != script) {
 			UnityEngine.Object.Destroy(script.gameObject);
 			return false;
 		}
 
 		instance = script;
-		UnityEngine.Object.DontDestroyOnLoad(script.gameObject);
 		return true;
 	}
 
 	public static Coroutine StartCoroutine(this MonoBehaviour script, Func<IEnumerator> coroutine)
 	{
 		return script.StartCoroutine(coroutine());
+	}
+
+	/// <summary>
+	/// Calls action after time seconds, unless the script is gone by then.
+	/// </summary>
+	public static Coroutine StartWaitTime(this MonoBehaviour script, float time, Action action)
+	{
+		return script.StartCoroutine(coWaitTime(time, action));
+	}
+
+	static IEnumerator coWaitTime(float time, Action action)
+	{
+		yield return new WaitForSeconds(time);
+		action();
 	}
 }

@@ -1,7 +1,7 @@
 /*
- * A named tree of saved values. Each node holds one JSON value (bool, number, string) and its
- * children by name; reading a missing child through the indexer creates it. A node is stored as
- * MiniJSON's list form [name, value, [child, child, ...]].
+ * A named tree of saved values. Each node holds one JSON value (bool, number, string, or a list of
+ * numbers for a vector or rotation) and its children by name; reading a missing child through the
+ * indexer creates it. A node is stored as MiniJSON's list form [name, value, [child, child, ...]].
  */
 using System;
 using System.Collections;
@@ -61,6 +61,30 @@ public class Node
 	public Asset asset
 	{
 		set { _value = (string)value; }
+	}
+
+	/// <summary>
+	/// Stored as [x, y, z]; zero when the node holds none.
+	/// </summary>
+	public Vector3 vector3
+	{
+		get {
+			var n = numbers(3);
+			return n != null ? new Vector3(n[0], n[1], n[2]) : Vector3.zero;
+		}
+		set { _value = new List<object> { value.x, value.y, value.z }; }
+	}
+
+	/// <summary>
+	/// Stored as [x, y, z, w]; the identity when the node holds none.
+	/// </summary>
+	public Quaternion quaternion
+	{
+		get {
+			var n = numbers(4);
+			return n != null ? new Quaternion(n[0], n[1], n[2], n[3]) : Quaternion.identity;
+		}
+		set { _value = new List<object> { value.x, value.y, value.z, value.w }; }
 	}
 
 	public T GetAsset<T>() where T : Asset
@@ -138,6 +162,19 @@ public class Node
 	public override string ToString()
 	{
 		return ToJson();
+	}
+
+	float[] numbers(int count)
+	{
+		var list = _value as IList;
+		if (list == null || list.Count != count) {
+			return null;
+		}
+		var result = new float[count];
+		for (int i = 0; i < count; i++) {
+			result[i] = Convert.ToSingle(list[i], CultureInfo.InvariantCulture);
+		}
+		return result;
 	}
 
 	Node find(string key)
