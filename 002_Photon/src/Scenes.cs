@@ -1,9 +1,9 @@
 /*
- * Moves the game between scenes, behind the loading screen, keeping the scenes left on a stack. Leaving a scene raises SceneSaveData
- * with the scene's node in the profile data and saves it, raises SceneHide and destroys the
- * scene's objects; entering one clones its objects (the prefab Scenes/<name>), raises
- * SceneLoadData with its saved node, SceneParams with the arguments and SceneShow. Quitting saves
- * the current scene.
+ * Moves the game between scenes, behind the loading screen, keeping the scenes left on a stack.
+ * Leaving a scene raises SceneSaveData with the scene's node in the profile data and saves it,
+ * raises SceneHide and destroys the scene's objects; entering one clones its objects (the prefab
+ * Scenes/<name>), raises SceneLoadData with its saved node, SceneParams with the arguments (when
+ * there are any) and SceneShow. Quitting saves the current scene.
  */
 using System.Collections;
 using UnityEngine;
@@ -72,7 +72,9 @@ public class Scenes : MonoBehaviour
 		{
 			SaveScene();
 			Messenger.Invoke(EventType.SceneHide);
-			Destroy(_sceneObjects);
+			// Gone at once, as when Unity loads a level, so the old scene's objects don't hear the
+			// new scene's events.
+			DestroyImmediate(_sceneObjects);
 			_stack.Push(_current);
 		}
 
@@ -80,7 +82,10 @@ public class Scenes : MonoBehaviour
 		var prefab = Resources.Load("Scenes/" + scene, typeof(GameObject)) as GameObject;
 		_sceneObjects = prefab != null ? prefab.Clone() : null;
 		Messenger.Invoke(EventType.SceneLoadData, GetSceneData(scene));
-		Messenger.Invoke(EventType.SceneParams, args);
+		if (args.Length > 0)
+		{
+			Messenger.Invoke(EventType.SceneParams, args);
+		}
 		Messenger.Invoke(EventType.SceneShow);
 
 		if (loadScreen != null)
