@@ -64,7 +64,9 @@ public class Port : MonoBehaviour {
 	}
 
 	void OnSceneShow() {
-		_portCellInfo.Load();
+		// Without scene parameters or save data the test cell comes only after a second.
+		if (_portCellInfo != null)
+			_portCellInfo.Load();
 	}
 
 	void OnSceneHide() {
