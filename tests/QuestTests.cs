@@ -98,7 +98,7 @@ public class QuestTests : GameTest
         Assert.Equal("A night of dice", Engine.FindPath("UI/StartQuest/Title").GetComponent<UILabel>().text);
 
         Item<QuestInfo>("FirstVoyage").state = QuestState.Completed;
-        UI.instance.Show(Item<UIFrameInfo>("MapObject"), true, Item<MapObjectInfo>("Tortuga"), true);
+        UI.instance.Show(Item<UIFrameInfo>("MapObject"), true, Item<MapObjectInfo>("TortugaIsland"), true);
         Assert.Equal("StartQuest", Current());
     }
 
@@ -106,7 +106,7 @@ public class QuestTests : GameTest
     public void MapObjectFrameComesBackWithItsSceneAsAList()
     {
         StartOnMap();
-        UI.instance.Show(Item<UIFrameInfo>("MapObject"), true, Item<MapObjectInfo>("Tortuga"), false);
+        UI.instance.Show(Item<UIFrameInfo>("MapObject"), true, Item<MapObjectInfo>("TortugaIsland"), false);
         Assert.Equal("MapObject", Current());
         Program.Run("send Scenes LoadScene Main", TextWriter.Null);
         Engine.Frames(40);
