@@ -152,4 +152,44 @@ public class QuestTests : GameTest
         Program.Run("click UI/MapMenu/InfiniteBattle", TextWriter.Null);
         Assert.Equal("Message", Current());
     }
+
+    [Fact]
+    public void ShipEntersThePortItStopsAt()
+    {
+        StartOnMap();
+        Sail(6, 4);
+        Engine.Frames(40);
+
+        Assert.Equal("Port", Scenes.instance.current);
+        Assert.Same(Item<PortCellInfo>("PortRoyal"), Port.instance.portCellInfo);
+        Assert.Equal(20, Profile.instance.travelRes);
+    }
+
+    [Fact]
+    public void OutOfProvisionsTheShipStopsUntilPaidOrBackInPort()
+    {
+        StartOnMap();
+        Profile.instance.travelRes = 2;
+        Program.Run("click UI/MapMain/Sea 5 0", TextWriter.Null);
+        Engine.Frames(60);
+        Assert.Equal("ResourceEnded", Current());
+        Assert.Equal(2, Map.instance.playerShip.mapCol);
+        Assert.Equal("The provisions are gone. Back to Tortuga?", Engine.FindPath("UI/ResourceEnded/Message").GetComponent<UILabel>().text);
+
+        Profile.instance.specRes = 4;
+        Program.Run("click UI/ResourceEnded/Accept", TextWriter.Null);
+        Assert.Equal("GetMoreSpecRes", Current());
+        UI.instance.ShowPrev(true);
+        Profile.instance.specRes = 5;
+        Program.Run("click UI/ResourceEnded/Accept", TextWriter.Null);
+        Assert.Equal(new[] { 0, 20, 5 }, new[] { Profile.instance.specRes, Profile.instance.travelRes, Profile.instance.battleRes });
+        Assert.Equal("MapMain", Current());
+
+        Profile.instance.travelRes = 1;
+        Program.Run("click UI/MapMain/Sea 5 0", TextWriter.Null);
+        Engine.Frames(20);
+        Program.Run("click UI/ResourceEnded/Discard", TextWriter.Null);
+        Engine.Frames(40);
+        Assert.Equal("Port", Scenes.instance.current);
+    }
 }

@@ -1,7 +1,9 @@
 /*
  * The world map scene: its MapInfo grid and the player's ship. A press on the map (NGUI's last
- * touch, in cells) picks the cell the ship sails to; when the ship stops at a map object's cell,
- * the map object's frame opens with its quests.
+ * touch, in cells) picks the cell the ship sails to. Each cell sailed costs a travel supply; with
+ * none left the ship stops and the resource-ended frame opens. A ship that stops at a port's cell
+ * enters the port (remembered as the last one visited), and at a map object's cell the map
+ * object's frame opens with its quests.
  */
 using UnityEngine;
 
@@ -17,6 +19,7 @@ public class Map : MonoBehaviour
 	[SerializeField] private MapInfo _mapInfo;
 	[SerializeField] private MapPlayerShip _playerShip;
 	[SerializeField] private UIFrameInfo _mapObjectFrame;
+	[SerializeField] private UIFrameInfo _resourceEndedFrame;
 
 	public MapInfo mapInfo
 	{
@@ -55,8 +58,23 @@ public class Map : MonoBehaviour
 
 	private void OnChangePoint()
 	{
+		var profile = Profile.instance;
+		profile.travelRes = Mathf.Max(0, profile.travelRes - 1);
+		if (profile.travelRes == 0)
+		{
+			_playerShip.StopMoving();
+			UI.instance.Show(_resourceEndedFrame, true);
+			return;
+		}
 		if (_playerShip.isMoving)
 		{
+			return;
+		}
+
+		var port = Assets.GetItems<PortCellInfo>().FirstOrDefault(p => p.cell.col == _playerShip.mapCol && p.cell.row == _playerShip.mapRow);
+		if (port != null)
+		{
+			BackToPort(port);
 			return;
 		}
 
@@ -65,6 +83,25 @@ public class Map : MonoBehaviour
 		{
 			UI.instance.Show(_mapObjectFrame, true, mapObject, true);
 		}
+	}
+
+	private Node lastPortData
+	{
+		get { return RegistryGame.LoadProfileData()["map"]["lastPort"]; }
+	}
+
+	public PortCellInfo GetLastVisitedPort()
+	{
+		return lastPortData.GetAsset<PortCellInfo>() ?? Assets.GetSingleton<PortCellInfo>();
+	}
+
+	/// <summary>
+	/// Enters the port, which becomes the last one visited.
+	/// </summary>
+	public void BackToPort(PortCellInfo port)
+	{
+		lastPortData.asset = port;
+		ScenesGame.instance.LoadSceneWithArgs("Port", port);
 	}
 
 	private void OnDestroy()

@@ -1,5 +1,5 @@
 /*
- * A catalogue item: a port of the world map. Its "port" asset holds the port's prefab (a
+ * A catalogue item: a port of the world map, at a cell. Its "port" asset holds the port's prefab (a
  * PortPrefab), and its enabled objects are the port objects open there, saved in the item's profile
  * data; the catalogue lists those open at first.
  */
@@ -10,6 +10,7 @@ using UnityEngine;
 public class PortCellInfo : Asset
 {
 	public Asset port;
+	public QuestInfo.Cell cell = new QuestInfo.Cell();
 	[SerializeField] Asset[] _enabledObjects;
 
 	Asset[] _loadedObjects;

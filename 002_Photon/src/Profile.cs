@@ -20,6 +20,7 @@ public class Profile : MonoBehaviour
 	[SerializeField] private GameResourceInfo _specRes;
 	[SerializeField] private GameResourceInfo _battleRes;
 	[SerializeField] private GameResourceInfo _travelRes;
+	[SerializeField] private int _continueMapPrice = 5;
 
 	public bool loading { get; private set; }
 
@@ -75,6 +76,14 @@ public class Profile : MonoBehaviour
 	public int maxTravelRes
 	{
 		get { return _travelRes.max; }
+	}
+
+	/// <summary>
+	/// The special resource paid to refill the supplies out at sea.
+	/// </summary>
+	public int continueMapPrice
+	{
+		get { return _continueMapPrice; }
 	}
 
 	/// <summary>

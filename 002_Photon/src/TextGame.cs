@@ -38,6 +38,16 @@ public static class TextGame
 		return "pr_lose_quest".Localize(quest.GetTitle());
 	}
 
+	public static string NoMoreBattleResource(PortCellInfo port)
+	{
+		return "pr_no_more_battle_res".Localize(port.GetTitle());
+	}
+
+	public static string NoMoreTravelResource(PortCellInfo port)
+	{
+		return "pr_no_more_travel_res".Localize(port.GetTitle());
+	}
+
 	public static string LockInfiniteBattleByQuests(IEnumerable<QuestInfo> quests)
 	{
 		return "pr_lock_infinite_battle".Localize(Titles(quests));
