@@ -192,4 +192,61 @@ public class QuestTests : GameTest
         Engine.Frames(40);
         Assert.Equal("Port", Scenes.instance.current);
     }
+
+    [Fact]
+    public void FleetShowsItsShipsAndSwitchesTheMainOne()
+    {
+        Program.Start();
+        Engine.Frames(40);
+        var brig = new List<Ship>(Profile.instance.ships).Find(s => s.name == "Brig");
+        brig.createTime = new WaitTime(DateTime.UtcNow.AddSeconds(1));
+        Program.Run("load Items/Fleet", TextWriter.Null);
+        Program.Run("click UI/Fleet/ShipsTab", TextWriter.Null);
+        var list = Engine.FindPath("UI/Fleet/Ships/List").transform;
+        Assert.Equal("140", list.Find("Brig/Vitality").GetComponent<UILabel>().text);
+        Assert.Equal("60", list.Find("Brig/Capacity").GetComponent<UILabel>().text);
+        Assert.True(list.Find("Sloop/Main").gameObject.activeSelf && !list.Find("Brig/Main").gameObject.activeSelf);
+        Assert.True(list.Find("Brig/Wait").gameObject.activeSelf);
+
+        Program.Run("click UI/Fleet/Ships/List/Brig/Select", TextWriter.Null);
+        Assert.Equal("Sloop", Profile.instance.GetActiveShip().name);
+        System.Threading.Thread.Sleep(1100);
+        Engine.Frames(35);
+        Assert.False(list.Find("Brig/Wait").gameObject.activeSelf);
+        Program.Run("click UI/Fleet/Ships/List/Brig/Select", TextWriter.Null);
+        Assert.Same(brig, Profile.instance.GetActiveShip());
+        Assert.True(list.Find("Brig/Main").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void HoldListsGoodsAndRemovesAPickedCount()
+    {
+        Program.Start();
+        Engine.Frames(40);
+        var cargo = Profile.instance.GetComponent<ProfileCargo>();
+        RegistryGame.LoadProfileData()["cargo"]["Gunpowder"].text = "12";
+        Program.Run("load Items/Fleet", TextWriter.Null);
+        Program.Run("click UI/Fleet/HoldTab", TextWriter.Null);
+        Func<string, bool> active = p => Engine.FindPath("UI/Fleet/" + p).activeSelf;
+        Assert.Equal(1, Engine.FindPath("UI/Fleet/Hold/List").transform.childCount);
+
+        Program.Run("click UI/Fleet/Hold/List/MapGoodItem", TextWriter.Null);
+        Assert.True(active("Description") && !active("Capacity"));
+        Assert.Equal("Fills oil barrels", Engine.FindPath("UI/Fleet/Description/Text").GetComponent<UILabel>().text);
+        Program.Run("click UI/Fleet/Hold/List/MapGoodItem", TextWriter.Null);
+        Assert.True(!active("Description") && active("Capacity"));
+
+        Program.Run("click UI/Fleet/Hold/List/MapGoodItem/Remove", TextWriter.Null);
+        Program.Run("click UI/Fleet/Hold/List/MapGoodItem", TextWriter.Null);
+        Program.Run("click UI/Fleet/Hold/List/MapGoodItem/Remove", TextWriter.Null);
+        Assert.Equal("1/12", Engine.FindPath("UI/Fleet/Count/Value").GetComponent<UILabel>().text);
+        Program.Run("click UI/Fleet/Count/More", TextWriter.Null);
+        Program.Run("click UI/Fleet/Count/More", TextWriter.Null);
+        Program.Run("click UI/Fleet/Count/Accept", TextWriter.Null);
+        Assert.Equal(9, cargo.GetCount(Item<GoodInfo>("Gunpowder")));
+        Assert.Equal("9", Engine.FindPath("UI/Fleet/Hold/List/MapGoodItem/Count").GetComponent<UILabel>().text);
+
+        cargo.Remove(Item<GoodInfo>("Gunpowder"), 50);
+        Assert.Equal(0, cargo.GetCount(Item<GoodInfo>("Gunpowder")));
+    }
 }

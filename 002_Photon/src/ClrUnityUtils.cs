@@ -161,6 +161,38 @@ public static class ClrUnityUtils
 		return result;
 	}
 
+	public static Dictionary<TKey, TValue> ToUniqueDictionary<T, TKey, TValue>(this IEnumerable<T> source, Func<T, TKey> keySelector, Func<T, TValue> valueSelector)
+	{
+		var result = new Dictionary<TKey, TValue>();
+		foreach (var item in source) {
+			var key = keySelector(item);
+			if (!result.ContainsKey(key)) {
+				result.Add(key, valueSelector(item));
+			}
+		}
+		return result;
+	}
+
+	public static List<T> ToList<T>(this IEnumerable<T> source)
+	{
+		return new List<T>(source);
+	}
+
+	/// <summary>
+	/// The index of the first item that matches, or -1.
+	/// </summary>
+	public static int FirstIndexOf<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+	{
+		int index = 0;
+		foreach (var item in source) {
+			if (predicate(item)) {
+				return index;
+			}
+			index++;
+		}
+		return -1;
+	}
+
 	public static void AddOrSet<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
 	{
 		dictionary[key] = value;

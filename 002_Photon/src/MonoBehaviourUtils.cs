@@ -54,4 +54,13 @@ public static class MonoBehaviourUtils
 		yield return new WaitForSeconds(time);
 		action();
 	}
+
+	/// <summary>
+	/// Starts the coroutine method again, stopping its run in progress.
+	/// </summary>
+	public static Coroutine RestartCoroutine(this MonoBehaviour script, Func<IEnumerator> coroutine)
+	{
+		script.StopCoroutine(coroutine.Method.Name);
+		return script.StartCoroutine(coroutine.Method.Name);
+	}
 }

@@ -38,6 +38,8 @@ public class Node
 
 	public Node parent { get { return _parent; } }
 
+	public IEnumerable<Node> children { get { return _children; } }
+
 	public Node this[string key]
 	{
 		get {

@@ -1,9 +1,12 @@
 /*
- * The player's profile, reached through the global instance. Its name lives in the profile save
- * root of RegistryGame, under "profile", and is saved on each change; its resources are
- * GameResourceInfo items, kept in their own profile data until Save. loading is true while its data
- * is being read, so scene data isn't written from a half-loaded profile.
+ * The player's profile, reached through the global instance. Its name and fleet live in the
+ * profile save root of RegistryGame, under "profile"; its resources are GameResourceInfo items,
+ * kept in their own profile data until Save. The fleet is read at start (a new game gets the start
+ * ships): each ship is its ShipInfo's prefab, kept inactive under this object. loading is true
+ * while the data is being read, so scene data isn't written from a half-loaded profile.
  */
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class Profile : MonoBehaviour
@@ -21,6 +24,9 @@ public class Profile : MonoBehaviour
 	[SerializeField] private GameResourceInfo _battleRes;
 	[SerializeField] private GameResourceInfo _travelRes;
 	[SerializeField] private int _continueMapPrice = 5;
+	[SerializeField] private ShipInfo[] _startShips = new ShipInfo[0];
+
+	private readonly List<Ship> _ships = new List<Ship>();
 
 	public bool loading { get; private set; }
 
@@ -107,11 +113,69 @@ public class Profile : MonoBehaviour
 	{
 		RegistryGame.LoadProfileData().RemoveAll();
 		RegistryGame.SaveProfileData();
+		Load();
 		ScenesGame.instance.LoadMain();
 	}
 
 	private void Awake()
 	{
 		this.CheckGlobalInstance(ref _instance);
+	}
+
+	private void Start()
+	{
+		Load();
+	}
+
+	private void Load()
+	{
+		loading = true;
+		foreach (var ship in _ships)
+		{
+			Destroy(ship.gameObject);
+		}
+		_ships.Clear();
+
+		var shipsData = data["ships"];
+		if (shipsData.ChildrenCount() == 0)
+		{
+			foreach (var info in _startShips)
+			{
+				var shipData = shipsData[Guid.NewGuid().ToString()];
+				shipData["info"].asset = info;
+				shipData["readyAt"].text = DateTime.UtcNow.Ticks.ToString();
+			}
+		}
+		foreach (var shipData in shipsData.children)
+		{
+			var info = shipData["info"].GetAsset<ShipInfo>();
+			var ship = info.LoadPrefab().Clone().GetComponent<Ship>();
+			ship.name = info.name;
+			ship.transform.SetParent(transform, false);
+			ship.gameObject.SetActive(false);
+			ship.shipGuid = shipData.name;
+			ship.createTime = new WaitTime(new DateTime(long.Parse(shipData["readyAt"].text), DateTimeKind.Utc));
+			_ships.Add(ship);
+		}
+		loading = false;
+	}
+
+	public IEnumerable<Ship> ships
+	{
+		get { return _ships; }
+	}
+
+	/// <summary>
+	/// The ship the player sails: the one chosen, else the first.
+	/// </summary>
+	public Ship GetActiveShip()
+	{
+		var guid = data["activeShip"].text;
+		return _ships.Find(s => s.shipGuid == guid) ?? (_ships.Count > 0 ? _ships[0] : null);
+	}
+
+	public void SetActiveShip(Ship ship)
+	{
+		data["activeShip"].text = ship.shipGuid;
 	}
 }

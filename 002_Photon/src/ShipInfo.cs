@@ -1,6 +1,9 @@
 /*
- * A catalogue item: a kind of ship.
+ * A catalogue item: a kind of ship, whose "prefab" resource is the ship, with the battle supplies
+ * it carries and the time it takes to build.
  */
 public class ShipInfo : Asset
 {
+	public int battleRes;
+	public int buildSeconds;
 }

@@ -80,7 +80,7 @@ public class UIListBase : MonoBehaviour
 		foreach (var item in items)
 		{
 			var listItem = GetPrefab(item).Clone();
-			listItem.name = Convert.ToString(item);
+			listItem.name = item is UnityEngine.Object ? ((UnityEngine.Object)item).name : Convert.ToString(item);
 			listItem.transform.SetParent(container, false);
 			listItem.gameObject.SetActive(true);
 			_items.Add(listItem);

@@ -40,10 +40,7 @@ public class UIListItem : MonoBehaviour
 		get { return _selected; }
 		set
 		{
-			if (_selected == value)
-			{
-				return;
-			}
+			// Selecting goes through the list every time, so a repeat click is reported too.
 			if (_list != null)
 			{
 				_list.selectedItem = value ? _item : null;
