@@ -230,23 +230,53 @@ public class QuestTests : GameTest
         Func<string, bool> active = p => Engine.FindPath("UI/Fleet/" + p).activeSelf;
         Assert.Equal(1, Engine.FindPath("UI/Fleet/Hold/List").transform.childCount);
 
-        Program.Run("click UI/Fleet/Hold/List/MapGoodItem", TextWriter.Null);
+        Program.Run("click UI/Fleet/Hold/List/0", TextWriter.Null);
         Assert.True(active("Description") && !active("Capacity"));
         Assert.Equal("Fills oil barrels", Engine.FindPath("UI/Fleet/Description/Text").GetComponent<UILabel>().text);
-        Program.Run("click UI/Fleet/Hold/List/MapGoodItem", TextWriter.Null);
+        Program.Run("click UI/Fleet/Hold/List/0", TextWriter.Null);
         Assert.True(!active("Description") && active("Capacity"));
 
-        Program.Run("click UI/Fleet/Hold/List/MapGoodItem/Remove", TextWriter.Null);
-        Program.Run("click UI/Fleet/Hold/List/MapGoodItem", TextWriter.Null);
-        Program.Run("click UI/Fleet/Hold/List/MapGoodItem/Remove", TextWriter.Null);
+        Program.Run("click UI/Fleet/Hold/List/0/Remove", TextWriter.Null);
+        Program.Run("click UI/Fleet/Hold/List/0", TextWriter.Null);
+        Program.Run("click UI/Fleet/Hold/List/0/Remove", TextWriter.Null);
         Assert.Equal("1/12", Engine.FindPath("UI/Fleet/Count/Value").GetComponent<UILabel>().text);
         Program.Run("click UI/Fleet/Count/More", TextWriter.Null);
         Program.Run("click UI/Fleet/Count/More", TextWriter.Null);
         Program.Run("click UI/Fleet/Count/Accept", TextWriter.Null);
         Assert.Equal(9, cargo.GetCount(Item<GoodInfo>("Gunpowder")));
-        Assert.Equal("9", Engine.FindPath("UI/Fleet/Hold/List/MapGoodItem/Count").GetComponent<UILabel>().text);
+        Assert.Equal("9", Engine.FindPath("UI/Fleet/Hold/List/0/Count").GetComponent<UILabel>().text);
 
         cargo.Remove(Item<GoodInfo>("Gunpowder"), 50);
         Assert.Equal(0, cargo.GetCount(Item<GoodInfo>("Gunpowder")));
+    }
+
+    [Fact]
+    public void MarketSellsWhileTheMoneyLastsAndBuysBack()
+    {
+        Program.Start();
+        Engine.Frames(40);
+        Profile.instance.money = 50;
+        Program.Run("load Items/PortMarket", TextWriter.Null);
+        var market = Engine.FindPath("UI/PortMarket/Market").transform;
+        Assert.Equal("30", market.Find("0/Price").GetComponent<UILabel>().text);
+
+        Program.Run("click UI/PortMarket/Market/0", TextWriter.Null);
+        Program.Run("click UI/PortMarket/Market/0", TextWriter.Null);
+        Assert.Equal("GetMoreMoney", Current());
+        Assert.Equal(20, Profile.instance.money);
+        Assert.Equal(1, Profile.instance.GetComponent<ProfileCargo>().GetCount(Item<GoodInfo>("Gunpowder")));
+
+        UI.instance.ShowPrev(true);
+        Assert.Equal("25", Engine.FindPath("UI/PortMarket/Hold/0/Price").GetComponent<UILabel>().text);
+        Program.Run("click UI/PortMarket/Hold/0", TextWriter.Null);
+        Assert.Equal(45, Profile.instance.money);
+        Assert.Equal(0, Engine.FindPath("UI/PortMarket/Hold").transform.childCount - CountInactive(Engine.FindPath("UI/PortMarket/Hold").transform));
+    }
+
+    static int CountInactive(Transform t)
+    {
+        int n = 0;
+        foreach (Transform c in t) if (!c.gameObject.activeSelf) n++;
+        return n;
     }
 }

@@ -21,11 +21,18 @@ public class ProfileCargo : MonoBehaviour
 		return data.GetInChildOrDefault(good.name, n => int.Parse(n.text), 0);
 	}
 
+	public void Add(GoodInfo good, int count)
+	{
+		int held = GetCount(good);
+		data[good.name].text = (held + count).ToString();
+	}
+
 	/// <summary>
 	/// Takes goods out of the hold, down to none.
 	/// </summary>
 	public void Remove(GoodInfo good, int count)
 	{
-		data[good.name].text = Mathf.Max(0, GetCount(good) - count).ToString();
+		int held = GetCount(good);
+		data[good.name].text = Mathf.Max(0, held - count).ToString();
 	}
 }

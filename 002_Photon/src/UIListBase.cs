@@ -1,7 +1,7 @@
 /*
  * A UI list: one clone of an item prefab for each item, under the container. The prefab is the
  * one whose UIListItemType fits the item, else the default one; each clone is named after its
- * item. Changing the selection sends
+ * item (an object's name, a value, else its index). Changing the selection sends
  * SelectedItemChanged(list) up the hierarchy.
  */
 using System;
@@ -80,7 +80,7 @@ public class UIListBase : MonoBehaviour
 		foreach (var item in items)
 		{
 			var listItem = GetPrefab(item).Clone();
-			listItem.name = item is UnityEngine.Object ? ((UnityEngine.Object)item).name : Convert.ToString(item);
+			listItem.name = item is UnityEngine.Object ? ((UnityEngine.Object)item).name : item is IConvertible ? Convert.ToString(item) : _items.Count.ToString();
 			listItem.transform.SetParent(container, false);
 			listItem.gameObject.SetActive(true);
 			_items.Add(listItem);
