@@ -201,6 +201,20 @@ public class CodingTests : GameTest
         Assert.Null(JsonHash.FromString("{broken"));
     }
 
+    class Crew : IDecodingJsonHash
+    {
+        public string captain;
+        public void Encode(JsonHash hash) { hash.Set("captain", captain); }
+        public void Decode(JsonHash hash) { captain = hash.GetString("captain"); }
+    }
+
+    [Fact]
+    public void CodableObjectsGoToAHashAndBack()
+    {
+        var hash = new Crew { captain = "Flint" }.ToJsonHash();
+        Assert.Equal("Flint", JsonUtils.CreateInstance<Crew>(JsonHash.FromString(hash.ToString())).captain);
+    }
+
     [Fact]
     public void CodableObjectsWriteJson()
     {

@@ -16,4 +16,19 @@ public static class JsonUtils {
         codingJsonHash.Encode(hash);
         return hash.ToString();
     }
+
+    /// <summary>
+    /// A new T read from the hash.
+    /// </summary>
+    public static T CreateInstance<T>(Hash hash) where T : IDecodingJsonHash, new() {
+        var result = new T();
+        result.Decode(hash);
+        return result;
+    }
+
+    public static Hash ToJsonHash(this ICodingJsonHash codingJsonHash) {
+        var hash = new Hash();
+        codingJsonHash.Encode(hash);
+        return hash;
+    }
 }
