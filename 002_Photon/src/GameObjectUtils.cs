@@ -1,7 +1,7 @@
 /*
- * GameObject helpers: activation that reports a change, and calling a method by name on the
- * object's scripts directly, which works while the object is being destroyed or is inactive,
- * falling back to SendMessage when no script has it.
+ * GameObject helpers: a component fetched or added, activation that reports a change, and
+ * calling a method by name on the object's scripts directly, which works while the object is
+ * being destroyed or is inactive, falling back to SendMessage when no script has it.
  */
 using System.Reflection;
 using UnityEngine;
@@ -9,6 +9,18 @@ using UnityEngine;
 public static class GameObjectUtils
 {
 	const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+	/// <summary>
+	/// The object's component of that type; with create, one is added when it has none.
+	/// </summary>
+	public static T GetComponent<T>(this GameObject go, bool create) where T : Component
+	{
+		T component = go.GetComponent<T>();
+		if (component == null && create) {
+			component = go.AddComponent<T>();
+		}
+		return component;
+	}
 
 	/// <summary>
 	/// Sets the active flag; true when it changed.

@@ -1,6 +1,9 @@
-// Stand-in for the Unity engine (UnityEngine): colliders and collisions. Not Unity's code.
+// Stand-in for the Unity engine (UnityEngine): rigidbodies, colliders and collisions. Not Unity's code.
 namespace UnityEngine
 {
+    // Only its type is asked for so far (RequireComponent).
+    public class Rigidbody : Component { }
+
     public class Collider : Component
     {
         [SerializeField] bool m_enabled = true;
