@@ -1,7 +1,7 @@
 /*
- * GameObject helpers: activation that reports a change, and calling a method by name on the
- * object's scripts directly, which works while the object is being destroyed or is inactive,
- * falling back to SendMessage when no script has it.
+ * GameObject helpers: activation that reports a change, a component added when missing, and
+ * calling a method by name on the object's scripts directly, which works while the object is being
+ * destroyed or is inactive, falling back to SendMessage when no script has it.
  */
 using System.Reflection;
 using UnityEngine;
@@ -20,6 +20,18 @@ public static class GameObjectUtils
 		}
 		go.SetActive(active);
 		return true;
+	}
+
+	/// <summary>
+	/// The object's component of the type, added first when it has none and addIfMissing is set.
+	/// </summary>
+	public static T GetComponent<T>(this GameObject go, bool addIfMissing) where T : Component
+	{
+		var component = go.GetComponent<T>();
+		if (component == null && addIfMissing) {
+			component = go.AddComponent<T>();
+		}
+		return component;
 	}
 
 	public static void InvokeOrMessage(this GameObject go, string function, SendMessageOptions options)

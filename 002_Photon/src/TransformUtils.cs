@@ -13,6 +13,22 @@ public static class TransformUtils
 		}
 	}
 
+	public static void ChangePosition(this Transform transform, Vector3 position)
+	{
+		if (transform.position != position)
+		{
+			transform.position = position;
+		}
+	}
+
+	public static void ChangeAngles(this Transform transform, Vector3 angles)
+	{
+		if (transform.eulerAngles != angles)
+		{
+			transform.eulerAngles = angles;
+		}
+	}
+
 	public static void ChangeLocalScale(this Transform transform, Vector3 scale)
 	{
 		if (transform.localScale != scale)

@@ -13,6 +13,7 @@ namespace UnityEngine
         public GameObject gameObject => m_gameObject;
         public Transform transform => m_gameObject?.transform;
         public Renderer renderer => m_gameObject.GetComponent<Renderer>();
+        public AudioSource audio => m_gameObject.GetComponent<AudioSource>();
         public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
         public bool CompareTag(string tag) => m_gameObject.CompareTag(tag);
         internal override string GetName() => m_gameObject is null ? base.GetName() : m_gameObject.name;

@@ -84,7 +84,7 @@ namespace UnityEngine
             if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(1, 1);
             if (type == typeof(TextAsset)) return null;
             if (type == typeof(Material)) return new Material((Shader)null);
-            if (type == typeof(Font) || type == typeof(Sprite) || type == typeof(Shader)) return (Object)Activator.CreateInstance(type, true);
+            if (type == typeof(Font) || type == typeof(Sprite) || type == typeof(Shader) || type == typeof(AudioClip)) return (Object)Activator.CreateInstance(type, true);
             return null;
         }
 
