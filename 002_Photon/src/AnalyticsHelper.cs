@@ -38,4 +38,12 @@ public static class AnalyticsHelper
 		var profile = Profile.instance;
 		FireGameAnalyticsEvent(new GAEvent { category = "Resources", action = where, label = "money " + profile.money + ", specRes " + profile.specRes });
 	}
+
+	/// <summary>
+	/// Reports a surrender out of a battle.
+	/// </summary>
+	public static void CheckSurrendEndlessBattle()
+	{
+		FireGameAnalyticsEvent(new GAEvent { category = "Battle", action = "Surrender", label = Scenes.instance.current });
+	}
 }

@@ -1,0 +1,107 @@
+/*
+ * The sailing battle. It is won when its tasks are done (Win) and lost when the player's side is
+ * (Defeat); WinBattle and DefeatBattle tell the UI, which completes the battle at once or through
+ * the player's button, as the auto-complete flags say. Complete ends the battle: its quest (the
+ * scene's argument) is won or lost, and the game goes back to the scene it came from. The battle
+ * pauses through App; radius is the sailing area's.
+ */
+using UnityEngine;
+
+public class SailController : MonoBehaviour
+{
+	public enum EventType
+	{
+		WinBattle,
+		DefeatBattle,
+	}
+
+	private static SailController _instance;
+
+	public static SailController instance
+	{
+		get { return _instance; }
+	}
+
+	[SerializeField] private bool _canPause = true;
+	[SerializeField] private bool _autoCompleteWin;
+	[SerializeField] private bool _autoCompleteDefeat;
+	[SerializeField] private float _radius = 100f;
+
+	private BattleInfo _quest;
+	private bool _isWin;
+	private bool _isDefeat;
+	private bool _isCompleted;
+
+	public bool isWin { get { return _isWin; } }
+	public bool isDefeat { get { return _isDefeat; } }
+	public bool isCompleted { get { return _isCompleted; } }
+	public bool canPause { get { return _canPause; } }
+	public bool autoCompleteWin { get { return _autoCompleteWin; } }
+	public bool autoCompleteDefeat { get { return _autoCompleteDefeat; } }
+
+	public float radius
+	{
+		get { return _radius; }
+		set { _radius = value; }
+	}
+
+	private void Awake()
+	{
+		MonoBehaviourUtils.CheckInstance(this, ref _instance);
+	}
+
+	private void OnEnable()
+	{
+		Messenger.AddListener<object[]>(Scenes.EventType.SceneParams, OnSceneParams);
+	}
+
+	private void OnDisable()
+	{
+		Messenger.RemoveListener<object[]>(Scenes.EventType.SceneParams, OnSceneParams);
+	}
+
+	private void OnSceneParams(object[] args)
+	{
+		_quest = args[0] as BattleInfo;
+	}
+
+	public void Win()
+	{
+		if (_isWin || _isDefeat)
+		{
+			return;
+		}
+		_isWin = true;
+		Messenger.Invoke(EventType.WinBattle);
+	}
+
+	public void Defeat()
+	{
+		if (_isWin || _isDefeat)
+		{
+			return;
+		}
+		_isDefeat = true;
+		Messenger.Invoke(EventType.DefeatBattle);
+	}
+
+	public void Complete()
+	{
+		_isCompleted = true;
+		if (_quest != null)
+		{
+			Messenger.Invoke(_isWin ? QuestInfo.EventType.QuestWin : QuestInfo.EventType.QuestLose, (QuestInfo)_quest);
+		}
+		ScenesGame.instance.LoadPrevGameScene(null);
+	}
+
+	public void PauseBattle()
+	{
+		App.instance.Pause();
+	}
+
+	public void UnpauseBattle()
+	{
+		App.instance.Unpause();
+	}
+}

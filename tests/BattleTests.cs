@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests : GameTest
+{
+    static T Item<T>(string name) where T : Asset { return Assets.GetItem<T>(name); }
+
+    static void StartBattle()
+    {
+        Program.Start();
+        Engine.Frames(40);
+        Program.Run("send Scenes LoadScene Map", TextWriter.Null);
+        Engine.Frames(40);
+        Storeline.instance.StartPlayQuest(Item<QuestInfo>("SeaBattle"));
+        Engine.Frames(40);
+        Program.Run("load Items/SailMain", TextWriter.Null);
+    }
+
+    [Fact]
+    public void WonBattleWaitsForThePlayerThenWinsItsQuest()
+    {
+        StartBattle();
+        Assert.False(Engine.FindPath("UI/SailMain/Complete").activeSelf);
+
+        SailController.instance.Win();
+        SailController.instance.Defeat();
+        Assert.True(Engine.FindPath("UI/SailMain/Complete").activeSelf);
+        Program.Run("click UI/SailMain/Complete", TextWriter.Null);
+        Engine.Frames(40);
+
+        Assert.True(Item<QuestInfo>("SeaBattle").isComplted);
+        Assert.Equal("Map", Scenes.instance.current);
+    }
+
+    [Fact]
+    public void LostBattleCompletesAtOnceAndLosesItsQuest()
+    {
+        StartBattle();
+        var lost = new List<QuestInfo>();
+        System.Action<QuestInfo> onLose = lost.Add;
+        Messenger.AddListener(QuestInfo.EventType.QuestLose, onLose);
+
+        SailController.instance.Defeat();
+        Messenger.RemoveListener(QuestInfo.EventType.QuestLose, onLose);
+        Engine.Frames(40);
+
+        Assert.Same(Item<QuestInfo>("SeaBattle"), Assert.Single(lost));
+        Assert.False(Item<QuestInfo>("SeaBattle").isComplted);
+        Assert.Equal("Map", Scenes.instance.current);
+    }
+
+    [Fact]
+    public void PauseHoldsTheBattleAndSurrenderNeedsTheStartQuest()
+    {
+        StartBattle();
+        Program.Run("load Items/SailPause", TextWriter.Null);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(Engine.FindPath("UI/SailPause/Surrender").activeSelf);
+        UI.instance.ShowPrev(true);
+        Assert.Equal(1f, Time.timeScale);
+
+        Item<QuestInfo>("FirstVoyage").state = QuestState.Completed;
+        Program.Run("load Items/SailPause", TextWriter.Null);
+        Program.Run("click UI/SailPause/Surrender", TextWriter.Null);
+        Engine.Frames(40);
+
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("Map", Scenes.instance.current);
+    }
+}
