@@ -69,4 +69,23 @@ public class BattleTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("Map", Scenes.instance.current);
     }
+
+    [Fact]
+    public void HitsWearAShipDownUntilItLeavesTheBattle()
+    {
+        var ship = new GameObject("Galleon");
+        var target = ship.AddComponent<Target>();
+        target.party = "Spain";
+        var life = ship.AddComponent<Life>();
+        var pirate = new GameObject("Pirate").AddComponent<Target>();
+        Assert.Contains(target, pirate.GetEnemies(10f));
+
+        ship.SendMessage("OnDamage", new Damage { power = 40, critRateK = 2 });
+        Assert.Equal(0.2f, life.lifebar, 3);
+        ship.SendMessage("OnDamage", new Damage { power = 30 });
+
+        Assert.False(life.isAlive);
+        Assert.Equal(0f, life.lifebar);
+        Assert.DoesNotContain(target, Target.targets);
+    }
 }

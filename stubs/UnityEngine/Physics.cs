@@ -2,7 +2,11 @@
 namespace UnityEngine
 {
     // Only its type is asked for so far (RequireComponent).
-    public class Rigidbody : Component { }
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public float mass = 1f;
+    }
 
     public class Collider : Component
     {
