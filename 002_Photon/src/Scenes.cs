@@ -1,9 +1,10 @@
 /*
  * Moves the game between scenes, behind the loading screen, keeping the scenes left on a stack.
- * Leaving a scene raises SceneSaveData with the scene's node in the profile data and saves it,
- * raises SceneHide and destroys the scene's objects; entering one clones its objects (the prefab
- * Scenes/<name>), raises SceneLoadData with its saved node, SceneParams with the arguments (when
- * there are any) and SceneShow. Quitting saves the current scene.
+ * Leaving a scene raises SceneSaveData with the scene's data node in the profile data (beside it,
+ * "ui" keeps the scene's frame) and saves it, raises SceneHide and destroys the scene's objects;
+ * entering one clones its objects (the prefab Scenes/<name>), raises SceneLoadData with its data
+ * node, SceneParams with the arguments (when there are any) and SceneShow. Quitting saves the
+ * current scene.
  */
 using System.Collections;
 using UnityEngine;
