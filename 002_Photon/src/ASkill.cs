@@ -25,6 +25,11 @@ public class ASkill : Asset
 		get { return Assets.GetItem<ASkill>("Damage"); }
 	}
 
+	public static ASkill CannonRange
+	{
+		get { return Assets.GetItem<ASkill>("CannonRange"); }
+	}
+
 	public float GetK(Ship ship, float extraLevels = 0f)
 	{
 		int level = ship.GetComponent<ShipSkills>().shipLevel + Profile.instance.GetComponent<Skills>().GetLevel(this);

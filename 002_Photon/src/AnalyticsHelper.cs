@@ -40,6 +40,14 @@ public static class AnalyticsHelper
 	}
 
 	/// <summary>
+	/// Reports the game's currency spent on something.
+	/// </summary>
+	public static void SpendCurrency(GACurrencuSpending.ActionType action, string what, int count)
+	{
+		FireEventToAll(new GACurrencuSpending { action = action, label = what, value = count });
+	}
+
+	/// <summary>
 	/// Reports a surrender out of a battle.
 	/// </summary>
 	public static void CheckSurrendEndlessBattle()

@@ -42,3 +42,16 @@ public class GAVideoQuest : GAEvent
 		category = "Video";
 	}
 }
+
+public class GACurrencuSpending : GAEvent
+{
+	public enum ActionType
+	{
+		Trophies,
+	}
+
+	public GACurrencuSpending()
+	{
+		category = "Spending";
+	}
+}

@@ -3,7 +3,9 @@
  * profile save root of RegistryGame, under "profile"; its resources are GameResourceInfo items,
  * kept in their own profile data until Save. The fleet is read at start (a new game gets the start
  * ships): each ship is its ShipInfo's prefab, kept inactive under this object. loading is true
- * while the data is being read, so scene data isn't written from a half-loaded profile.
+ * while the data is being read, so scene data isn't written from a half-loaded profile. In battle,
+ * more uses of an ability are bought with the special resource. CargoChanged tells when the hold
+ * changes.
  */
 using System;
 using System.Collections.Generic;
@@ -11,6 +13,11 @@ using UnityEngine;
 
 public class Profile : MonoBehaviour
 {
+	public enum EventType
+	{
+		CargoChanged,
+	}
+
 	private static Profile _instance;
 
 	public static Profile instance
@@ -24,6 +31,8 @@ public class Profile : MonoBehaviour
 	[SerializeField] private GameResourceInfo _battleRes;
 	[SerializeField] private GameResourceInfo _travelRes;
 	[SerializeField] private int _continueMapPrice = 5;
+	[SerializeField] private int _getMoreAbilityPrice = 3;
+	[SerializeField] private int _getMoreAbilityCount = 3;
 	[SerializeField] private ShipInfo[] _startShips = new ShipInfo[0];
 
 	private readonly List<Ship> _ships = new List<Ship>();
@@ -90,6 +99,19 @@ public class Profile : MonoBehaviour
 	public int continueMapPrice
 	{
 		get { return _continueMapPrice; }
+	}
+
+	/// <summary>
+	/// The special resource paid in battle for getMoreAbilityCount more uses of an ability.
+	/// </summary>
+	public int getMoreAbilityPrice
+	{
+		get { return _getMoreAbilityPrice; }
+	}
+
+	public int getMoreAbilityCount
+	{
+		get { return _getMoreAbilityCount; }
 	}
 
 	/// <summary>

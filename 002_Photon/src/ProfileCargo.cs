@@ -1,5 +1,6 @@
 /*
- * The fleet's hold: how many of each good the player carries, kept in the profile data.
+ * The fleet's hold: how many of each good the player carries, kept in the profile data. Each change
+ * raises Profile's CargoChanged.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,6 +26,7 @@ public class ProfileCargo : MonoBehaviour
 	{
 		int held = GetCount(good);
 		data[good.name].text = (held + count).ToString();
+		Messenger.Invoke(Profile.EventType.CargoChanged);
 	}
 
 	/// <summary>
@@ -34,5 +36,6 @@ public class ProfileCargo : MonoBehaviour
 	{
 		int held = GetCount(good);
 		data[good.name].text = Mathf.Max(0, held - count).ToString();
+		Messenger.Invoke(Profile.EventType.CargoChanged);
 	}
 }

@@ -39,6 +39,14 @@ public class Scenes : MonoBehaviour
 		get { return _current; }
 	}
 
+	/// <summary>
+	/// The current scene's objects.
+	/// </summary>
+	public GameObject sceneObjects
+	{
+		get { return _sceneObjects; }
+	}
+
 	private void Awake()
 	{
 		this.CheckGlobalInstance(ref _instance);

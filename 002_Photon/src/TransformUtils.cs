@@ -1,5 +1,5 @@
 /*
- * Transform changes that skip the write when the value is already set.
+ * Transform changes that skip the write when the value is already set, and a child made anew.
  */
 using UnityEngine;
 
@@ -35,5 +35,26 @@ public static class TransformUtils
 		{
 			transform.localScale = scale;
 		}
+	}
+
+	public static void ChangeLocalAngles(this Transform transform, Vector3 angles)
+	{
+		if (transform.localEulerAngles != angles)
+		{
+			transform.localEulerAngles = angles;
+		}
+	}
+
+	/// <summary>
+	/// Destroys the child held in child, if any, and makes a new empty one by that name.
+	/// </summary>
+	public static void RecreateChild(this Transform transform, ref Transform child, string name)
+	{
+		if (child != null)
+		{
+			Object.Destroy(child.gameObject);
+		}
+		child = new GameObject(name).transform;
+		child.SetParent(transform, false);
 	}
 }

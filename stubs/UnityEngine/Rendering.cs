@@ -13,6 +13,27 @@ namespace UnityEngine
 
         /// <summary>The first enabled camera tagged MainCamera on an active object.</summary>
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+
+        // Viewport: (0, 0) bottom left to (1, 1) top right of the screen; z is the depth in front of the camera.
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            var p = transform.InverseTransformPoint(position);
+            var half = HalfSize(p.z);
+            return new Vector3(0.5f + p.x / (2f * half.x), 0.5f + p.y / (2f * half.y), p.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            var half = HalfSize(position.z);
+            return transform.TransformPoint(new Vector3((position.x - 0.5f) * 2f * half.x, (position.y - 0.5f) * 2f * half.y, position.z));
+        }
+
+        // Half the view's width and height at that depth.
+        Vector2 HalfSize(float depth)
+        {
+            float h = orthographic ? orthographicSize : depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return new Vector2(h * Screen.width / Screen.height, h);
+        }
     }
 
     public class Renderer : Component

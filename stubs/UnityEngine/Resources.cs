@@ -4,9 +4,9 @@
 // A resource is the file <path>.json. A TextAsset is the file's text as it is (.json or .txt).
 // Any other object is a JSON object whose "$type" names its class and whose other members are its
 // serialized fields; a GameObject (a prefab) has "name", "tag", "active", "position",
-// "components" and "children" instead. In a field, {"$ref": "path"} is another resource and
-// {"$path": "a/b"} an object (or its component of the field's type) inside the same prefab, ""
-// being its root.
+// "rotation" (Euler angles), "components" and "children" instead. In a field, {"$ref": "path"} is
+// another resource and {"$path": "a/b"} an object (or its component of the field's type) inside
+// the same prefab, "" being its root.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -116,6 +116,7 @@ namespace UnityEngine
             go.transform.SetParent(parent, false);
             if (json.TryGetProperty("tag", out value)) go.tag = value.GetString();
             if (json.TryGetProperty("position", out value)) go.transform.localPosition = (Vector3)convert(value, typeof(Vector3), null);
+            if (json.TryGetProperty("rotation", out value)) go.transform.localEulerAngles = (Vector3)convert(value, typeof(Vector3), null);
             if (json.TryGetProperty("components", out value))
             {
                 foreach (var component in value.EnumerateArray())
