@@ -1,8 +1,9 @@
 /*
  * The player's ships in a sailing battle: each ready ship of the fleet sails as a clone of its
  * ship prefab, with SailShip, Target (the player's party), Life (by the Life skill) and SailMover.
- * The current one is the ship the player steers, at first the fleet's active ship; ChangeShip
- * makes another current and raises TargetDefined with its Target. When the current ship sinks the
+ * The current one is the ship the player steers, at first the fleet's active ship (told at Start,
+ * when the scene's objects listen); ChangeShip makes another current and raises TargetDefined
+ * with its Target. When the current ship sinks the
  * next living one takes over, and when none is left the battle is lost.
  */
 using System.Collections.Generic;
@@ -55,6 +56,7 @@ public class ProfileSailShips : MonoBehaviour
 				continue;
 			}
 			Ship ship = fleetShip.GetAsset<ShipInfo>().LoadPrefab().Clone().GetComponent<Ship>();
+			ship.name = fleetShip.name;
 			ship.shipGuid = fleetShip.shipGuid;
 			ship.transform.SetParent(transform, false);
 			ship.transform.localPosition = new Vector3(0f, 0f, -_spacing * _ships.Count);
@@ -68,7 +70,12 @@ public class ProfileSailShips : MonoBehaviour
 				current = ship;
 			}
 		}
-		ChangeShip(current ?? _ships[0]);
+		_current = (current ?? _ships[0]).GetComponent<SailShip>();
+	}
+
+	private void Start()
+	{
+		ChangeShip(_current.GetComponent<Ship>());
 	}
 
 	private void OnEnable()
