@@ -218,7 +218,7 @@ public static class Program
         else Show(go, 0, output);
     }
 
-    static readonly string[] _shown = { "text", "spriteName", "value", "mainTexture", "alpha", "flag", "sharedMaterial", "replacement", "clip", "volume", "isPlaying" };
+    static readonly string[] _shown = { "text", "spriteName", "value", "mainTexture", "alpha", "flag", "sharedMaterial", "replacement", "clip", "volume", "isPlaying", "emit" };
 
     /// <summary>
     /// A public property or field of a component, if it has one by that name.

@@ -1,24 +1,12 @@
 /*
- * A ship in a sailing battle: its Target (me), and whether a hook or a blow has stunned it.
+ * A ship in a sailing battle: its Target (me); as a SailMover it can be stunned by a hook or a blow.
  */
 using UnityEngine;
 
-public class SailShip : MonoBehaviour
+public class SailShip : SailMover
 {
-	private float _stunnedUntil;
-
 	public Target me
 	{
 		get { return GetComponent<Target>(); }
-	}
-
-	public bool isStunned
-	{
-		get { return Time.time < _stunnedUntil; }
-	}
-
-	public void SetStunned(float seconds)
-	{
-		_stunnedUntil = Mathf.Max(_stunnedUntil, Time.time + seconds);
 	}
 }

@@ -14,6 +14,10 @@ namespace UnityEngine
         public Transform transform => m_gameObject?.transform;
         public Renderer renderer => m_gameObject.GetComponent<Renderer>();
         public AudioSource audio => m_gameObject.GetComponent<AudioSource>();
+        public Rigidbody rigidbody => m_gameObject.GetComponent<Rigidbody>();
+        public Collider collider => m_gameObject.GetComponent<Collider>();
+        public ParticleEmitter particleEmitter => m_gameObject.GetComponent<ParticleEmitter>();
+        public ParticleSystem particleSystem => m_gameObject.GetComponent<ParticleSystem>();
         public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
         public bool CompareTag(string tag) => m_gameObject.CompareTag(tag);
         internal override string GetName() => m_gameObject is null ? base.GetName() : m_gameObject.name;

@@ -74,6 +74,7 @@ namespace UnityEngine
                         Messages.Call(mb, "Start");
                     }
                 CallAll("FixedUpdate");
+                Physics.Step(Time.deltaTime);
                 Coroutines.Resume(Coroutines.Phase.Fixed);
                 CallAll("Update");
                 Coroutines.Resume(Coroutines.Phase.Update);
