@@ -1,6 +1,6 @@
 /*
  * The player's ships in a sailing battle: each ready ship of the fleet sails as a clone of its
- * ship prefab, with SailShip, Target (the player's party), Life (by the Life skill) and SailMover.
+ * ship prefab, with SailShip, Target (the player's party), Life (by the Life skill); its SailShip is its SailMover.
  * The current one is the ship the player steers, at first the fleet's active ship (told at Start,
  * when the scene's objects listen); ChangeShip makes another current and raises TargetDefined
  * with its Target. When the current ship sinks the
@@ -63,7 +63,6 @@ public class ProfileSailShips : MonoBehaviour
 			ship.gameObject.AddComponent<SailShip>();
 			ship.gameObject.AddComponent<Target>().party = _party;
 			ship.gameObject.AddComponent<Life>().life = ASkill.Life.GetK(ship);
-			ship.gameObject.AddComponent<SailMover>();
 			_ships.Add(ship);
 			if (fleetShip == active)
 			{

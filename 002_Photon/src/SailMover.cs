@@ -1,6 +1,7 @@
 /*
- * Sails its object forward at speed and turns it when asked: Turn(-1) to port (left), Turn(1) to
- * starboard (right), for one frame's worth of turning.
+ * What sails a ship in a battle: forward at speed, turning when asked (Turn(-1) to port,
+ * Turn(1) to starboard, one frame's worth). A stunned ship (a hook's catch) waits until the stun
+ * is over.
  */
 using UnityEngine;
 
@@ -9,13 +10,34 @@ public class SailMover : MonoBehaviour
 	[SerializeField] private float _speed = 5f;
 	[SerializeField] private float _turnSpeed = 60f;
 
+	private float _stunnedUntil;
+
+	public bool isStunned
+	{
+		get { return Time.time < _stunnedUntil; }
+	}
+
+	/// <summary>
+	/// Stuns the ship for seconds more (a longer stun already on stays), or ends its stun.
+	/// </summary>
+	public void SetStunned(bool stunned, float seconds)
+	{
+		_stunnedUntil = stunned ? Mathf.Max(_stunnedUntil, Time.time + seconds) : 0f;
+	}
+
 	private void Update()
 	{
-		transform.position += transform.forward * (_speed * Time.deltaTime);
+		if (!isStunned)
+		{
+			transform.position += transform.forward * (_speed * Time.deltaTime);
+		}
 	}
 
 	public void Turn(float side)
 	{
-		transform.Rotate(0f, side * _turnSpeed * Time.deltaTime, 0f);
+		if (!isStunned)
+		{
+			transform.Rotate(0f, side * _turnSpeed * Time.deltaTime, 0f);
+		}
 	}
 }
