@@ -88,4 +88,20 @@ public class BattleTests : GameTest
         Assert.Equal(0f, life.lifebar);
         Assert.DoesNotContain(target, Target.targets);
     }
+
+    [Fact]
+    public void SinkingTheLastEnemyWinsTheBattle()
+    {
+        StartBattle();
+        var wins = 0;
+        System.Action onWin = () => wins++;
+        Messenger.AddListener(SailController.EventType.WinBattle, onWin);
+        Engine.FindPath("Battle/Ships/Frigate").SendMessage("OnDamage", new Damage { power = 1000 });
+        Assert.Equal(0, wins);
+        Engine.FindPath("Battle/Ships/Corvette").SendMessage("OnDamage", new Damage { power = 1000 });
+        Messenger.RemoveListener(SailController.EventType.WinBattle, onWin);
+
+        Assert.Equal(1, wins);
+        Assert.True(SailController.instance.isWin);
+    }
 }

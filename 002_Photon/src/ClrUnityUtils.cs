@@ -135,6 +135,16 @@ public static class ClrUnityUtils
 		return default(T);
 	}
 
+	public static bool Any<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+	{
+		foreach (var item in source) {
+			if (predicate(item)) {
+				return true;
+			}
+		}
+		return false;
+	}
+
 	public static bool Contains<T>(this IEnumerable<T> source, T value)
 	{
 		var comparer = EqualityComparer<T>.Default;

@@ -1,6 +1,6 @@
 /*
- * The sailing battle. It is won when its tasks are done (Win) and lost when the player's side is
- * (Defeat); WinBattle and DefeatBattle tell the UI, which completes the battle at once or through
+ * The sailing battle. It is won when its tasks are done or no enemy of the player's ship is left
+ * (Win), and lost when the player's side is (Defeat); WinBattle and DefeatBattle tell the UI, which completes the battle at once or through
  * the player's button, as the auto-complete flags say. Complete ends the battle: its quest (the
  * scene's argument) is won or lost, and the game goes back to the scene it came from. The battle
  * pauses through App; radius is the sailing area's.
@@ -53,11 +53,22 @@ public class SailController : MonoBehaviour
 	private void OnEnable()
 	{
 		Messenger.AddListener<object[]>(Scenes.EventType.SceneParams, OnSceneParams);
+		Messenger.AddListener(Target.EventType.TargetsChanged, OnTargetsChanged);
 	}
 
 	private void OnDisable()
 	{
 		Messenger.RemoveListener<object[]>(Scenes.EventType.SceneParams, OnSceneParams);
+		Messenger.RemoveListener(Target.EventType.TargetsChanged, OnTargetsChanged);
+	}
+
+	private void OnTargetsChanged()
+	{
+		var ships = ProfileSailShips.instance;
+		if (ships != null && ships.anyAliveShip && !Target.targets.Any(t => t.party != ships.currentPlayerShip.me.party))
+		{
+			Win();
+		}
 	}
 
 	private void OnSceneParams(object[] args)
