@@ -177,12 +177,11 @@ namespace UnityEngine
             if (type == typeof(bool)) return json.GetBoolean();
             if (type.IsEnum) return json.ValueKind == JsonValueKind.String ? Enum.Parse(type, json.GetString()) : Enum.ToObject(type, json.GetInt32());
             if (type.IsPrimitive) return Convert.ChangeType(json.GetDouble(), type);
-            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4) || type == typeof(Color) || type == typeof(Quaternion) || type == typeof(Rect))
+            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color) || type == typeof(Quaternion) || type == typeof(Rect))
             {
                 var n = json.EnumerateArray().Select(e => e.GetSingle()).Concat(new[] { 0f, 0f, 0f, 1f }).ToArray();
                 if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
                 if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
-                if (type == typeof(Vector4)) return new Vector4(n[0], n[1], n[2], n[3]);
                 if (type == typeof(Rect)) return new Rect(n[0], n[1], n[2], n[3]);
                 if (type == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n[2]);
                 return new Color(n[0], n[1], n[2], json.GetArrayLength() > 3 ? n[3] : 1f);

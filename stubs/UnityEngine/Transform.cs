@@ -134,15 +134,6 @@ namespace UnityEngine
         public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
         public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v + position) - InverseTransformPoint(position);
 
-        public Matrix4x4 localToWorldMatrix
-        {
-            get
-            {
-                var local = Matrix4x4.TRS(m_localPosition, m_localRotation, m_localScale);
-                return m_parent is null ? local : m_parent.localToWorldMatrix * local;
-            }
-        }
-        public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
         // ---- motion ----
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
