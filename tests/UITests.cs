@@ -227,6 +227,7 @@ public class UITests : GameTest
         item.Find("Select").SendMessage("OnClick");
 
         Assert.Equal("Blackbeard", Profile.instance.userName);
+        Assert.Equal(900, Profile.instance.money);
     }
 
     [Fact]

@@ -6,7 +6,11 @@ public static class ProfileSynchronizer
 {
 	public static void ImportAndRestart(LocalServerProfile profile)
 	{
-		Profile.instance.userName = profile.userName;
+		var local = Profile.instance;
+		local.userName = profile.userName;
+		local.money = profile.money;
+		local.specRes = profile.specialResource;
+		local.Save();
 		ScenesGame.instance.LoadMain();
 	}
 }

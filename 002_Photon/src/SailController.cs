@@ -65,7 +65,7 @@ public class SailController : MonoBehaviour
 	private void OnTargetsChanged()
 	{
 		var ships = ProfileSailShips.instance;
-		if (ships != null && ships.anyAliveShip && !Target.targets.Any(t => t.party != ships.currentPlayerShip.me.party))
+		if (ships != null && ships.currentPlayerShip != null && ships.anyAliveShip && !Target.targets.Any(t => t.party != ships.currentPlayerShip.me.party))
 		{
 			Win();
 		}
