@@ -47,6 +47,7 @@ public static class Program
         Create<SpecialOffers>("SpecialOffers");
         Create<Storeline>("Storeline");
         Create<GameNetworkHelper>("GameNetworkHelper");
+        Create<Vellatix.Photon.GameNetwork>("GameNetwork");
         Create<ScenesGame>("Scenes");
         Resources.Load<GameObject>("UI").Clone();
     }

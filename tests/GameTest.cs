@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
         Engine.persistentDataPath = dataPath;
         Engine.resourcesPath = Program.FindResources();
         Registry.ClearCache();
+        PhotonServer.Reset();
         Time.timeScale = 1;
     }
 

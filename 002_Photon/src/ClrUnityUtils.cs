@@ -207,4 +207,14 @@ public static class ClrUnityUtils
 	{
 		dictionary[key] = value;
 	}
+
+	/// <summary>
+	/// The value under key, or the default when there is none.
+	/// </summary>
+	public static TValue GetValue<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key)
+	{
+		TValue value;
+		dictionary.TryGetValue(key, out value);
+		return value;
+	}
 }

@@ -1,5 +1,6 @@
 /*
- * Transform changes that skip the write when the value is already set, and a child made anew.
+ * Transform changes that skip the write when the value is already set, a child made anew, and a
+ * reset under a new parent.
  */
 using UnityEngine;
 
@@ -56,5 +57,16 @@ public static class TransformUtils
 		}
 		child = new GameObject(name).transform;
 		child.SetParent(transform, false);
+	}
+
+	/// <summary>
+	/// Puts the transform under parent with no local offset, turn or scale.
+	/// </summary>
+	public static void ResetPRS(this Transform transform, Transform parent)
+	{
+		transform.SetParent(parent, false);
+		transform.localPosition = Vector3.zero;
+		transform.localRotation = Quaternion.identity;
+		transform.localScale = Vector3.one;
 	}
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
 
         public static Object Load(string path)
@@ -56,6 +56,7 @@ namespace UnityEngine
             s_cache.Remove(key);
             string file = Path.Combine(Engine.resourcesPath, path + ".json");
             if (text && !File.Exists(file)) file = Path.ChangeExtension(file, ".txt");
+            file = findFile(file);
             if (!File.Exists(file)) return null;
             if (text) return new TextAsset(File.ReadAllText(file));
 
@@ -77,6 +78,14 @@ namespace UnityEngine
                 setFields(asset, json, null);
                 return asset;
             }
+        }
+
+        // Unity's resource names ignore case: "Room@Prefab" finds Room@prefab.json.
+        static string findFile(string file)
+        {
+            string folder = Path.GetDirectoryName(file);
+            if (File.Exists(file) || !Directory.Exists(folder)) return file;
+            return Directory.EnumerateFiles(folder).FirstOrDefault(f => string.Equals(f, file, StringComparison.OrdinalIgnoreCase)) ?? file;
         }
 
         static Object placeholder(Type type)
