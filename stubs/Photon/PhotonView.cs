@@ -7,7 +7,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-public enum PhotonTargets { All, AllBuffered }
+public enum PhotonTargets { AllBuffered }
 
 [AttributeUsage(AttributeTargets.Method)]
 public class RPCAttribute : Attribute

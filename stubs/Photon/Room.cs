@@ -39,23 +39,17 @@ public class Room : RoomInfo
 
 public class PhotonPlayer
 {
-    static int s_lastID;
-
     internal PhotonPlayer(bool isLocal, string name)
     {
-        ID = ++s_lastID;
         this.isLocal = isLocal;
         this.name = name;
     }
 
     internal Room room;
 
-    public int ID { get; }
     public string name { get; set; }
     public bool isLocal { get; }
     public bool isMasterClient => room != null && room.players[0] == this;
-
-    public override string ToString() => "#" + ID + " '" + name + "'";
 }
 
 public class RoomOptions
