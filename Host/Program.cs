@@ -19,6 +19,7 @@ public static class Program
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.persistentDataPath = Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? Path.GetFullPath("GameData");
         Engine.resourcesPath = FindResources();
+        StartGameServer();
         Start();
         Engine.Frame();
 
@@ -47,8 +48,21 @@ public static class Program
         Create<SpecialOffers>("SpecialOffers");
         Create<Storeline>("Storeline");
         Create<GameNetworkHelper>("GameNetworkHelper");
+        Create<GameServerManager>("GameServerManager");
+        Create<OnlineGameServerManager>("OnlineGameServerManager");
         Create<ScenesGame>("Scenes");
         Resources.Load<GameObject>("UI").Clone();
+    }
+
+    /// <summary>
+    /// Starts the game's web server stand-in, unless GAME_SERVER_URL names a server already.
+    /// </summary>
+    static void StartGameServer()
+    {
+        if (Environment.GetEnvironmentVariable("GAME_SERVER_URL") == null)
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", new GameWebServer().url);
+        }
     }
 
     static T Create<T>(string name) where T : Component
@@ -94,7 +108,8 @@ public static class Program
         {
             case "frame":
                 int count;
-                Engine.Frames(int.TryParse(rest, out count) ? count : 1);
+                // While web requests are in flight, frames keep pace with real time, so replies come.
+                Engine.FramesUntil(() => false, int.TryParse(rest, out count) ? count : 1);
                 break;
             case "click":
                 var click = rest.Split(' ');

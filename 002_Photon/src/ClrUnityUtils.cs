@@ -135,6 +135,11 @@ public static class ClrUnityUtils
 		return default(T);
 	}
 
+	public static bool Any<T>(this IEnumerable<T> source)
+	{
+		return source.Any(item => true);
+	}
+
 	public static bool Any<T>(this IEnumerable<T> source, Func<T, bool> predicate)
 	{
 		foreach (var item in source) {

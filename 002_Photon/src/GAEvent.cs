@@ -55,3 +55,16 @@ public class GACurrencuSpending : GAEvent
 		category = "Spending";
 	}
 }
+
+public class GAGamePlayGeneral : GAEvent
+{
+	public enum ActionType
+	{
+		Social,
+	}
+
+	public GAGamePlayGeneral()
+	{
+		category = "GamePlay";
+	}
+}

@@ -33,4 +33,12 @@ public class ScenesGame : Scenes
 	{
 		LoadSceneWithArgs("Battle", quest);
 	}
+
+	/// <summary>
+	/// A battle against another player's server profile: a revenge when the event is given.
+	/// </summary>
+	public void LoadBattleServerProfile(ServerProfile profile, ServerEventBattle serverEvent)
+	{
+		LoadSceneWithArgs("Battle", profile, serverEvent);
+	}
 }

@@ -2,7 +2,7 @@
  * The game's own UI calls on top of UI: a question with yes and no commands (UIQuestion), a
  * message (UIMessage, the page manager's message box), a quest's start screen (UIStartQuest), the
  * rewards of a quest (given to the profile while their frame shows) and the screens to get more
- * money or special resource.
+ * money or special resource, the revenge panel of a server event and a waiting overlay.
  */
 using System.Collections;
 using game.registry.msgPack;
@@ -22,10 +22,19 @@ public class UIGame : MonoBehaviour
 	[SerializeField] private UIFrameInfo _rewardsFrame;
 	[SerializeField] private UIFrameInfo _getMoreMoneyFrame;
 	[SerializeField] private UIFrameInfo _getMoreSpecResFrame;
+	[SerializeField] private UIFrameInfo _startBattleServerEventFrame;
+	[SerializeField] private GameObject _waitingPrefab;
+
+	private GameObject _waiting;
 
 	private void Awake()
 	{
-		this.CheckGlobalInstance(ref _instance);
+		if (this.CheckGlobalInstance(ref _instance))
+		{
+			_waiting = _waitingPrefab.Clone();
+			_waiting.SetActive(false);
+			DontDestroyOnLoad(_waiting);
+		}
 	}
 
 	public void ShowQuestion(string text, StaticCodingCommand yes, StaticCodingCommand no)
@@ -61,6 +70,30 @@ public class UIGame : MonoBehaviour
 	public void ShowGetMoreSpecRes(ShowOptions options)
 	{
 		UI.instance.Show(_getMoreSpecResFrame, options);
+	}
+
+	public void ShowStartBattleServerEvent(ServerEventBattle serverEvent, ShowOptions options)
+	{
+		UI.instance.Show(_startBattleServerEventFrame, options, serverEvent);
+	}
+
+	/// <summary>
+	/// Shows the waiting overlay over the frames; what it returns waits until it is drawn.
+	/// </summary>
+	public YieldInstruction ShowWaiting()
+	{
+		return SetWaiting(true);
+	}
+
+	public YieldInstruction HideWaiting()
+	{
+		return SetWaiting(false);
+	}
+
+	private YieldInstruction SetWaiting(bool show)
+	{
+		_waiting.SetActive(show);
+		return new WaitForEndOfFrame();
 	}
 
 	/// <summary>

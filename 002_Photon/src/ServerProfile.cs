@@ -1,0 +1,20 @@
+/*
+ * Another player's profile as the game server shows it: what a victory over him can take.
+ */
+public class ServerProfile : IDecodingJsonHash
+{
+	public int maxSteelMoney;
+	public int maxSteelSpecResources;
+
+	public void Decode(Hash hash)
+	{
+		hash.TryGet("maxSteelMoney", out maxSteelMoney, 0);
+		hash.TryGet("maxSteelSpecResources", out maxSteelSpecResources, 0);
+	}
+
+	public void Encode(Hash hash)
+	{
+		hash.Set("maxSteelMoney", maxSteelMoney);
+		hash.Set("maxSteelSpecResources", maxSteelSpecResources);
+	}
+}
