@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): coroutines, yield instructions and Invoke timers. Not Unity's code.
+// Stand-in for the Unity engine (UnityEngine): coroutines and yield instructions. Not Unity's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,38 +38,7 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting => !m_predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_predicate;
-        public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-        public override bool keepWaiting => m_predicate();
-    }
-
     // Counts unscaled frame time (the stand-in's frames are simulated), starting when first waited on.
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        double m_until = -1;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_until < 0) m_until = Time.s_unscaledTime + waitTime;
-                bool wait = Time.s_unscaledTime < m_until - 1e-6;
-                if (!wait) Reset();
-                return wait;
-            }
-        }
-        public override void Reset() { m_until = -1; }
-    }
 
     internal static class Coroutines
     {
@@ -161,44 +130,5 @@ namespace UnityEngine
         }
         internal static void StopOwner(MonoBehaviour owner) => Stop(owner, c => true);
         internal static void Clear() { foreach (var c in s_all) Finish(c); s_all.Clear(); }
-    }
-
-    internal static class Invokes
-    {
-        sealed class Entry { public MonoBehaviour owner; public string method; public double due; public float repeat; public int frame; public bool cancelled; }
-        static readonly List<Entry> s_list = new List<Entry>();
-
-        internal static void Add(MonoBehaviour owner, string method, float time, float repeat)
-            => s_list.Add(new Entry { owner = owner, method = method, due = Time.s_time + time, repeat = repeat, frame = Time.frameCount });
-
-        internal static void Process()
-        {
-            foreach (var e in s_list.ToArray())
-            {
-                for (int guard = 0; guard < 100; guard++)
-                {
-                    if (e.cancelled || !Object.Alive(e.owner) || Time.frameCount <= e.frame || Time.s_time < e.due - 1e-6) break;
-                    if (e.repeat > 0f) e.due += e.repeat; else e.cancelled = true;
-                    var m = Messages.Lifecycle(e.owner.GetType(), e.method);
-                    if (m is null)
-                    {
-                        Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
-                        e.cancelled = true;
-                        break;
-                    }
-                    Messages.Invoke(e.owner, m, null);
-                }
-            }
-            s_list.RemoveAll(e => e.cancelled || !Object.Alive(e.owner));
-        }
-
-        internal static void Cancel(MonoBehaviour owner, string method)
-        {
-            foreach (var e in s_list)
-                if (ReferenceEquals(e.owner, owner) && (method is null || e.method == method)) e.cancelled = true;
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-            => s_list.Exists(e => !e.cancelled && ReferenceEquals(e.owner, owner) && (method is null || e.method == method));
-        internal static void Clear() => s_list.Clear();
     }
 }

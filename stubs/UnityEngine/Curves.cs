@@ -26,33 +26,8 @@ namespace UnityEngine
             get => m_keys.ToArray();
             set { m_keys = new List<Keyframe>(value ?? new Keyframe[0]); m_keys.Sort((a, b) => a.time.CompareTo(b.time)); }
         }
-        public int length => m_keys.Count;
-        public Keyframe this[int index] => m_keys[index];
 
         // Adds a key with smooth tangents (slope between its neighbours); -1 if a key already exists at that time.
-        public int AddKey(float time, float value)
-        {
-            int i = AddKey(new Keyframe(time, value));
-            if (i < 0) return i;
-            float slope = 0f;
-            if (m_keys.Count > 1)
-            {
-                Keyframe a = m_keys[Math.Max(0, i - 1)], b = m_keys[Math.Min(m_keys.Count - 1, i + 1)];
-                if (b.time != a.time) slope = (b.value - a.value) / (b.time - a.time);
-            }
-            m_keys[i] = new Keyframe(time, value, slope, slope);
-            return i;
-        }
-        public int AddKey(Keyframe key)
-        {
-            int i = 0;
-            while (i < m_keys.Count && m_keys[i].time < key.time) i++;
-            if (i < m_keys.Count && m_keys[i].time == key.time) return -1;
-            m_keys.Insert(i, key);
-            return i;
-        }
-        public int MoveKey(int index, Keyframe key) { m_keys.RemoveAt(index); int i = AddKey(key); return i; }
-        public void RemoveKey(int index) => m_keys.RemoveAt(index);
 
         public float Evaluate(float time)
         {
@@ -77,12 +52,5 @@ namespace UnityEngine
             float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, slope, slope), new Keyframe(timeEnd, valueEnd, slope, slope));
         }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-            => new AnimationCurve(new Keyframe(timeStart, value, 0f, 0f), new Keyframe(timeEnd, value, 0f, 0f));
     }
 }

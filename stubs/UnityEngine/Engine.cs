@@ -78,7 +78,6 @@ namespace UnityEngine
                 Coroutines.Resume(Coroutines.Phase.Fixed);
                 CallAll("Update");
                 Coroutines.Resume(Coroutines.Phase.Update);
-                Invokes.Process();
                 CallAll("LateUpdate");
                 RunGui();
                 Coroutines.Resume(Coroutines.Phase.EndOfFrame);
@@ -237,7 +236,6 @@ namespace UnityEngine
         {
             behaviours.Remove(mb);
             Coroutines.StopOwner(mb);
-            Invokes.Cancel(mb, null);
         }
 
         // Destroys everything at once (no messages) and resets time, coroutines, PlayerPrefs cache and GUI state.
@@ -258,7 +256,6 @@ namespace UnityEngine
             // Assets (ScriptableObjects) stay loaded, as the game's static caches keep them.
             s_pendingDestroys.Clear();
             Coroutines.Clear();
-            Invokes.Clear();
             Time.Reset();
             PlayerPrefs.ResetCache();
             s_pendingClick = s_activeClick = null;

@@ -8,13 +8,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-        DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
-    }
-
     public class Object
     {
         static int s_nextId;
@@ -22,11 +15,9 @@ namespace UnityEngine
         string m_name = "";
         internal bool m_destroyed, m_destroying;
 
-        public HideFlags hideFlags { get; set; }
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => m_name;
         internal virtual void SetName(string value) => m_name = value ?? "";
-        public int GetInstanceID() => m_id;
         public override string ToString() => m_destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
         internal static bool Alive(Object o) => o is not null && !o.m_destroyed;
@@ -58,20 +49,14 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Instantiate(original, parent, true, true, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false, false, default, default);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, default, default);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (Alive(obj)) Engine.QueueDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj, true);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj, true);
         public static void DontDestroyOnLoad(Object target) { }
 
         public static Object[] FindObjectsOfType(Type type) => Engine.FindAll(type).ToArray();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindAll(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => Engine.FindAll(type).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)Engine.FindAll(typeof(T)).FirstOrDefault();
     }
 
@@ -121,7 +106,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, hideFlags = src.hideFlags };
+            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
             go.m_activeSelf = src.m_activeSelf;
             Transform st = src.transform, t = go.transform;
             t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
@@ -131,7 +116,6 @@ namespace UnityEngine
                 if (c is Transform || c.m_destroyed) continue;
                 var nc = (Component)Activator.CreateInstance(c.GetType(), true);
                 if (c is Behaviour b) ((Behaviour)nc).m_enabled = b.m_enabled;
-                nc.hideFlags = c.hideFlags;
                 go.AttachRaw(nc);
                 map[c] = nc;
             }

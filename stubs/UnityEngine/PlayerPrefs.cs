@@ -47,15 +47,9 @@ namespace UnityEngine
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, 's', defaultValue);
         public static void SetString(string key, string value) => Values[key] = ('s', value ?? "");
-        public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Get(key, 'i', defaultValue);
-        public static void SetInt(string key, int value) => Values[key] = ('i', value);
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => Get(key, 'f', defaultValue);
-        public static void SetFloat(string key, float value) => Values[key] = ('f', value);
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) => Values.Remove(key);
-        public static void DeleteAll() => Values.Clear();
 
         public static void Save()
         {

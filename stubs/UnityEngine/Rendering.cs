@@ -41,8 +41,6 @@ namespace UnityEngine
         [SerializeField] Material[] m_materials = new Material[0];
         [SerializeField] bool m_enabled = true;
 
-        public bool enabled { get => m_enabled; set => m_enabled = value; }
-
         public Material[] sharedMaterials
         {
             get => (Material[])m_materials.Clone();

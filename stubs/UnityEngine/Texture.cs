@@ -8,18 +8,12 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum TextureFormat { RGBA32 = 4 }
 
     public class Texture : Object
     {
         internal int m_width, m_height;
-        public int width => m_width;
         public int height => m_height;
-        public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public int anisoLevel { get; set; } = 1;
     }
 
     public class Texture2D : Texture
@@ -60,30 +54,7 @@ namespace UnityEngine
             m_pixels = null;
             return true;
         }
-        public bool LoadImage(byte[] data, bool markNonReadable) => LoadImage(data);
         static int ReadBE(byte[] b, int i) => (b[i] << 24) | (b[i + 1] << 16) | (b[i + 2] << 8) | b[i + 3];
-
-        public Color GetPixel(int x, int y)
-        {
-            if (m_width == 0 || m_height == 0) return Color.clear;
-            return Pixels[Mathf.Clamp(y, 0, m_height - 1) * m_width + Mathf.Clamp(x, 0, m_width - 1)];
-        }
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= m_width || y >= m_height) return;
-            Pixels[y * m_width + x] = color;
-            m_encoded = null;
-        }
-        public Color[] GetPixels() => (Color[])Pixels.Clone();
-        public void SetPixels(Color[] colors)
-        {
-            if (colors is null || colors.Length != m_width * m_height) throw new ArgumentException("Array size must be at least width*height");
-            m_pixels = (Color[])colors.Clone();
-            m_encoded = null;
-        }
-        public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
         public byte[] EncodeToPNG()
         {
@@ -150,9 +121,7 @@ namespace UnityEngine
         readonly byte[] m_bytes;
         public TextAsset() : this("") { }
         public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
-        public TextAsset(byte[] bytes) { m_bytes = bytes ?? new byte[0]; }
         public string text => Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF');
-        public byte[] bytes => m_bytes;
         public override string ToString() => text;
     }
 
@@ -173,8 +142,6 @@ namespace UnityEngine
     public class Material : Object
     {
         Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
-        Dictionary<string, float> m_floats = new Dictionary<string, float>();
-        Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
 
         public Shader shader { get; set; }
         public Vector2 mainTextureOffset { get; set; } = Vector2.zero;
@@ -188,35 +155,23 @@ namespace UnityEngine
             mainTextureOffset = source.mainTextureOffset;
             mainTextureScale = source.mainTextureScale;
             m_colors = new Dictionary<string, Color>(source.m_colors);
-            m_floats = new Dictionary<string, float>(source.m_floats);
-            m_textures = new Dictionary<string, Texture>(source.m_textures);
         }
         public void CopyPropertiesFromMaterial(Material source)
         {
             mainTextureOffset = source.mainTextureOffset;
             mainTextureScale = source.mainTextureScale;
             m_colors = new Dictionary<string, Color>(source.m_colors);
-            m_floats = new Dictionary<string, float>(source.m_floats);
-            m_textures = new Dictionary<string, Texture>(source.m_textures);
         }
 
         internal override Object CloneRaw()
         {
             var m = (Material)base.CloneRaw();
             m.m_colors = new Dictionary<string, Color>(m_colors);
-            m.m_floats = new Dictionary<string, float>(m_floats);
-            m.m_textures = new Dictionary<string, Texture>(m_textures);
             return m;
         }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public void SetColor(string name, Color value) => m_colors[name] = value;
         public Color GetColor(string name) => m_colors.TryGetValue(name, out var c) ? c : Color.white;
-        public void SetFloat(string name, float value) => m_floats[name] = value;
-        public float GetFloat(string name) => m_floats.TryGetValue(name, out var f) ? f : 0f;
-        public void SetTexture(string name, Texture value) => m_textures[name] = value;
-        public Texture GetTexture(string name) => m_textures.TryGetValue(name, out var t) ? t : null;
-        public bool HasProperty(string name) => m_colors.ContainsKey(name) || m_floats.ContainsKey(name) || m_textures.ContainsKey(name);
     }
 }

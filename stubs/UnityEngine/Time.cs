@@ -12,12 +12,9 @@ namespace UnityEngine
         static readonly Stopwatch s_clock = Stopwatch.StartNew();
 
         public static float time => (float)s_time;
-        public static float timeSinceLevelLoad => (float)s_time;
         public static float deltaTime => Engine.frameDeltaTime * s_timeScale;
-        public static float smoothDeltaTime => deltaTime;
         public static float unscaledTime => (float)s_unscaledTime;
         public static float unscaledDeltaTime => Engine.frameDeltaTime;
-        public static float fixedTime => (float)s_time;
         // The stand-in has one step per frame; assigning is accepted and ignored.
         public static float fixedDeltaTime { get => Engine.frameDeltaTime; set { } }
         public static float timeScale { get => s_timeScale; set => s_timeScale = Math.Max(0f, value); }
@@ -43,9 +40,6 @@ namespace UnityEngine
             var env = Environment.GetEnvironmentVariable("GAME_RANDOM_SEED");
             return int.TryParse(env, out int s) ? s : Environment.TickCount;
         }
-
-        public static int seed { get => s_seed; set => InitState(value); }
-        public static void InitState(int seed) { s_seed = seed; s_rng = new System.Random(seed); }
 
         // 0..1 inclusive of both ends.
         public static float value => (float)(s_rng.Next() / (double)(int.MaxValue - 1));

@@ -13,20 +13,18 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
     // The request runs on a background task from construction; isDone flips when it has completed.
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient s_client = new HttpClient();
         readonly CancellationTokenSource m_cts = new CancellationTokenSource();
         volatile bool m_done;
         byte[] m_bytes;
         string m_error;
-        Dictionary<string, string> m_headers;
 
         public string url { get; }
 
         public WWW(string url) : this(url, (byte[])null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
@@ -37,7 +35,6 @@ namespace UnityEngine
 
         async Task Fetch(byte[] postData, Dictionary<string, string> headers)
         {
-            var responseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             try
             {
                 var uri = new Uri(url);
@@ -68,9 +65,6 @@ namespace UnityEngine
                     m_bytes = await resp.Content.ReadAsByteArrayAsync(m_cts.Token);
                     int code = (int)resp.StatusCode;
                     string reason = resp.ReasonPhrase ?? SpacedName(resp.StatusCode.ToString());
-                    responseHeaders["STATUS"] = "HTTP/" + resp.Version.ToString(2) + " " + code + " " + reason;
-                    foreach (var h in resp.Headers.Concat(resp.Content.Headers))
-                        responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
                     if (code >= 400) m_error = code + " " + reason;
                 }
             }
@@ -81,7 +75,6 @@ namespace UnityEngine
             }
             finally
             {
-                m_headers = responseHeaders;
                 m_done = true;
                 Interlocked.Decrement(ref Engine.s_pendingIo);
                 Engine.s_ioDone.Set();
@@ -96,24 +89,14 @@ namespace UnityEngine
         }
 
         public bool isDone => m_done;
-        public float progress => m_done ? 1f : 0f;
-        public float uploadProgress => m_done ? 1f : 0f;
         public override bool keepWaiting => !m_done;
         public string error => m_done ? m_error : null;
         public byte[] bytes => m_done && m_bytes is not null ? m_bytes : new byte[0];
-        public int bytesDownloaded => bytes.Length;
         public string text => m_done && m_bytes is not null ? Encoding.UTF8.GetString(m_bytes).TrimStart('\uFEFF') : "";
-        public Dictionary<string, string> responseHeaders => m_done ? m_headers : new Dictionary<string, string>();
         public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
-        public void LoadImageIntoTexture(Texture2D tex) => tex.LoadImage(bytes);
-
-        public void Dispose() { if (!m_done) m_cts.Cancel(); }
 
         // Form-style escaping, as Unity does: spaces become '+'.
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
-        public static string EscapeURL(string s, Encoding e) => WebUtility.UrlEncode(s);
-        public static string UnEscapeURL(string s) => WebUtility.UrlDecode(s);
-        public static string UnEscapeURL(string s, Encoding e) => WebUtility.UrlDecode(s);
     }
 
     public class WWWForm
@@ -131,10 +114,8 @@ namespace UnityEngine
         }
 
         public void AddField(string fieldName, string value) => m_parts.Add(new Part { name = fieldName, text = value ?? "" });
-        public void AddField(string fieldName, string value, Encoding e) => AddField(fieldName, value);
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString(CultureInfo.InvariantCulture));
         public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, null, null);
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) => AddBinaryData(fieldName, contents, fileName, null);
         public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
         {
             m_binary = true;
