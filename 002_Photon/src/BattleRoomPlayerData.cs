@@ -11,7 +11,7 @@ using UnityEngine;
 /// <summary>
 /// The class that contains information about one player and his ships in the battle room.
 /// </summary>
-public class BattleRoomPlayerData : ICodingJsonHash {
+public class BattleRoomPlayerData : ICodingJsonHash, IDecodingJsonHash {
     public string ownerGuid; // This is owner player guid
     public string userName;
     public ProfileAvatarInfo userAvatar;

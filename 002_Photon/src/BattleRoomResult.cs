@@ -4,7 +4,7 @@ using Vellatix.Photon;
 using Vellatix.Social;
 using UnityEngine;
 
-public class BattleRoomResult : ICodingJsonHash {
+public class BattleRoomResult : ICodingJsonHash, IDecodingJsonHash {
     public BattleRoomInfo roomInfo;
     public bool localPlayerWin;
     public QuestInfo.PrizeInfo[] rewards;

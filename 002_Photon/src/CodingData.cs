@@ -206,6 +206,19 @@ public class JsonHash : Dictionary<string, object> {
     }
 
     /// <summary>
+    /// A catalogue item by its stored name: the newer scripts' name for TryGetAsset.
+    /// </summary>
+    public bool TryGetDBItem<T>(string key, out T item, T defaultValue = null) where T : Asset {
+        return TryGetAsset(key, out item, defaultValue);
+    }
+
+    public T GetDBItem<T>(string key, T defaultValue = null) where T : Asset {
+        T item;
+        TryGetAsset(key, out item, defaultValue);
+        return item;
+    }
+
+    /// <summary>
     /// T must have a constructor taking a Node. Activator throws otherwise.
     /// </summary>
     public bool TryGetCodingNode<T>(string key, out T encode, [Optional] T defaultValue) where T : ICoding {

@@ -3,7 +3,7 @@ using Vellatix;
 /// <summary>
 /// Key names must match between Encode and Decode. BattleRoomPlayerData stores these under "ships".
 /// </summary>
-public class OnlineProfileShipData : ICodingJsonHash {
+public class OnlineProfileShipData : ICodingJsonHash, IDecodingJsonHash {
     public ShipInfo shipInfo;
     public int skillsLevel;
     public string shipGuid;

@@ -97,12 +97,25 @@ public class QuestInfo : Asset
 	}
 
 	/// <summary>
-	/// A prize: a count of an item (a resource, an ability, ...).
+	/// A prize: a count of an item (a resource, an ability, ...); a battle's result carries its prizes
+	/// as JSON.
 	/// </summary>
 	[Serializable]
-	public class PrizeInfo
+	public class PrizeInfo : IDecodingJsonHash
 	{
 		public Asset asset;
 		public int count;
+
+		public void Encode(Hash hash)
+		{
+			hash.Set("asset", asset);
+			hash.Set("count", count);
+		}
+
+		public void Decode(Hash hash)
+		{
+			hash.TryGetAsset("asset", out asset);
+			hash.TryGet("count", out count);
+		}
 	}
 }

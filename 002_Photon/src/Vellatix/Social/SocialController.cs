@@ -26,7 +26,7 @@ namespace Vellatix.Social
 	{
 		bool isLoggedIn { get; }
 		void GetAvatar(Action<Texture> callback);
-		void GetAvatar(string id, Action<Texture> callback);
+		void GetAvatar(string id, Action<Texture2D> callback);
 	}
 
 	public static class SocialController
