@@ -38,7 +38,9 @@ public class NetworkTests : GameTest
 
     public NetworkTests()
     {
-        info.Load<GameObject>("prefab").AddComponent<TestRoom>();
+        var prefab = info.Load<GameObject>("prefab");
+        Object.DestroyImmediate(prefab.GetComponent<GameRoom>());
+        prefab.AddComponent<TestRoom>();
         network = new GameObject("GameNetwork").AddComponent<GameNetwork>();
         Engine.Frames(3);
     }

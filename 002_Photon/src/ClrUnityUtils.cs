@@ -98,6 +98,14 @@ public static class ClrUnityUtils
 		return list.ToArray();
 	}
 
+	/// <summary>
+	/// Sorts the array in place by the key.
+	/// </summary>
+	public static void Sort<T>(this T[] array, Func<T, int> key)
+	{
+		Array.Sort(array, (a, b) => key(a).CompareTo(key(b)));
+	}
+
 	public static int Count<T>(this IEnumerable<T> source)
 	{
 		int count = 0;
@@ -172,6 +180,18 @@ public static class ClrUnityUtils
 			if (!result.ContainsKey(key)) {
 				result.Add(key, item);
 			}
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Keys the items; a key met twice throws, as LINQ's does.
+	/// </summary>
+	public static Dictionary<TKey, T> ToDictionary<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector)
+	{
+		var result = new Dictionary<TKey, T>();
+		foreach (var item in source) {
+			result.Add(keySelector(item), item);
 		}
 		return result;
 	}

@@ -250,6 +250,11 @@ public class JsonHash : Dictionary<string, object> {
         return TryGet(key, out value) ? value : defaultValue;
     }
 
+    public int GetInt32(string key, int defaultValue = 0) {
+        int value;
+        return TryGet(key, out value) ? value : defaultValue;
+    }
+
     public string GetString(string key, string defaultValue = "") {
         string value;
         return TryGet(key, out value) ? value : defaultValue;

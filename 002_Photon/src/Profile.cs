@@ -44,6 +44,14 @@ public class Profile : MonoBehaviour
 		get { return RegistryGame.LoadProfileData()["profile"]; }
 	}
 
+	/// <summary>
+	/// A name for a captain of the game's own, such as an online battle's bot: "Captain 123".
+	/// </summary>
+	public string GenerateUserName()
+	{
+		return _defaultUserName + " " + UnityEngine.Random.Range(100, 1000);
+	}
+
 	public string userName
 	{
 		get { return data["userName"].text ?? _defaultUserName; }

@@ -1,0 +1,166 @@
+/*
+ * The GameRoom of an online battle: its players (BattleRoomPlayer) with the data each sends, the
+ * bots the master adds for the free seats at the start, their parties, who died in what order, and
+ * the result the battle ends with.
+ */
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Vellatix.Photon;
+using UnityEngine;
+
+public class BattleRoom : GameRoom
+{
+	[SerializeField]
+	private UIFrameInfo _resultFrameInfo;
+
+	private readonly List<BattleRoomBot> _bots = new List<BattleRoomBot>();
+
+	public new static BattleRoom instance
+	{
+		get { return GameRoom.instance as BattleRoom; }
+	}
+
+	/// <summary>
+	/// Made at the start; its players, bots and local player are filled in when the game finishes.
+	/// </summary>
+	public BattleRoomResult currentResult { get; private set; }
+
+	public IEnumerable<BattleRoomPlayer> battlePlayers
+	{
+		get { return players.Cast<BattleRoomPlayer>(); }
+	}
+
+	public BattleRoomPlayer localBattlePlayer
+	{
+		get { return (BattleRoomPlayer)localPlayer; }
+	}
+
+	public IEnumerable<IBattleRoomPlayer> playersAndBots
+	{
+		get { return battlePlayers.Cast<IBattleRoomPlayer>().Concat(_bots); }
+	}
+
+	public IEnumerable<string> parties
+	{
+		get { return playersAndBots.Select(p => p.party).Distinct(); }
+	}
+
+	public IBattleRoomPlayer GetBattlePlayer(string ownerGuid)
+	{
+		return playersAndBots.FirstOrDefault(p => p.HasData() && p.data.ownerGuid == ownerGuid);
+	}
+
+	/// <summary>
+	/// Gives every client of the room, and later joiners, the local player's data.
+	/// </summary>
+	public void SendLocalData(BattleRoomPlayerData data)
+	{
+		photonView.RPC(OnPlayerData, PhotonTargets.AllBuffered, data.ToJsonHash().ToString());
+	}
+
+	public void LocalPlayerWin()
+	{
+		currentResult.localPlayerWin = true;
+		OnGameFinished(PhotonNetwork.time);
+	}
+
+	public void LocalPlayerDefeat()
+	{
+		photonView.RPC(OnPlayerDie, PhotonTargets.AllBuffered, localBattlePlayer.data.ownerGuid);
+		OnLocalPlayerDefeat();
+	}
+
+	protected virtual void OnLocalPlayerDefeat()
+	{
+		OnGameFinished(PhotonNetwork.time);
+	}
+
+	protected override RoomPlayer CreatePlayer(PhotonPlayer photonPlayer)
+	{
+		return new BattleRoomPlayer(photonPlayer);
+	}
+
+	protected override void OnClearState()
+	{
+		_bots.Clear();
+		currentResult = null;
+	}
+
+	/// <summary>
+	/// When the room's kind allows bots, its BotDataGenerator makes them for the free seats.
+	/// </summary>
+	protected override void OnStartGame()
+	{
+		if (gameObject.GetAsset<BattleRoomInfo>().botsAvailable)
+		{
+			var generator = GetComponent<BotDataGenerator>();
+			generator.Init();
+			var botIndex = 0;
+			foreach (var data in generator.GenerateBotsData(maxPlayersCount - playersCount))
+			{
+				var bot = new BattleRoomBot { botIndex = botIndex++, party = data.ownerGuid, data = data };
+				photonView.RPC(OnAddBot, PhotonTargets.AllBuffered, bot.ToJsonHash().ToString());
+			}
+		}
+		photonView.RPC(OnStartBattle, PhotonTargets.AllBuffered, PhotonNetwork.time);
+	}
+
+	protected override void OnFinishGame()
+	{
+		currentResult.players = battlePlayers.Where(p => p.HasData()).Select(p => p.data).ToArray();
+		currentResult.bots = _bots.Select(b => b.data).ToArray();
+		currentResult.localPlayer = localBattlePlayer.data;
+		StartCoroutine(C_ContinueFinishGame(currentResult, _resultFrameInfo));
+	}
+
+	/// <summary>
+	/// Shows the result's frame, if the room has one; a room kind may do more first.
+	/// </summary>
+	protected virtual IEnumerator C_ContinueFinishGame(BattleRoomResult result, UIFrameInfo frameInfo)
+	{
+		if (frameInfo != null)
+		{
+			UI.instance.Show(frameInfo, ShowOptions.Force, result);
+		}
+		yield break;
+	}
+
+	[RPC]
+	private void OnPlayerData(string json, PhotonMessageInfo info)
+	{
+		var player = (BattleRoomPlayer)GetPlayer(info.sender);
+		player.data = JsonUtils.CreateInstance<BattleRoomPlayerData>(Hash.FromString(json));
+		player.party = player.data.ownerGuid;
+	}
+
+	[RPC]
+	private void OnAddBot(string json)
+	{
+		var bot = JsonUtils.CreateInstance<BattleRoomBot>(Hash.FromString(json));
+		bot.dieIndex = -1;
+		_bots.Add(bot);
+	}
+
+	[RPC]
+	private void OnStartBattle(double time)
+	{
+		currentResult = new BattleRoomResult
+		{
+			roomInfo = gameObject.GetAsset<BattleRoomInfo>(),
+			rewards = new QuestInfo.PrizeInfo[0],
+			customData = new Hash(),
+		};
+		OnGameStarted();
+		OnGameInited(time);
+	}
+
+	/// <summary>
+	/// The dead count in the order they died: the first to die gets 0.
+	/// </summary>
+	[RPC]
+	private void OnPlayerDie(string ownerGuid)
+	{
+		GetBattlePlayer(ownerGuid).dieIndex = playersAndBots.Count(p => !p.IsAlive());
+	}
+}

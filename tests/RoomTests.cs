@@ -1,0 +1,108 @@
+using System.Linq;
+using UnityEngine;
+using Vellatix.Photon;
+using Vellatix.Social;
+using Xunit;
+
+public class RoomTests : GameTest
+{
+    static BattleRoomPlayerData Player(string guid, params string[] ships)
+    {
+        return new BattleRoomPlayerData
+        {
+            ownerGuid = guid,
+            userName = "Captain " + guid,
+            userAvatar = Assets.GetItem<ProfileAvatarInfo>("AvatarParrot"),
+            ships = ships.Select(s => new OnlineProfileShipData { shipInfo = Assets.GetItem<ShipInfo>(s), skillsLevel = 2, shipGuid = s + guid }).ToArray(),
+        };
+    }
+
+    /// <summary>
+    /// The item through JSON text, as the room sends it.
+    /// </summary>
+    static T Decoded<T>(JsonHash hash) where T : IDecodingJsonHash, new()
+    {
+        return JsonUtils.CreateInstance<T>(JsonHash.FromString(hash.ToString()));
+    }
+
+    [Fact]
+    public void PlayerDataComesBackFromJson()
+    {
+        var player = Player("a", "Brig", "Sloop");
+        player.SetSocialPlatformId(SocialController.GetFacebookPlatform(), "fb1");
+        var copy = Decoded<BattleRoomPlayerData>(player.ToJsonHash());
+
+        Assert.Equal(new object[] { "a", "Captain a", player.userAvatar, "fb1" },
+            new object[] { copy.ownerGuid, copy.userName, copy.userAvatar, copy.facebookId });
+        Assert.Equal(player.ships.Select(s => s.shipInfo.name + s.skillsLevel + s.shipGuid),
+            copy.ships.Select(s => s.shipInfo.name + s.skillsLevel + s.shipGuid));
+        Assert.Null(copy.GetSocialPlatformId(SocialController.GetGameCenterPlatform()));
+    }
+
+    [Fact]
+    public void ResultWithoutALocalGuidFallsBackToTheFirstPlayer()
+    {
+        var result = new BattleRoomResult
+        {
+            roomInfo = Assets.GetItem<BattleRoomInfo>("Room"),
+            localPlayerWin = true,
+            rewards = new[] { new QuestInfo.PrizeInfo { asset = Assets.GetItem<Asset>("Money"), count = 5 } },
+            players = new[] { Player("a", "Brig"), Player("b", "Sloop") },
+            bots = new[] { Player("Bot_c", "Sloop") },
+            customData = new JsonHash(),
+        };
+        result.localPlayer = result.players[1];
+        var hash = result.ToJsonHash();
+        Assert.Equal("b", Decoded<BattleRoomResult>(hash).localPlayer.ownerGuid);
+
+        hash.Remove("localPlayerGuid");
+        var copy = Decoded<BattleRoomResult>(hash);
+        Assert.Equal("a", copy.localPlayer.ownerGuid);
+        Assert.Same(result.roomInfo, copy.roomInfo);
+        Assert.True(copy.localPlayerWin);
+        Assert.Equal("Money 5", copy.rewards[0].asset.name + " " + copy.rewards[0].count);
+        Assert.Equal("Bot_c", copy.bots.Single().ownerGuid);
+    }
+
+    [Fact]
+    public void MasterAddsBotsToThePlayersStrengthForTheFreeSeats()
+    {
+        new GameObject("GameNetwork").AddComponent<GameNetwork>();
+        Resources.Load<GameObject>("Profile").Clone();
+        Engine.Frames(3);
+        GameNetwork.instance.CreateRoom(Assets.GetItem<GameRoomInfo>("Room"), true, true, null);
+        Engine.Frame();
+        var room = BattleRoom.instance;
+        room.SendLocalData(Player("a", "Brig"));
+        Assert.Equal("a", room.localBattlePlayer.party);
+
+        room.StartGame();
+        Assert.True(room.isGameStarted && room.currentResult.customData != null);
+        var bots = room.playersAndBots.Where(p => p.isBot).ToArray();
+        Assert.Equal(3, bots.Length);
+        Assert.Equal(4, room.parties.Count());
+        foreach (var bot in bots)
+        {
+            Assert.True(bot.IsAlive() && room.GetBattlePlayer(bot.data.ownerGuid) == bot);
+            // The player's Brig with skills 2 is a balance of 4; a bot gets it give or take 15 %, over 3 ships.
+            Assert.InRange(bot.data.ships.Sum(s => ShipUtils.GetShipBalance(s.shipInfo, s.skillsLevel)), 3, 5);
+            Assert.Equal(3, bot.data.ships.Length);
+        }
+
+        var mirror = room.gameObject.AddComponent<BotDataGenerator2>();
+        mirror.Init();
+        Assert.All(mirror.GenerateShipsData(), s => Assert.Equal("Brig", s.shipInfo.name));
+
+        // The player's smooth balance is 20: the step tables give the bot's ship life 3 and no damage.
+        var balance = room.gameObject.AddComponent<BotSkillBalance>();
+        balance.lifeBalance = new[] { new Vector2(0, 1), new Vector2(20, 3), new Vector2(40, 5) };
+        balance.damageBalance = new[] { new Vector2(30, 2) };
+        var ship = new GameObject("Ship");
+        balance.AddSkills(ship);
+        Assert.Equal(new[] { "Life 3", "Damage 0" }, ship.GetComponentsInChildren<Skill>().Select(s => s.skill.name + " " + s.value));
+
+        room.LocalPlayerDefeat();
+        Assert.Equal(0, room.localBattlePlayer.dieIndex);
+        Assert.True(room.isGameFinished);
+    }
+}
