@@ -75,6 +75,7 @@ public class RoomTests : GameTest
         var room = BattleRoom.instance;
         room.SendLocalData(Player("a", "Brig"));
         Assert.Equal("a", room.localBattlePlayer.party);
+        Assert.Equal("Waiting for captains: 1 of 4", OnlineTextGame.WaitForPlayers(room.playersCount, room.maxPlayersCount));
 
         room.StartGame();
         Assert.True(room.isGameStarted && room.currentResult.customData != null);
