@@ -1,9 +1,26 @@
 /*
- * A task of a battle (sink the enemies, take the fort, ...). Only its type is used here so far:
- * UISailRadar asks whether a target is under one.
+ * A task of a battle (sink the enemies, take the fort, ...): started, checked every frame for
+ * success or failure, and finished. UISailRadar also asks whether a target is under one.
  */
 using UnityEngine;
 
 public class GameTask : MonoBehaviour
 {
+	public virtual void StartTask()
+	{
+	}
+
+	public virtual void FinishTask()
+	{
+	}
+
+	public virtual bool IsCompleted()
+	{
+		return false;
+	}
+
+	public virtual bool IsFailed()
+	{
+		return false;
+	}
 }

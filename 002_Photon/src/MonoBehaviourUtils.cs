@@ -36,9 +36,17 @@ public static class MonoBehaviourUtils
 		return true;
 	}
 
+	/// <summary>
+	/// A coroutine method of the script's own starts by its name, so that StopCoroutine can stop it.
+	/// </summary>
 	public static Coroutine StartCoroutine(this MonoBehaviour script, Func<IEnumerator> coroutine)
 	{
-		return script.StartCoroutine(coroutine());
+		return coroutine.Target == script ? script.StartCoroutine(coroutine.Method.Name) : script.StartCoroutine(coroutine());
+	}
+
+	public static void StopCoroutine(this MonoBehaviour script, Func<IEnumerator> coroutine)
+	{
+		script.StopCoroutine(coroutine.Method.Name);
 	}
 
 	/// <summary>

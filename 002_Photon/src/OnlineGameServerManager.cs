@@ -1,6 +1,6 @@
 /*
  * The endless battle's leaderboards on the game server: the top players and the player's friends,
- * best score first.
+ * best score first, and the scores posted after a battle.
  */
 using System;
 using System.Collections;
@@ -30,6 +30,14 @@ public class OnlineGameServerManager : MonoBehaviour
 	public IEnumerator GetFriendsLeaderboardPlayers(Action<OnlineLeaderboardRecord[]> completed)
 	{
 		return GameServer.CoQuery("scores", false, hash => completed(Records(hash)), "board", Board, "friendsOf", GameServer.playerId);
+	}
+
+	/// <summary>
+	/// Posts the endless-battle score of a finished battle for the local player.
+	/// </summary>
+	public IEnumerator PostScores(BattleRoomResult result)
+	{
+		return GameServer.CoQuery("scores", true, hash => { }, "board", Board, "id", GameServer.playerId, "userName", result.localPlayer.userName, "score", result.customData.GetInt32("infiniteBattleScores"));
 	}
 
 	private static OnlineLeaderboardRecord[] Records(Hash reply)

@@ -47,6 +47,30 @@ public class ProfileSailShips : MonoBehaviour
 	private void Awake()
 	{
 		this.CheckInstance(ref _instance);
+		CreateProfileShips();
+	}
+
+	private void Start()
+	{
+		ChangeShip(_current.GetComponent<Ship>());
+	}
+
+	/// <summary>
+	/// The fleet sails anew, as at the battle's start, as when the battle goes on after a defeat.
+	/// </summary>
+	public void RecreateProfileShips()
+	{
+		foreach (Ship ship in _ships)
+		{
+			Destroy(ship.gameObject);
+		}
+		_ships.Clear();
+		CreateProfileShips();
+		Start();
+	}
+
+	private void CreateProfileShips()
+	{
 		Ship active = Profile.instance.GetActiveShip();
 		Ship current = null;
 		foreach (Ship fleetShip in Profile.instance.ships)
@@ -70,11 +94,6 @@ public class ProfileSailShips : MonoBehaviour
 			}
 		}
 		_current = (current ?? _ships[0]).GetComponent<SailShip>();
-	}
-
-	private void Start()
-	{
-		ChangeShip(_current.GetComponent<Ship>());
 	}
 
 	private void OnEnable()

@@ -101,15 +101,19 @@ public class UI : MonoBehaviour
 		Show(frameInfo, ShowOptions.None, args);
 	}
 
-	public void Show(UIFrameInfo frameInfo, ShowOptions options, params object[] args)
+	/// <summary>
+	/// Returns the frame opened, or null when it is shown already; a routine may yield it.
+	/// </summary>
+	public GameObject Show(UIFrameInfo frameInfo, ShowOptions options, params object[] args)
 	{
 		if (frameInfo == currentFrameInfo && (options & ShowOptions.Force) == 0)
 		{
-			return;
+			return null;
 		}
 
 		_history.Add(new Shown { info = frameInfo, args = args });
 		Open(frameInfo, args, null);
+		return _currentFrame;
 	}
 
 	public void ShowPrev(bool force)
