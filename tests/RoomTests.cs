@@ -64,20 +64,28 @@ public class RoomTests : GameTest
         Assert.Equal("Bot_c", copy.bots.Single().ownerGuid);
     }
 
-    [Fact]
-    public void MasterAddsBotsToThePlayersStrengthForTheFreeSeats()
+    /// <summary>
+    /// A room of the local player's with its Brig, started.
+    /// </summary>
+    static BattleRoom StartRoom()
     {
-        new GameObject("GameNetwork").AddComponent<GameNetwork>();
-        Resources.Load<GameObject>("Profile").Clone();
-        Engine.Frames(3);
         GameNetwork.instance.CreateRoom(Assets.GetItem<GameRoomInfo>("Room"), true, true, null);
         Engine.Frame();
         var room = BattleRoom.instance;
         room.SendLocalData(Player("a", "Brig"));
+        room.StartGame();
+        return room;
+    }
+
+    [Fact]
+    public void MasterAddsBotsToThePlayersStrengthForTheFreeSeats()
+    {
+        Program.Start();
+        Engine.Frames(30);
+        var room = StartRoom();
         Assert.Equal("a", room.localBattlePlayer.party);
         Assert.Equal("Waiting for captains: 1 of 4", OnlineTextGame.WaitForPlayers(room.playersCount, room.maxPlayersCount));
 
-        room.StartGame();
         Assert.True(room.isGameStarted && room.currentResult.customData != null);
         var bots = room.playersAndBots.Where(p => p.isBot).ToArray();
         Assert.Equal(3, bots.Length);
@@ -105,5 +113,26 @@ public class RoomTests : GameTest
         room.LocalPlayerDefeat();
         Assert.Equal(0, room.localBattlePlayer.dieIndex);
         Assert.True(room.isGameFinished);
+    }
+
+    [Fact]
+    public void OnlineTasksWinOnceTheOtherPartiesAreSunk()
+    {
+        Program.Start();
+        Engine.Frames(30);
+        Program.Run("send Scenes LoadScene Battle", System.IO.TextWriter.Null);
+        Engine.Frames(40);
+        var room = StartRoom();
+        var tasks = new GameObject("Tasks");
+        new GameObject("Radius").AddComponent<UpdateSailRadiusOnlineTask>().transform.parent = tasks.transform;
+        new GameObject("Enemies").AddComponent<DestroyEnemiesOnlineTask>().transform.parent = tasks.transform;
+        tasks.AddComponent<SailOnlineTasks>();
+        Engine.Frames(3);
+        Assert.False(room.isGameFinished);
+
+        foreach (var bot in room.playersAndBots.Where(p => p.isBot))
+            bot.dieIndex = 0;
+        Engine.Frames(2);
+        Assert.True(room.isGameFinished && room.currentResult.localPlayerWin);
     }
 }
