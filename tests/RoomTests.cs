@@ -65,11 +65,14 @@ public class RoomTests : GameTest
     }
 
     /// <summary>
-    /// A room of the local player's with its Brig, started.
+    /// A room of the local player's with its Brig, and the others joined, started.
     /// </summary>
-    static BattleRoom StartRoom()
+    static BattleRoom StartRoom(params string[] others)
     {
         GameNetwork.instance.CreateRoom(Assets.GetItem<GameRoomInfo>("Room"), true, true, null);
+        Engine.Frame();
+        foreach (var other in others)
+            PhotonServer.Join(PhotonNetwork.room, other);
         Engine.Frame();
         var room = BattleRoom.instance;
         room.SendLocalData(Player("a", "Brig"));
@@ -122,7 +125,7 @@ public class RoomTests : GameTest
         Engine.Frames(30);
         Program.Run("send Scenes LoadScene Battle", System.IO.TextWriter.Null);
         Engine.Frames(40);
-        var room = StartRoom();
+        var room = (InfiniteBattleRoom)StartRoom("Anne");
         var tasks = new GameObject("Tasks");
         new GameObject("Radius").AddComponent<UpdateSailRadiusOnlineTask>().transform.parent = tasks.transform;
         new GameObject("Enemies").AddComponent<DestroyEnemiesOnlineTask>().transform.parent = tasks.transform;
@@ -130,8 +133,17 @@ public class RoomTests : GameTest
         Engine.Frames(3);
         Assert.False(room.isGameFinished);
 
-        foreach (var bot in room.playersAndBots.Where(p => p.isBot))
-            bot.dieIndex = 0;
+        // Anne still sails, so the sunk player may go on, for 5 of 9.
+        Profile.instance.specRes = 9;
+        room.LocalPlayerDefeat();
+        Assert.True(room.waitForContinue && Time.timeScale == 0);
+        Assert.Equal("5", Engine.FindPath("UI/OnlineInfiniteBattleLose/Continue/Price").GetComponent<UILabel>().text);
+        Program.Run("click UI/OnlineInfiniteBattleLose/Continue/Accept", System.IO.TextWriter.Null);
+        Assert.True(room.localBattlePlayer.IsAlive() && Time.timeScale == 1 && !room.canUseContinue);
+        Assert.Equal(4, Profile.instance.specRes);
+
+        foreach (var other in room.playersAndBots.Where(p => p != room.localBattlePlayer))
+            other.dieIndex = 0;
         Engine.Frames(2);
         Assert.True(room.isGameFinished && room.currentResult.localPlayerWin);
     }

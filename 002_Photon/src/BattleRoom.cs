@@ -126,8 +126,11 @@ public class BattleRoom : GameRoom
 		yield break;
 	}
 
+	/// <summary>
+	/// The RPCs are protected, so that they are found on a room kind's script too.
+	/// </summary>
 	[RPC]
-	private void OnPlayerData(string json, PhotonMessageInfo info)
+	protected void OnPlayerData(string json, PhotonMessageInfo info)
 	{
 		var player = (BattleRoomPlayer)GetPlayer(info.sender);
 		player.data = JsonUtils.CreateInstance<BattleRoomPlayerData>(Hash.FromString(json));
@@ -135,7 +138,7 @@ public class BattleRoom : GameRoom
 	}
 
 	[RPC]
-	private void OnAddBot(string json)
+	protected void OnAddBot(string json)
 	{
 		var bot = JsonUtils.CreateInstance<BattleRoomBot>(Hash.FromString(json));
 		bot.dieIndex = -1;
@@ -143,7 +146,7 @@ public class BattleRoom : GameRoom
 	}
 
 	[RPC]
-	private void OnStartBattle(double time)
+	protected void OnStartBattle(double time)
 	{
 		currentResult = new BattleRoomResult
 		{
@@ -159,7 +162,7 @@ public class BattleRoom : GameRoom
 	/// The dead count in the order they died: the first to die gets 0.
 	/// </summary>
 	[RPC]
-	private void OnPlayerDie(string ownerGuid)
+	protected void OnPlayerDie(string ownerGuid)
 	{
 		GetBattlePlayer(ownerGuid).dieIndex = playersAndBots.Count(p => !p.IsAlive());
 	}
