@@ -101,6 +101,9 @@ public class RoomTests : GameTest
             Assert.Equal(3, bot.data.ships.Length);
         }
 
+        room.GetComponent<OnlineTasksShips>().CreateShip(Assets.GetItem<ShipInfo>("Sloop"), 3, "g", "Wave");
+        Assert.Equal("Wave", room.GetComponent<OnlineTasksShips>().GetShip("g").transform.parent.name);
+
         var mirror = room.gameObject.AddComponent<BotDataGenerator2>();
         mirror.Init();
         Assert.All(mirror.GenerateShipsData(), s => Assert.Equal("Brig", s.shipInfo.name));

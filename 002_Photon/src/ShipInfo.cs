@@ -8,4 +8,12 @@ public class ShipInfo : Asset
 	public ShipGroupInfo groupInfo;
 	public int battleRes;
 	public int buildSeconds;
+
+	/// <summary>
+	/// The ship's prefab.
+	/// </summary>
+	public UnityEngine.GameObject GetShip()
+	{
+		return this.LoadPrefab();
+	}
 }

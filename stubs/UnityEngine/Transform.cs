@@ -59,6 +59,9 @@ namespace UnityEngine
         }
         public IEnumerator GetEnumerator() => m_children.ToArray().GetEnumerator();
 
+        // Unity's older name of Find.
+        public Transform FindChild(string n) => Find(n);
+
         // Direct child by name, or a "a/b" path relative to this transform; inactive children are found too.
         public Transform Find(string n)
         {
