@@ -33,11 +33,13 @@ public class TestRoom : GameRoom
 public class NetworkTests : GameTest
 {
     readonly GameNetwork network;
-    readonly GameRoomInfo info = Assets.GetItem<GameRoomInfo>("Room");
+    readonly GameRoomInfo info;
     readonly List<string> results = new List<string>();
 
     public NetworkTests()
     {
+        // Here, not as the field's initializer, which runs before GameTest sets the Resources folder.
+        info = Assets.GetItem<GameRoomInfo>("Room");
         var prefab = info.Load<GameObject>("prefab");
         Object.DestroyImmediate(prefab.GetComponent<GameRoom>());
         prefab.AddComponent<TestRoom>();

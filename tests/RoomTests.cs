@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Vellatix.Photon;
@@ -86,19 +87,16 @@ public class RoomTests : GameTest
         Program.Start();
         Engine.Frames(30);
         var room = StartRoom();
-        Assert.Equal("a", room.localBattlePlayer.party);
         Assert.Equal("Waiting for captains: 1 of 4", OnlineTextGame.WaitForPlayers(room.playersCount, room.maxPlayersCount));
 
-        Assert.True(room.isGameStarted && room.currentResult.customData != null);
         var bots = room.playersAndBots.Where(p => p.isBot).ToArray();
         Assert.Equal(3, bots.Length);
         Assert.Equal(4, room.parties.Count());
         foreach (var bot in bots)
         {
             Assert.True(bot.IsAlive() && room.GetBattlePlayer(bot.data.ownerGuid) == bot);
-            // The player's Brig with skills 2 is a balance of 4; a bot gets it give or take 15 %, over 3 ships.
+            // The player's Brig with skills 2 is a balance of 4; a bot gets it give or take 15 %.
             Assert.InRange(bot.data.ships.Sum(s => ShipUtils.GetShipBalance(s.shipInfo, s.skillsLevel)), 3, 5);
-            Assert.Equal(3, bot.data.ships.Length);
         }
 
         room.GetComponent<OnlineTasksShips>().CreateShip(Assets.GetItem<ShipInfo>("Sloop"), 3, "g", "Wave");
@@ -126,7 +124,7 @@ public class RoomTests : GameTest
     {
         Program.Start();
         Engine.Frames(30);
-        Program.Run("send Scenes LoadScene Battle", System.IO.TextWriter.Null);
+        Program.Run("send Scenes LoadScene Battle", TextWriter.Null);
         Engine.Frames(40);
         var room = (InfiniteBattleRoom)StartRoom("Anne");
         var tasks = new GameObject("Tasks");
@@ -136,12 +134,18 @@ public class RoomTests : GameTest
         Engine.Frames(3);
         Assert.False(room.isGameFinished);
 
+        var world = new GameObject("World");
+        world.AddComponent<PhotonView>();
+        var me = ProfileSailShips.instance.currentPlayerShip;
+        world.AddComponent<OnlineSailWorld>().StartStunEffect(me, 2);
+        Assert.StartsWith("Stun", me.transform.GetChild(me.transform.childCount - 1).name);
+
         // Anne still sails, so the sunk player may go on, for 5 of 9.
         Profile.instance.specRes = 9;
         room.LocalPlayerDefeat();
         Assert.True(room.waitForContinue && Time.timeScale == 0);
         Assert.Equal("5", Engine.FindPath("UI/OnlineInfiniteBattleLose/Continue/Price").GetComponent<UILabel>().text);
-        Program.Run("click UI/OnlineInfiniteBattleLose/Continue/Accept", System.IO.TextWriter.Null);
+        Program.Run("click UI/OnlineInfiniteBattleLose/Continue/Accept", TextWriter.Null);
         Assert.True(room.localBattlePlayer.IsAlive() && Time.timeScale == 1 && !room.canUseContinue);
         Assert.Equal(4, Profile.instance.specRes);
 

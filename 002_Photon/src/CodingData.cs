@@ -255,6 +255,11 @@ public class JsonHash : Dictionary<string, object> {
         return TryGet(key, out value) ? value : defaultValue;
     }
 
+    public double GetDouble(string key, double defaultValue = 0) {
+        double value;
+        return TryGet(key, out value) ? value : defaultValue;
+    }
+
     public string GetString(string key, string defaultValue = "") {
         string value;
         return TryGet(key, out value) ? value : defaultValue;

@@ -35,6 +35,10 @@ public class SailController : MonoBehaviour
 	public bool isWin { get { return _isWin; } }
 	public bool isDefeat { get { return _isDefeat; } }
 	public bool isCompleted { get { return _isCompleted; } }
+	/// <summary>
+	/// True once the battle's objects are up (its Start has run).
+	/// </summary>
+	public bool isInit { get; private set; }
 	public bool canPause { get { return _canPause; } }
 	public bool autoCompleteWin { get { return _autoCompleteWin; } }
 	public bool autoCompleteDefeat { get { return _autoCompleteDefeat; } }
@@ -48,6 +52,11 @@ public class SailController : MonoBehaviour
 	private void Awake()
 	{
 		MonoBehaviourUtils.CheckInstance(this, ref _instance);
+	}
+
+	private void Start()
+	{
+		isInit = true;
 	}
 
 	private void OnEnable()
