@@ -4,7 +4,6 @@ using System.Linq;
 using Vellatix;
 using Vellatix.Photon;
 using Vellatix.Social;
-using P31.UI;
 using Photon;
 using UnityEngine;
 
