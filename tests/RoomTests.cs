@@ -154,4 +154,41 @@ public class RoomTests : GameTest
         Engine.Frames(2);
         Assert.True(room.isGameFinished && room.currentResult.localPlayerWin);
     }
+
+    [Fact]
+    public void EndlessBattleSendsBiggerWavesAndScoresTheSunk()
+    {
+        Program.Start();
+        Engine.Frames(30);
+        Program.Run("send Scenes LoadScene Battle", TextWriter.Null);
+        Engine.Frames(40);
+        var room = StartRoom("Anne");
+        room.localBattlePlayer.data.ownerGuid = GameNetworkHelper.instance.sessionGuid;
+        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        var score = new GameObject("Score").AddComponent<SmoothLabelValue>();
+        typeof(SmoothLabelValue).GetField("_label", flags).SetValue(score, score.gameObject.AddComponent<UILabel>());
+        var task = new GameObject("Endless").AddComponent<PhotonView>().gameObject.AddComponent<InfiniteBattleOnlineTask>();
+        typeof(InfiniteBattleOnlineTask).GetField("_scoreValue", flags).SetValue(task, score);
+        task.StartTask();
+        Engine.Frame();
+
+        var sail = Object.FindObjectsOfType<OnlineSailShip>().Single();
+        var ship = sail.GetComponent<SailShip>().info;
+        Assert.True(sail.isTaskBot && sail.GetComponent<SailShip>().enabled && sail.transform.parent == ship.transform);
+        Assert.Equal("InfiniteBattle Pirates", ship.transform.parent.name + " " + sail.GetComponent<Target>().party);
+        Assert.True(ship.GetComponent<ShipCargo>().goods.Values.Sum() >= 2);
+
+        // Sunk by the player, its state goes through the stream and back: it dies once, gone 2 s later.
+        sail.SendMessageUpwards("OnDamage", new Damage { power = 1000, sender = ProfileSailShips.instance.currentPlayerShip.me });
+        var stream = new PhotonStream(true);
+        sail.OnPhotonSerializeView(stream, null);
+        stream.isWriting = false;
+        sail.OnPhotonSerializeView(stream, null);
+        Assert.Equal("Player", sail.lastDamageSenderParty);
+        Engine.Frames(250);
+        Assert.Equal(1, room.currentResult.customData.GetInt32("infiniteBattleScores"));
+        Assert.Equal("1", score.GetComponent<UILabel>().text);
+        Assert.Equal(2, Object.FindObjectsOfType<OnlineSailShip>().Count(s => s.GetComponent<SailShip>().info.GetComponent<ShipSkills>().shipLevel == 2));
+        Assert.False(sail || task.IsFailed());
+    }
 }

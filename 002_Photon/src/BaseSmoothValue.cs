@@ -7,12 +7,21 @@ using UnityEngine;
 public abstract class BaseSmoothValue : MonoBehaviour
 {
 	[SerializeField] private string _endMessage;
+	[SerializeField] private float _changeTime = 1f;
 
 	private float _from;
 	private float _to;
 	private float _time;
 	private float _elapsed;
 	private bool _changing;
+
+	/// <summary>
+	/// Changes to the value over the object's change time.
+	/// </summary>
+	public float targetValue
+	{
+		set { ChangeTo(value, _changeTime); }
+	}
 
 	public void ChangeTo(float value, float time)
 	{

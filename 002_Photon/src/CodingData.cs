@@ -260,6 +260,14 @@ public class JsonHash : Dictionary<string, object> {
         return TryGet(key, out value) ? value : defaultValue;
     }
 
+    /// <summary>
+    /// Reads the [x, y, z] list that Set(string, Vector3) stores.
+    /// </summary>
+    public Vector3 GetVector3(string key, Vector3 defaultValue) {
+        IList list;
+        return TryGet(key, out list, null) && list != null ? new Vector3(Convert.ToSingle(list[0]), Convert.ToSingle(list[1]), Convert.ToSingle(list[2])) : defaultValue;
+    }
+
     public string GetString(string key, string defaultValue = "") {
         string value;
         return TryGet(key, out value) ? value : defaultValue;

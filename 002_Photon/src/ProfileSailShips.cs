@@ -86,7 +86,7 @@ public class ProfileSailShips : MonoBehaviour
 			ship.transform.localPosition = new Vector3(0f, 0f, -_spacing * _ships.Count);
 			ship.gameObject.AddComponent<SailShip>();
 			ship.gameObject.AddComponent<Target>().party = _party;
-			ship.gameObject.AddComponent<Life>().life = ASkill.Life.GetK(ship);
+			ShipUtils.AddLife(ship);
 			_ships.Add(ship);
 			if (fleetShip == active)
 			{

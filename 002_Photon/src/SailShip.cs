@@ -1,5 +1,6 @@
 /*
- * A ship in a sailing battle: its Target (me); as a SailMover it can be stunned by a hook or a blow.
+ * A ship in a sailing battle: its Target (me), the Ship it sails for online (info); as a SailMover
+ * it can be stunned by a hook or a blow.
  */
 using UnityEngine;
 
@@ -9,4 +10,6 @@ public class SailShip : SailMover
 	{
 		get { return GetComponent<Target>(); }
 	}
+
+	public Ship info { get; set; }
 }

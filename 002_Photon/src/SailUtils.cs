@@ -1,5 +1,5 @@
 /*
- * Ships made up for a sea battle's bots from a balance to spend.
+ * Ships made up for a sea battle's bots from a balance to spend, and where they may appear.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -24,6 +24,14 @@ public static class SailUtils
 			balance += share;
 			yield return new GeneratedShip(shipInfo, skillsLevel);
 		}
+	}
+
+	/// <summary>
+	/// A random point of the sailing area.
+	/// </summary>
+	public static void RandomSpawnPoint(out Vector3 point)
+	{
+		point = Quaternion.Euler(0f, Random.Range(0f, 360f), 0f) * Vector3.forward * Random.Range(0f, SailController.instance.radius);
 	}
 
 	/// <summary>

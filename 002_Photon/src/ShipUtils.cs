@@ -1,11 +1,21 @@
 /*
  * A ship's strength, its balance: the hull's level plus its skills level. The smooth balance is
- * ten times its square root, which averages and scales strengths more evenly.
+ * ten times its square root, which averages and scales strengths more evenly. Its life in battle.
  */
 using UnityEngine;
 
 public static class ShipUtils
 {
+	/// <summary>
+	/// A ship in battle takes as much as its Life skill gives.
+	/// </summary>
+	public static Life AddLife(Ship ship)
+	{
+		Life life = ship.gameObject.AddComponent<Life>();
+		life.life = ASkill.Life.GetK(ship);
+		return life;
+	}
+
 	public static int GetShipBalance(ShipInfo shipInfo, int skillsLevel)
 	{
 		return shipInfo.level + skillsLevel;

@@ -131,6 +131,22 @@ public static class PhotonNetwork
         if (isMasterClient && kicked != player) PhotonServer.Leave(kicked);
     }
 
+    static int s_lastViewID = 1000;
+
+    /// <summary>
+    /// A networked object from a prefab in Resources: a new view ID, the data for its copies and its
+    /// OnPhotonInstantiate message; on the loopback that is the local copy only.
+    /// </summary>
+    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
+    {
+        var copy = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefabName, typeof(GameObject)), position, rotation);
+        var view = copy.GetComponent<PhotonView>();
+        view.viewID = ++s_lastViewID;
+        view.instantiationData = data;
+        copy.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo { sender = player }, SendMessageOptions.DontRequireReceiver);
+        return copy;
+    }
+
     /// <summary>
     /// Destroys a networked object; on the loopback that is the local copy only.
     /// </summary>

@@ -13,6 +13,9 @@ namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1 }
 
+    [System.Flags]
+    public enum RigidbodyConstraints { None = 0, FreezePositionY = 4 }
+
     public class Rigidbody : Component
     {
         public Vector3 velocity;
@@ -22,6 +25,7 @@ namespace UnityEngine
         public Vector3 centerOfMass;
         public bool isKinematic;
         public bool useGravity = true;
+        public RigidbodyConstraints constraints;
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
@@ -42,6 +46,7 @@ namespace UnityEngine
             if (isKinematic) return;
             if (useGravity) velocity += Physics.gravity * dt;
             velocity *= Mathf.Clamp01(1f - drag * dt);
+            if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0f;
             transform.position += velocity * dt;
         }
     }
