@@ -1,6 +1,6 @@
 /*
  * A target's hit points: life is the most it takes, damage what it has taken. OnDamage (the
- * message a hit sends) adds the hit's power; when damage reaches life it dies: OnDeath is sent to
+ * message a hit sends) adds the hit's power; when damage reaches life it dies: OnDie is sent to
  * its object and children, and its Target leaves the battle.
  */
 using UnityEngine;
@@ -33,7 +33,7 @@ public class Life : MonoBehaviour
 		damage = Mathf.Min(life, damage + hit.power * hit.critRateK);
 		if (!isAlive)
 		{
-			BroadcastMessage("OnDeath", SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage("OnDie", SendMessageOptions.DontRequireReceiver);
 			var target = GetComponent<Target>();
 			if (target != null)
 			{
