@@ -41,7 +41,7 @@ public static class MonoBehaviourUtils
 	/// </summary>
 	public static Coroutine StartCoroutine(this MonoBehaviour script, Func<IEnumerator> coroutine)
 	{
-		return coroutine.Target == script ? script.StartCoroutine(coroutine.Method.Name) : script.StartCoroutine(coroutine());
+		return ReferenceEquals(coroutine.Target, script) ? script.StartCoroutine(coroutine.Method.Name) : script.StartCoroutine(coroutine());
 	}
 
 	public static void StopCoroutine(this MonoBehaviour script, Func<IEnumerator> coroutine)

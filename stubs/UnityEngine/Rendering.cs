@@ -39,7 +39,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] Material[] m_materials = new Material[0];
-        [SerializeField] bool m_enabled = true;
 
         public Material[] sharedMaterials
         {
