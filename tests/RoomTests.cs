@@ -76,7 +76,7 @@ public class RoomTests : GameTest
             PhotonServer.Join(PhotonNetwork.room, other);
         Engine.Frame();
         var room = BattleRoom.instance;
-        room.SendLocalData(Player("a", "Brig"));
+        room.SendLocalData(Player(GameNetworkHelper.instance.sessionGuid, "Brig"));
         room.StartGame();
         return room;
     }
@@ -127,6 +127,7 @@ public class RoomTests : GameTest
         Program.Run("send Scenes LoadScene Battle", TextWriter.Null);
         Engine.Frames(40);
         var room = (InfiniteBattleRoom)StartRoom("Anne");
+        Object.Destroy(room.transform.Find("Tasks").gameObject);
         var tasks = new GameObject("Tasks");
         new GameObject("Radius").AddComponent<UpdateSailRadiusOnlineTask>().transform.parent = tasks.transform;
         new GameObject("Enemies").AddComponent<DestroyEnemiesOnlineTask>().transform.parent = tasks.transform;
@@ -163,15 +164,9 @@ public class RoomTests : GameTest
         Program.Run("send Scenes LoadScene Battle", TextWriter.Null);
         Engine.Frames(40);
         var room = StartRoom("Anne");
-        room.localBattlePlayer.data.ownerGuid = GameNetworkHelper.instance.sessionGuid;
-        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        var score = new GameObject("Score").AddComponent<SmoothLabelValue>();
-        typeof(SmoothLabelValue).GetField("_label", flags).SetValue(score, score.gameObject.AddComponent<UILabel>());
-        var task = new GameObject("Endless").AddComponent<PhotonView>().gameObject.AddComponent<InfiniteBattleOnlineTask>();
-        typeof(InfiniteBattleOnlineTask).GetField("_scoreValue", flags).SetValue(task, score);
-        task.StartTask();
-        Engine.Frame();
-
+        var task = room.GetComponentInChildren<InfiniteBattleOnlineTask>();
+        var score = room.GetComponentInChildren<SmoothLabelValue>();
+        Engine.Frames(3);
         var sail = Object.FindObjectsOfType<OnlineSailShip>().Single();
         var ship = sail.GetComponent<SailShip>().info;
         Assert.True(sail.isTaskBot && sail.GetComponent<SailShip>().enabled && sail.transform.parent == ship.transform);

@@ -13,6 +13,13 @@ public class BattleRoom : GameRoom
 {
 	[SerializeField]
 	private UIFrameInfo _resultFrameInfo;
+	[SerializeField]
+	private float _waitForPlayers = 5f;
+	/// <summary>
+	/// The battle's online tasks, set going when the battle starts.
+	/// </summary>
+	[SerializeField]
+	private GameObject _tasks;
 
 	private readonly List<BattleRoomBot> _bots = new List<BattleRoomBot>();
 
@@ -74,6 +81,39 @@ public class BattleRoom : GameRoom
 	protected virtual void OnLocalPlayerDefeat()
 	{
 		OnGameFinished(PhotonNetwork.time);
+	}
+
+	/// <summary>
+	/// The local captain and his fleet go to the room; the master starts the battle once the room
+	/// is full or the wait for players is over, bots taking the free seats.
+	/// </summary>
+	protected override void OnRoomJoined()
+	{
+		var profile = Profile.instance;
+		SendLocalData(new BattleRoomPlayerData
+		{
+			ownerGuid = GameNetworkHelper.instance.sessionGuid,
+			userName = profile.userName,
+			userAvatar = Assets.GetItems<ProfileAvatarInfo>().First(),
+			ships = profile.ships.Select(s => new OnlineProfileShipData { shipInfo = s.GetAsset<ShipInfo>(), skillsLevel = s.GetComponent<ShipSkills>().shipLevel, shipGuid = s.shipGuid }).ToArray(),
+		});
+		if (isMaster)
+		{
+			StartCoroutine(C_StartGame());
+		}
+	}
+
+	private IEnumerator C_StartGame()
+	{
+		var end = Time.time + _waitForPlayers;
+		while (!isGameStarted && playersCount < maxPlayersCount && Time.time < end)
+		{
+			yield return null;
+		}
+		if (!isGameStarted)
+		{
+			StartGame();
+		}
 	}
 
 	protected override RoomPlayer CreatePlayer(PhotonPlayer photonPlayer)
@@ -156,6 +196,10 @@ public class BattleRoom : GameRoom
 		};
 		OnGameStarted();
 		OnGameInited(time);
+		if (_tasks != null)
+		{
+			_tasks.SetActive(true);
+		}
 	}
 
 	/// <summary>

@@ -4,6 +4,10 @@
  */
 public class BattleInfo : QuestInfo
 {
+	/// <summary>
+	/// The online room the battle is played in; none for a battle of one's own.
+	/// </summary>
+	public Vellatix.Photon.GameRoomInfo room;
 }
 
 public class QuestNavigationInfo : QuestInfo

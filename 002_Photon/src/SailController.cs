@@ -3,9 +3,10 @@
  * (Win), and lost when the player's side is (Defeat); WinBattle and DefeatBattle tell the UI, which completes the battle at once or through
  * the player's button, as the auto-complete flags say. Complete ends the battle: its quest (the
  * scene's argument) is won or lost, and the game goes back to the scene it came from. The battle
- * pauses through App; radius is the sailing area's.
+ * pauses through App; radius is the sailing area's. A quest with a room is played online in it.
  */
 using UnityEngine;
+using Vellatix.Photon;
 
 public class SailController : MonoBehaviour
 {
@@ -63,12 +64,14 @@ public class SailController : MonoBehaviour
 	{
 		Messenger.AddListener<object[]>(Scenes.EventType.SceneParams, OnSceneParams);
 		Messenger.AddListener(Target.EventType.TargetsChanged, OnTargetsChanged);
+		Messenger.AddListener(Scenes.EventType.SceneHide, OnSceneHide);
 	}
 
 	private void OnDisable()
 	{
 		Messenger.RemoveListener<object[]>(Scenes.EventType.SceneParams, OnSceneParams);
 		Messenger.RemoveListener(Target.EventType.TargetsChanged, OnTargetsChanged);
+		Messenger.RemoveListener(Scenes.EventType.SceneHide, OnSceneHide);
 	}
 
 	private void OnTargetsChanged()
@@ -83,6 +86,23 @@ public class SailController : MonoBehaviour
 	private void OnSceneParams(object[] args)
 	{
 		_quest = args[0] as BattleInfo;
+		// An online battle is played in a room of the quest's kind, which brings its tasks.
+		if (_quest != null && _quest.room != null)
+		{
+			GameNetwork.instance.CreateRoom(_quest.room, true, true, null);
+		}
+	}
+
+	/// <summary>
+	/// Leaving the battle leaves its room, the result posted first.
+	/// </summary>
+	private void OnSceneHide()
+	{
+		if (BattleRoom.instance != null)
+		{
+			BattleRoom.instance.FinishGame();
+			GameNetwork.instance.LeaveRoom(null);
+		}
 	}
 
 	public void Win()
