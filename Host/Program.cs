@@ -52,6 +52,10 @@ public static class Program
         Create<GameServerManager>("GameServerManager");
         Create<OnlineGameServerManager>("OnlineGameServerManager");
         Create<ScenesGame>("Scenes");
+        Create<GoogleAnalytics>("GoogleAnalytics");
+        Create<FlurryWrapper>("FlurryWrapper");
+        Create<AppsFlyerWrapper>("AppsFlyerWrapper");
+        Create<FacebookAnalyticsWrapper>("FacebookAnalyticsWrapper");
         Resources.Load<GameObject>("UI").Clone();
     }
 

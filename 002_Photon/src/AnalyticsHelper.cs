@@ -7,6 +7,9 @@ public static class AnalyticsHelper
 	{
 		Event,
 		GameAnalyticsEvent,
+		FlurryEvent,
+		FacebookEvent,
+		AppSee,
 	}
 
 	public static void FireGoogleAnalyticEvent(GAEvent e)
@@ -24,10 +27,16 @@ public static class AnalyticsHelper
 		Messenger.Invoke(EventType.GameAnalyticsEvent, e);
 	}
 
+	/// <summary>
+	/// Hands the event to every wrapper: Google (which forwards it to GameAnalytics), Flurry,
+	/// AppsFlyer and Facebook.
+	/// </summary>
 	public static void FireEventToAll(GAEvent e)
 	{
 		FireGoogleAnalyticEvent(e);
-		FireGameAnalyticsEvent(e);
+		FlurryWrapper.FireFlurryEvent(e);
+		AppsFlyerWrapper.FireAppsFlyerEvent(e);
+		Messenger.Invoke(EventType.FacebookEvent, e);
 	}
 
 	/// <summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Linq;
+using Vellatix.Social;
 
 public class FacebookAnalyticsWrapper : MonoBehaviour
 {

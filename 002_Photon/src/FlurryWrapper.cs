@@ -46,6 +46,16 @@ public class FlurryWrapper : MonoBehaviour
 		FlurryAndroid.setUserID(SystemInfo.deviceName);
 	}
 
+	void OnEnable()
+	{
+		Messenger.AddListener<GAEvent>(AnalyticsHelper.EventType.FlurryEvent, SendEvent);
+	}
+
+	void OnDisable()
+	{
+		Messenger.RemoveListener<GAEvent>(AnalyticsHelper.EventType.FlurryEvent, SendEvent);
+	}
+
     #endregion
 
     #region Own methods
@@ -116,7 +126,7 @@ public class FlurryWrapper : MonoBehaviour
 	}
     
     /// <summary>
-    /// Broadcasts on AnalyticsHelper.EventType.FlurryEvent. This class does not subscribe to it.
+    /// Broadcasts on AnalyticsHelper.EventType.FlurryEvent, which enabled wrappers send to Flurry.
     /// </summary>
     public static void FireFlurryEvent(GAEvent e)
 	{

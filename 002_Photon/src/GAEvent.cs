@@ -68,3 +68,29 @@ public class GAGamePlayGeneral : GAEvent
 		category = "GamePlay";
 	}
 }
+
+public class GATutorial : GAEvent
+{
+	public enum ActionType
+	{
+		Tutorial,
+	}
+
+	public GATutorial()
+	{
+		category = "Tutorial";
+	}
+}
+
+public class GAFacebookEvent : GAEvent
+{
+	public enum ActionType
+	{
+		fb_mobile_purchase,
+	}
+
+	public GAFacebookEvent()
+	{
+		category = "Facebook";
+	}
+}

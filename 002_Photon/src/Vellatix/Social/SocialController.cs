@@ -25,6 +25,7 @@ namespace Vellatix.Social
 	public interface ISocial
 	{
 		bool isLoggedIn { get; }
+		event Action LoggedIn;
 		void GetAvatar(Action<Texture> callback);
 		void GetAvatar(string id, Action<Texture2D> callback);
 	}
