@@ -56,6 +56,7 @@ public static class Program
         Create<FlurryWrapper>("FlurryWrapper");
         Create<AppsFlyerWrapper>("AppsFlyerWrapper");
         Create<FacebookAnalyticsWrapper>("FacebookAnalyticsWrapper");
+        Resources.Load<GameObject>("Notifications").Clone();
         Resources.Load<GameObject>("UI").Clone();
     }
 

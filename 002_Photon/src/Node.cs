@@ -89,6 +89,22 @@ public class Node
 		set { _value = new List<object> { value.x, value.y, value.z, value.w }; }
 	}
 
+	/// <summary>
+	/// Stored as a list of numbers; empty when the node holds none.
+	/// </summary>
+	public int[] int32Array
+	{
+		get {
+			var list = _value as IList;
+			var result = new int[list != null ? list.Count : 0];
+			for (int i = 0; i < result.Length; i++) {
+				result[i] = Convert.ToInt32(list[i], CultureInfo.InvariantCulture);
+			}
+			return result;
+		}
+		set { _value = new List<int>(value); }
+	}
+
 	public T GetAsset<T>() where T : Asset
 	{
 		return string.IsNullOrEmpty(text) ? null : Assets.GetItem<T>(text);

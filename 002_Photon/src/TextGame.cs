@@ -58,6 +58,36 @@ public static class TextGame
 		return "pr_lock_multiplayer".Localize(Titles(quests));
 	}
 
+	public static string ShipNotificationTitle()
+	{
+		return "pr_ship_notification_title".Localize();
+	}
+
+	public static string ShipNotificationText(string shipTitle)
+	{
+		return "pr_ship_notification_text".Localize(shipTitle);
+	}
+
+	public static string ShipNotificationMessage()
+	{
+		return "pr_ship_notification_message".Localize();
+	}
+
+	public static string DailyBonusNotificationTitle()
+	{
+		return "pr_daily_bonus_notification_title".Localize();
+	}
+
+	public static string DailyBonusNotificationText()
+	{
+		return "pr_daily_bonus_notification_text".Localize();
+	}
+
+	public static string DailyBonusNotificationMessage()
+	{
+		return "pr_daily_bonus_notification_message".Localize();
+	}
+
 	private static string Titles(IEnumerable<QuestInfo> quests)
 	{
 		return string.Join(", ", quests.Select(q => q.GetTitle()).ToArray());

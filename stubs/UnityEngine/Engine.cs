@@ -268,13 +268,13 @@ namespace UnityEngine
         public static void SendApplicationPause(bool paused)
         {
             foreach (var mb in behaviours.ToArray())
-                if (!mb.m_destroyed) Messages.CallWithArg(mb, "OnApplicationPause", paused);
+                if (!mb.m_destroyed && mb.m_awoken) Messages.CallWithArg(mb, "OnApplicationPause", paused);
         }
 
         internal static void SendToAll(string message)
         {
             foreach (var mb in behaviours.ToArray())
-                if (!mb.m_destroyed) Messages.Call(mb, message);
+                if (!mb.m_destroyed && mb.m_awoken) Messages.Call(mb, message);
         }
 
         // ---- find ----
