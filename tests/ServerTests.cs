@@ -33,7 +33,6 @@ public class ServerTests : GameTest
 
     static GameObject Find(string path) { return Engine.FindPath(path); }
     static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-    static object Item(string list, int i) { return Find(list).transform.GetChild(i).GetComponent<UIListItem>().item; }
 
     void Start(string frame)
     {
@@ -52,13 +51,13 @@ public class ServerTests : GameTest
         Start("OnlineLeaderboards");
 
         const string list = "UI/OnlineLeaderboards/InfiniteBattles/List";
-        Assert.Equal(new[] { "Jack", "Anne" }, Enumerable.Range(0, 2).Select(i => ((OnlineLeaderboardRecord)Item(list, i)).userName));
-        Assert.Equal(120, ((OnlineLeaderboardRecord)Item(list, 1)).score);
+        Assert.Equal(new[] { "Jack", "Anne" }, Enumerable.Range(0, 2).Select(i => Text(list + "/" + i + "/UserName")));
+        Assert.Equal("120", Text(list + "/1/Score"));
         Assert.False(Find("Waiting").activeSelf);
 
         Run("click UI/OnlineLeaderboards/BestPiratesTab");
         Assert.False(Find("UI/OnlineLeaderboards/InfiniteBattles").activeSelf);
-        Assert.Equal("Jack", ((JsonHash)Item("UI/OnlineLeaderboards/BestPirates/List", 0)).GetString("userName"));
+        Assert.Equal("Jack", Text("UI/OnlineLeaderboards/BestPirates/List/0/UserName"));
     }
 
     [Fact]
@@ -97,6 +96,7 @@ public class ServerTests : GameTest
         Assert.True(MapGameServer.instance.blockEventsLoading);
         Engine.FramesUntil(() => !Find("Waiting").activeSelf, 2000);
         Assert.Equal("151.5", Text("UI/StartBattleServerEvent/Money"));
+        Assert.Equal("Blackbeard", Text("UI/StartBattleServerEvent/Captain"));
         Assert.Equal("4", Text("UI/StartBattleServerEvent/SpecResources"));
 
         Run("click UI/StartBattleServerEvent/Delete");
