@@ -61,6 +61,7 @@ public class GAGamePlayGeneral : GAEvent
 	public enum ActionType
 	{
 		Social,
+		DiceGame,
 	}
 
 	public GAGamePlayGeneral()

@@ -38,6 +38,16 @@ public static class TextGame
 		return "pr_lose_quest".Localize(quest.GetTitle());
 	}
 
+	public static string WinGamecap(int money)
+	{
+		return "pr_win_gamecap".Localize(money);
+	}
+
+	public static string LoseGamecap(int money)
+	{
+		return "pr_lose_gamecap".Localize(money);
+	}
+
 	public static string NoMoreBattleResource(PortCellInfo port)
 	{
 		return "pr_no_more_battle_res".Localize(port.GetTitle());

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Keyframe and AnimationCurve (cubic Hermite evaluation). Not Unity's code.
+// Stand-in for the Unity engine (UnityEngine): Keyframe and AnimationCurve (cubic Hermite evaluation), Animation (data only). Not Unity's code.
 using System;
 using System.Collections.Generic;
 
@@ -52,5 +52,11 @@ namespace UnityEngine
             float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, slope, slope), new Keyframe(timeEnd, valueEnd, slope, slope));
         }
+    }
+
+    // The legacy animation component: nothing moves; Play only says that it started.
+    public class Animation : Behaviour
+    {
+        public bool Play() => true;
     }
 }

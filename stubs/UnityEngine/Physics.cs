@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine): rigidbodies, colliders and collisions. Not Unity's code.
 //
 // Physics, plainly: once a frame, after FixedUpdate, each rigidbody that isn't kinematic falls by
-// gravity, slows by its drag and moves by its velocity (no rotation); forces change the velocity
-// at once. Colliders are spheres and boxes by their bounds (no rotation); a pair that starts to
+// gravity, slows by its drag, moves by its velocity and turns by its angular velocity; forces and
+// torques change them at once (no inertia tensor). A body touching a collider without a rigidbody
+// (neither a trigger) stops there and rests while it touches. Colliders are spheres and boxes by their bounds (no rotation); a pair that starts to
 // overlap, with a rigidbody on at least one side, gets OnTriggerEnter (either is a trigger) or
 // OnCollisionEnter, and OnTriggerExit/OnCollisionExit when they part. Bodies pass through each
 // other. Physics.Raycast hits those bounds, not one the ray starts inside.
@@ -19,6 +20,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
+        public Vector3 angularVelocity;
         public float mass = 1f;
         public float drag;
         public float angularDrag = 0.05f;
@@ -27,14 +29,18 @@ namespace UnityEngine
         public bool useGravity = true;
         public RigidbodyConstraints constraints;
 
-        public void AddForce(Vector3 force, ForceMode mode)
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += Change(force, mode);
+
+        public void AddTorque(Vector3 torque, ForceMode mode) => angularVelocity += Change(torque, mode);
+
+        Vector3 Change(Vector3 force, ForceMode mode)
         {
             switch (mode)
             {
-                case ForceMode.Force: velocity += force * (Time.deltaTime / mass); break;
-                case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
+                case ForceMode.Force: return force * (Time.deltaTime / mass);
+                case ForceMode.Acceleration: return force * Time.deltaTime;
+                case ForceMode.Impulse: return force / mass;
+                default: return force;
             }
         }
 
@@ -48,6 +54,8 @@ namespace UnityEngine
             velocity *= Mathf.Clamp01(1f - drag * dt);
             if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0f;
             transform.position += velocity * dt;
+            angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
+            if (angularVelocity != Vector3.zero) transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
         }
     }
 
@@ -117,13 +125,16 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
+        static HashSet<Rigidbody> s_resting = new HashSet<Rigidbody>();
 
         static Collider[] Live() => Engine.FindAll(typeof(Collider)).Cast<Collider>().Where(c => c.enabled).ToArray();
 
         // The frame's physics: bodies move, then the pairs that start or stop overlapping are told.
         internal static void Step(float dt)
         {
-            foreach (Rigidbody body in Engine.FindAll(typeof(Rigidbody)).ToArray()) body.Step(dt);
+            foreach (Rigidbody body in Engine.FindAll(typeof(Rigidbody)).ToArray())
+                if (!s_resting.Contains(body)) body.Step(dt);
+            s_resting = new HashSet<Rigidbody>();
 
             var colliders = Live();
             var touching = new HashSet<(Collider, Collider)>();
@@ -133,11 +144,19 @@ namespace UnityEngine
                     Collider a = colliders[i], b = colliders[j];
                     if (a.attachedRigidbody == b.attachedRigidbody || !Overlap(a, b)) continue;
                     touching.Add((a, b));
+                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    if (!a.isTrigger && !b.isTrigger && (ra == null || rb == null)) Rest(ra ?? rb);
                     if (!s_touching.Contains((a, b))) Tell(a, b, "Enter");
                 }
             foreach (var (a, b) in s_touching)
                 if (!touching.Contains((a, b)) && colliders.Contains(a) && colliders.Contains(b)) Tell(a, b, "Exit");
             s_touching = touching;
+        }
+
+        static void Rest(Rigidbody body)
+        {
+            body.velocity = body.angularVelocity = Vector3.zero;
+            s_resting.Add(body);
         }
 
         static bool Overlap(Collider a, Collider b)

@@ -50,6 +50,8 @@ namespace UnityEngine
             return min < max ? s_rng.Next(min, max) : s_rng.Next(max + 1, min + 1);
         }
 
+        public static void InitState(int seed) { s_rng = new System.Random(s_seed = seed); }
+
         public static Vector3 insideUnitSphere
         {
             get

@@ -1,0 +1,45 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class TavernTests : GameTest
+{
+    static string Current() { return UI.instance.currentFrameInfo.name; }
+
+    static void EnterTavern(int money)
+    {
+        Program.Start();
+        Engine.Frames(40);
+        Storeline.instance.StartPlayQuest(Assets.GetItem<QuestInfo>("DiceNight"));
+        Engine.Frames(40);
+        Program.Run("load Items/GameKnifeTavernMain", TextWriter.Null);
+        Profile.instance.money = money;
+    }
+
+    [Fact]
+    public void AWinningThrowPaysTwiceTheStake()
+    {
+        EnterTavern(1000);
+        Random.InitState(2);
+        Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
+        Engine.Frames(200);
+
+        // 1000 staked, then twice the stake and the quest's 100 won.
+        Assert.Equal(2100, Profile.instance.money);
+        Assert.Equal(1, Find.First<GameKnifeTavern>().luckScore);
+        Assert.Equal("The dice are kind: you take 2000 gold.", Engine.FindPath("UI/Message/Text").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void ABetLargerThanTheMoneyHeldAsksForMoreAndThrowsNothing()
+    {
+        EnterTavern(2000);
+        Program.Run("click UI/GameKnifeTavernMain/BetNext", TextWriter.Null);
+        Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
+        Engine.Frames(200);
+
+        Assert.Equal("GetMoreMoney", Current());
+        Assert.Equal(2000, Profile.instance.money);
+        Assert.False(Find.First<Gamecap>().rotateCapFlag);
+    }
+}
