@@ -46,6 +46,7 @@ public static class Program
         Create<App>("App");
         Resources.Load<GameObject>("Profile").Clone();
         Create<SpecialOffers>("SpecialOffers");
+        Resources.Load<GameObject>("Purchases").Clone();
         Create<Storeline>("Storeline");
         Create<GameNetworkHelper>("GameNetworkHelper");
         Create<Vellatix.Photon.GameNetwork>("GameNetwork");

@@ -98,6 +98,13 @@ public static class ClrUnityUtils
 		return list.ToArray();
 	}
 
+	public static List<T> SortToList<T>(this IEnumerable<T> source, Func<T, int> key)
+	{
+		var list = new List<T>(source);
+		list.Sort((a, b) => key(a).CompareTo(key(b)));
+		return list;
+	}
+
 	/// <summary>
 	/// Sorts the array in place by the key.
 	/// </summary>

@@ -28,6 +28,8 @@ public class UISprite : UIWidget
 public class UITexture : UIWidget
 {
     public Texture mainTexture;
+    public Material material;
+    public Rect uvRect = new Rect(0, 0, 1, 1);
 }
 
 public class UISlider : MonoBehaviour
