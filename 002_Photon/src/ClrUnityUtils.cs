@@ -93,9 +93,7 @@ public static class ClrUnityUtils
 
 	public static T[] ToArraySorted<T>(this IEnumerable<T> source, Func<T, int> key)
 	{
-		var list = new List<T>(source);
-		list.Sort((a, b) => key(a).CompareTo(key(b)));
-		return list.ToArray();
+		return source.SortToList(key).ToArray();
 	}
 
 	public static List<T> SortToList<T>(this IEnumerable<T> source, Func<T, int> key)
