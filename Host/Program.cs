@@ -47,6 +47,7 @@ public static class Program
         Resources.Load<GameObject>("Profile").Clone();
         Create<SpecialOffers>("SpecialOffers");
         Resources.Load<GameObject>("Purchases").Clone();
+        Resources.Load<GameObject>("Ads").Clone();
         Create<Storeline>("Storeline");
         Create<GameNetworkHelper>("GameNetworkHelper");
         Create<Vellatix.Photon.GameNetwork>("GameNetwork");

@@ -67,13 +67,31 @@ public class AdsTests : GameTest
         Assert.Empty(StoredIds());
     }
 
-    [Fact]
-    public void AdMobRequestsAnInterstitialAndShowsNoneThatIsNotReady()
+    class ReadyAds : AdsProvider
     {
-        var ads = new GameObject("Ads").AddComponent<AdMobWrapper>();
-        ads.PreloadFullscreen();
-        ads.ShowFullscreen();
-        Assert.Equal(new[] { "AdMob: interstitial requested for " }, _log);
+        public int shown;
+        public override void InitProvider() { }
+        public override void PreloadFullscreen() { }
+        public override void ShowFullscreen() { shown++; }
+        public override bool IsFullscreenReady() { return true; }
+    }
+
+    [Fact]
+    public void VideoQuestAsksTheAdMobModuleAndIsWonOnlyByAnAdvertShown()
+    {
+        Program.Start();
+        Engine.Frame();
+        var quest = Assets.GetItem<QuestInfo>("MessageInABottle");
+        Storeline.instance.StartPlayQuest(quest);
+        Assert.Equal(new[] { "AdMob: interstitial requested for ca-app-pub-3940256099942544/1033173712", "No video advert ready for MessageInABottle" },
+            _log.Where(l => l.Contains("AdMob") || l.Contains("advert")));
+        Assert.False(quest.isComplted);
+
+        UnityEngine.Object.DestroyImmediate(Engine.FindPath("Ads"));
+        var ads = new GameObject("Ads").AddComponent<ReadyAds>();
+        Storeline.instance.StartPlayQuest(quest);
+        Assert.Equal(1, ads.shown);
+        Assert.True(quest.isComplted);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -19,7 +20,7 @@ public class AssetTests : GameTest
     {
         Assert.Equal("Languages/English", Assets.GetItem<LanguageInfo>("English").resourcePath);
         Assert.Same(Assets.GetItem<Language>("English"), (Asset)"English");
-        Assert.Equal(2, new List<LanguageInfo>(Assets.GetItems<LanguageInfo>()).Count);
+        Assert.Equal(4, new List<LanguageInfo>(Assets.GetItems<LanguageInfo>()).Count);
         Assert.Equal("LodSD", Assets.GetSingleton<UILodInfo>().name);
         Assert.Equal("English", (string)(Asset)Assets.GetItem<Asset>("English"));
     }
@@ -167,7 +168,7 @@ public class LanguageTests : GameTest
 
         Assert.Equal(1, changes);
         Assert.Equal("Русский", Assets.GetItem<Asset>("Russian").GetTitle());
-        Assert.Equal("Raising the sails...", Assets.GetItem<Asset>("SeaLoadScreen").GetDescription());
+        Assert.Equal("Fills oil barrels", Assets.GetItem<Asset>("Gunpowder").GetDescription());
         Assert.Equal("Russian", Assets.GetItem<Asset>("Russian").GetDefaultTitle());
         Assert.Equal("no_such_key", "no_such_key".Localize());
         Assert.False(Assets.GetItem<Asset>("English").HasDescription());
@@ -186,21 +187,17 @@ public class LanguageTests : GameTest
     [Fact]
     public void ReferenceFontFollowsTheLanguage()
     {
-        var go = new GameObject("Fonts");
-        var fonts = new UIFont[4];
-        for (int i = 0; i < 4; i++) fonts[i] = new GameObject("Font" + i).AddComponent<UIFont>();
-        var changer = go.AddComponent<LocalizationFontChanger>();
-        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        typeof(LocalizationFontChanger).GetField("_referencenFont", flags).SetValue(changer, fonts[0]);
-        typeof(LocalizationFontChanger).GetField("_europeFont", flags).SetValue(changer, fonts[1]);
-        typeof(LocalizationFontChanger).GetField("_chinaFont", flags).SetValue(changer, fonts[2]);
-        typeof(LocalizationFontChanger).GetField("_chinaLanguageInfo", flags).SetValue(changer, Assets.GetItem<LanguageInfo>("Russian"));
-        Engine.Frame();
-        Assert.Same(fonts[1], fonts[0].replacement);
-
-        LanguageInfo.SetCurrentLanguage(Assets.GetItem<LanguageInfo>("Russian"));
-
-        Assert.Same(fonts[2], fonts[0].replacement);
+        Program.Start();
+        Engine.Frames(40);
+        Program.Run("load Items/LanguageOptions", TextWriter.Null);
+        foreach (var pick in new[] { "Chinese China 中文 Brig", "Korean Korean 한국어 Brig", "Russian Europe Русский Бриг" })
+        {
+            var words = pick.Split(' ');
+            Program.Run("click UI/LanguageOptions/List/" + words[0], TextWriter.Null);
+            Assert.Same(Engine.FindPath("Main/Fonts/" + words[1]).GetComponent<UIFont>(), Engine.FindPath("Main/Fonts/Reference").GetComponent<UIFont>().replacement);
+            Assert.Equal(new[] { words[2], words[3] }, new[] { Assets.GetItem<Asset>(words[0]).GetTitle(), Assets.GetItem<Asset>("Brig").GetTitle() });
+        }
+        LanguageUtils.Reset();
     }
 }
 
@@ -214,15 +211,23 @@ public class SceneObjectTests : GameTest
         var title = Engine.FindPath("Sea@prefab/Title").GetComponent<UILabel>();
         var progress = Engine.FindPath("Sea@prefab/Progress").GetComponent<UISlider>();
         Assert.True(title.alpha > 0f && title.alpha < 0.5f);
+        Assert.Equal("Raising the sails...", Engine.FindPath("Sea@prefab/Tips/Tip").GetComponent<UILabel>().text);
         Assert.Null(Engine.FindPath("Main"));
 
-        Engine.Frames(16);
+        var values = new List<float>();
+        for (int i = 0; i < 18; i++, Engine.Frame()) values.Add(progress.value);
+        Assert.Equal(values.OrderBy(v => v), values);
+        Assert.Contains(values, v => v > 0f && v < 1f);
         Assert.Equal(1f, progress.value);
         Assert.NotNull(Engine.FindPath("Main"));
         Engine.Frames(16);
 
         Assert.Null(Engine.FindPath("Sea@prefab"));
         Assert.Equal(0f, title.alpha);
+        LanguageInfo.SetCurrentLanguage(Assets.GetItem<LanguageInfo>("Russian"));
+        Program.Run("send Scenes LoadScene Map", TextWriter.Null);
+        Assert.Equal("Загрузка", Engine.FindPath("Sea@prefab/Title").GetComponent<UILabel>().text);
+        LanguageUtils.Reset();
     }
 
     [Fact]

@@ -47,7 +47,8 @@ public class ServerTests : GameTest
         Query("scores", true, "board", "infinite", "id", "a", "userName", "Anne", "score", 120);
         Query("scores", true, "board", "infinite", "id", "j", "userName", "Jack", "score", 300);
         Query("scores", true, "board", "infinite", "id", "a", "userName", "Anne", "score", 50);
-        Query("scores", true, "board", "pvp", "id", "j", "userName", "Jack", "score", 7);
+        Query("profiles", true, "id", "j", "userName", "Jack", "level", 3, "experience", 50);
+        Query("profiles", true, "id", "b", "userName", "Bonny", "level", 3, "experience", 80);
         Start("OnlineLeaderboards");
 
         const string list = "UI/OnlineLeaderboards/InfiniteBattles/List";
@@ -56,8 +57,9 @@ public class ServerTests : GameTest
         Assert.False(Find("Waiting").activeSelf);
 
         Run("click UI/OnlineLeaderboards/BestPiratesTab");
+        const string pirates = "UI/OnlineLeaderboards/BestPirates/List/";
         Assert.False(Find("UI/OnlineLeaderboards/InfiniteBattles").activeSelf);
-        Assert.Equal("Jack", Text("UI/OnlineLeaderboards/BestPirates/List/0/UserName"));
+        Assert.Equal(new[] { "Bonny", "Jack", "3" }, new[] { Text(pirates + "0/UserName"), Text(pirates + "1/UserName"), Text(pirates + "1/Score") });
     }
 
     [Fact]

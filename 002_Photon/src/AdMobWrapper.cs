@@ -14,6 +14,11 @@ public class AdMobWrapper : AdsProvider
         AdMobAndroid.requestInterstital(_key);
     }
 
+    public override bool IsFullscreenReady()
+    {
+        return AdMobAndroid.isInterstitalReady();
+    }
+
     public override void ShowFullscreen()
     {
         // Does nothing when no ad is ready; nothing here requests another.

@@ -77,6 +77,6 @@ public static class GameServer
 
 	public static void GetPvPBattleLeaderboardTopPlayers(Action<IEnumerable<Hash>> completed)
 	{
-		Query("scores", false, hash => completed(GetChildren(hash, "records")), "board", "pvp", "count", TopCount);
+		Query("profiles/top", false, hash => completed(GetChildren(hash, "players")), "count", TopCount);
 	}
 }

@@ -1,7 +1,8 @@
 /*
- * The loading screen Scenes shows while a scene loads: the prefab of a LoadScreenInfo item, whose
- * LoadScreenElements are shown, played with the loading progress and hidden, each phase timed in
- * real (unscaled) time so a paused game still loads.
+ * The loading screen Scenes shows while a scene loads: the prefab of a LoadScreenInfo item, with
+ * the item's title and description in the current language, whose LoadScreenElements are shown,
+ * played with the loading progress and hidden, each phase timed in real (unscaled) time so a
+ * paused game still loads.
  */
 using System;
 using System.Collections;
@@ -11,6 +12,8 @@ public class LoadScreen : MonoBehaviour
 {
 	[SerializeField] private float _showTime = 0.5f;
 	[SerializeField] private float _hideTime = 0.5f;
+	[SerializeField] private UILabel _title;
+	[SerializeField] private UILabel _description;
 
 	private LoadScreenElement[] _elements;
 
@@ -25,12 +28,16 @@ public class LoadScreen : MonoBehaviour
 			return null;
 		}
 
-		var prefab = infos.RandomItem().LoadPrefab();
+		var info = infos.RandomItem();
+		var prefab = info.LoadPrefab();
 		if (prefab == null)
 		{
 			return null;
 		}
-		return prefab.Clone().AddComponent<LoadScreen>();
+		var loadScreen = prefab.Clone().GetComponent<LoadScreen>();
+		loadScreen._title.text = info.GetTitle();
+		loadScreen._description.text = info.GetDescription();
+		return loadScreen;
 	}
 
 	private void Awake()

@@ -77,6 +77,17 @@ public class Scenes : MonoBehaviour
 			loadScreen.Progress(0f);
 		}
 
+		// The old scene stays while the new one is read.
+		var request = Resources.LoadAsync("Scenes/" + scene, typeof(GameObject));
+		while (!request.isDone)
+		{
+			if (loadScreen != null)
+			{
+				loadScreen.Progress(request.progress);
+			}
+			yield return null;
+		}
+
 		if (_current != null)
 		{
 			SaveScene();
@@ -88,7 +99,7 @@ public class Scenes : MonoBehaviour
 		}
 
 		_current = scene;
-		var prefab = Resources.Load("Scenes/" + scene, typeof(GameObject)) as GameObject;
+		var prefab = request.asset as GameObject;
 		_sceneObjects = prefab != null ? prefab.Clone() : null;
 		Messenger.Invoke(EventType.SceneLoadData, GetSceneData(scene));
 		if (args.Length > 0)

@@ -1,6 +1,6 @@
 /*
- * Video adverts for the video-advert quests: one is shown only when the ads provider has one
- * ready, and none ever is in this player.
+ * Video adverts for the video-advert quests: the ads module shows one when it has one ready, which
+ * wins the quest, and loads the next.
  */
 using UnityEngine;
 
@@ -8,6 +8,14 @@ public static class VideoAdsWrapper
 {
 	public static void ShowVideoAds(QuestInfo quest)
 	{
-		Debug.Log("No video advert ready for " + quest);
+		var ads = Vellatix.AppModules.GetInstance<AdsProvider>();
+		if (ads == null || !ads.IsFullscreenReady())
+		{
+			Debug.Log("No video advert ready for " + quest);
+			return;
+		}
+		ads.ShowFullscreen();
+		ads.PreloadFullscreen();
+		Messenger.Invoke(QuestInfo.EventType.QuestWin, quest);
 	}
 }

@@ -65,6 +65,11 @@ public sealed class GameWebServer : IDisposable
             case "POST /profiles":
                 _profiles[args["id"]] = args;
                 return new { ok = true };
+            case "GET /profiles/top":
+                // The best PvP players: the profiles held, by level, then experience.
+                return new { players = _profiles.Values.OrderByDescending(p => int.Parse(p["level"] ?? "0")).ThenByDescending(p => int.Parse(p["experience"] ?? "0"))
+                    .Take(int.Parse(args["count"] ?? "50")).Select(p => new Dictionary<string, object> { { "_id", p["id"] }, { "identities", (p["identities"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries) },
+                        { "userName", p["userName"] }, { "level", int.Parse(p["level"] ?? "0") }, { "experience", int.Parse(p["experience"] ?? "0") }, { "platform", p["platform"] } }).ToArray() };
             case "GET /profiles":
                 var profile = Profile(args["id"]);
                 return profile == null ? Error("no profile " + args["id"]) : new Dictionary<string, object> { { "profile", profile } };

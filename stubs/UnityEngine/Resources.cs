@@ -37,12 +37,27 @@ namespace UnityEngine
         /// </summary>
         public static Object Load(string path, Type type)
         {
+            return load(path, type, null);
+        }
+
+        /// <summary>
+        /// Reads the file a piece a frame (ResourceRequest); the asset is loaded once it is read.
+        /// </summary>
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            string file = findFile(Path.Combine(Engine.resourcesPath, path + ".json"));
+            return new ResourceRequest(File.Exists(file) ? File.OpenRead(file) : null, content => load(path, type, content));
+        }
+
+        // content: the file's text when it has been read already.
+        static Object load(string path, Type type, string content)
+        {
             bool text = typeof(TextAsset).IsAssignableFrom(type);
             string key = (text ? "text:" : "") + path;
             Object result;
             if (!s_cache.TryGetValue(key, out result) || !Object.Alive(result))
             {
-                result = read(path, key, text) ?? placeholder(type);
+                result = read(path, key, text, content) ?? placeholder(type);
                 if (result != null && !s_cache.ContainsKey(key)) result.name = Path.GetFileName(path);
                 s_cache[key] = result;
             }
@@ -51,16 +66,17 @@ namespace UnityEngine
             return type.IsInstanceOfType(result) ? result : null;
         }
 
-        static Object read(string path, string key, bool text)
+        static Object read(string path, string key, bool text, string content)
         {
             s_cache.Remove(key);
             string file = Path.Combine(Engine.resourcesPath, path + ".json");
             if (text && !File.Exists(file)) file = Path.ChangeExtension(file, ".txt");
             file = findFile(file);
-            if (!File.Exists(file)) return null;
-            if (text) return new TextAsset(File.ReadAllText(file));
+            if (content == null && !File.Exists(file)) return null;
+            content = content ?? File.ReadAllText(file);
+            if (text) return new TextAsset(content);
 
-            using (var document = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+            using (var document = JsonDocument.Parse(content, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
             {
                 var json = document.RootElement;
                 if (typeName(json) == "GameObject")
@@ -213,6 +229,48 @@ namespace UnityEngine
                 return type == typeof(GameObject) || type == typeof(Object) ? found.gameObject : (object)found.GetComponent(type);
             }
             return createValue(json, type, prefab);
+        }
+    }
+
+    /// <summary>
+    /// Resources.LoadAsync's request: the file is read in four pieces, one at once and one more for
+    /// each frame that follows; progress is the share read, and the asset is loaded once all is read.
+    /// </summary>
+    public sealed class ResourceRequest
+    {
+        const int Pieces = 4;
+        readonly Stream m_file;
+        readonly Func<string, Object> m_load;
+        readonly MemoryStream m_read = new MemoryStream();
+        readonly int m_frame = Time.frameCount;
+        Object m_asset;
+        bool m_done;
+
+        internal ResourceRequest(Stream file, Func<string, Object> load)
+        {
+            m_file = file;
+            m_load = load;
+        }
+
+        public bool isDone { get { step(); return m_done; } }
+        public float progress { get { step(); return m_done ? 1f : (float)m_read.Length / m_file.Length; } }
+        public Object asset { get { step(); return m_asset; } }
+
+        void step()
+        {
+            if (m_done) return;
+            if (m_file != null)
+            {
+                long piece = (m_file.Length + Pieces - 1) / Pieces;
+                long due = Math.Min(m_file.Length, (Time.frameCount - m_frame + 1) * piece);
+                var buffer = new byte[due - m_read.Length];
+                m_read.Write(buffer, 0, m_file.Read(buffer, 0, buffer.Length));
+                if (m_read.Length < m_file.Length) return;
+                m_file.Dispose();
+                m_read.Position = 0;
+            }
+            m_done = true;
+            m_asset = m_load(m_file != null ? new StreamReader(m_read).ReadToEnd() : null);
         }
     }
 }
