@@ -41,7 +41,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Reads the file a piece a frame (ResourceRequest); the asset is loaded once it is read.
+        /// Reads the file over frames (ResourceRequest); the asset is loaded once it is read.
         /// </summary>
         public static ResourceRequest LoadAsync(string path, Type type)
         {
