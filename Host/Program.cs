@@ -100,7 +100,7 @@ public static class Program
     }
 
     /// <summary>
-    /// Runs one typed command; false after quit.
+    /// Runs one typed command; false once the game has quit.
     /// </summary>
     public static bool Run(string line, TextWriter output)
     {
@@ -167,13 +167,18 @@ public static class Program
                 Show(rest, output);
                 break;
             case "quit":
-                Quit();
-                return false;
+                Application.Quit();
+                break;
             default:
                 output.WriteLine("unknown command: " + words[0]);
                 break;
         }
-        return true;
+        if (Engine.quitRequested)
+        {
+            // A quit, typed or asked by the game (Application.Quit), ends the run as it ends a player.
+            PlayerPrefs.Save();
+        }
+        return !Engine.quitRequested;
     }
 
     static void Act(string path, TextWriter output, Action<GameObject> action)

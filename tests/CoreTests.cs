@@ -44,6 +44,25 @@ public class AppTests : GameTest
         Assert.True(App.instance.pause);
         Assert.Equal(0f, Time.timeScale);
     }
+
+    [Fact]
+    public void QuitAskedByTheGameEndsTheRun()
+    {
+        Program.Start();
+        Engine.Frames(20);
+        Program.Run("load Items/MenuOptions", TextWriter.Null);
+        Program.Run("click UI/MenuOptions/Quit", TextWriter.Null);
+
+        Assert.True(Program.Run("click UI/Question/No", TextWriter.Null));
+        Program.Run("send App Pause", TextWriter.Null);
+        Program.Run("click UI/MenuOptions/Quit", TextWriter.Null);
+        Assert.False(Program.Run("click UI/Question/Yes", TextWriter.Null));
+
+        Restart();
+        Program.Start();
+        Engine.Frames(20);
+        Assert.True(App.instance.pause);
+    }
 }
 
 public class RegistryTests : GameTest

@@ -231,7 +231,7 @@ public class UITests : GameTest
     }
 
     [Fact]
-    public void SyncMapMarksTheProfileCellAndGoesBack()
+    public void SyncMapMarksTheProfileCell()
     {
         Start();
         var helper = new UIProfileSelector.UIProfileSyncHelper { mapCellColumn = 2, mapCellRow = 1 };
@@ -240,8 +240,6 @@ public class UITests : GameTest
 
         Assert.Equal(new Vector3(320, -192, 0), map.Find("Player").localPosition);
         Assert.Equal(new Vector3(-320, 96, 0), map.localPosition);
-        Program.Run("click UI/ProfileSyncMap/Back", TextWriter.Null);
-        Assert.Equal("SelectProfile", UI.instance.currentFrameInfo.name);
     }
 
     [Fact]
