@@ -37,7 +37,7 @@ public static class Program
     }
 
     /// <summary>
-    /// Creates the persistent objects, as the game's first scene does.
+    /// Creates the persistent objects, as the game's first scene does, and tells them the game runs.
     /// </summary>
     public static void Start()
     {
@@ -59,6 +59,8 @@ public static class Program
         Create<FacebookAnalyticsWrapper>("FacebookAnalyticsWrapper");
         Resources.Load<GameObject>("Notifications").Clone();
         Resources.Load<GameObject>("UI").Clone();
+        // A player tells its objects that the game runs (resumed) once they are awake.
+        Engine.SendApplicationPause(false);
     }
 
     /// <summary>

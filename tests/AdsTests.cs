@@ -53,7 +53,7 @@ public class AdsTests : GameTest
     }
 
     [Fact]
-    public void NotificationIdsAreCancelledInALaterRun()
+    public void NotificationIdsAreCancelledAtALaterStart()
     {
         StartWithShipBuilding();
         Run("quit");
@@ -61,8 +61,6 @@ public class AdsTests : GameTest
 
         Restart();
         Program.Start();
-        Engine.Frame();
-        Run("send Notifications OnApplicationPause false");
         Assert.Contains("Etcetera: cancel notification " + id, _log);
         Assert.Empty(StoredIds());
     }

@@ -137,7 +137,7 @@ public class AssetTests : GameTest
         Engine.screenHeight = 1200;
         Assert.Equal("hd", UILodInfo.GetCurrentLod().resourceCode);
         Assert.Equal("Pirate@icon$hd", flag.LoadLod<Texture>("icon").name);
-        Engine.screenHeight = 720;
+        Engine.screenHeight = 1080;
     }
 }
 

@@ -248,12 +248,15 @@ public class UITests : GameTest
         RegistryGame.LoadAppData()["lodWater"].text = "hd";
         Start("MenuOptions");
         Assert.Equal("English@icon", Engine.FindPath("UI/MenuOptions/Language").GetComponent<UITexture>().mainTexture.name);
-        Assert.Equal("hd", Text(Engine.FindPath("UI/MenuOptions").transform, "Ships/Value"));
-        Assert.Equal("hd", Text(Engine.FindPath("UI/MenuOptions").transform, "Water/Value"));
+        Assert.Equal("High detail", Text(Engine.FindPath("UI/MenuOptions").transform, "Ships/Value"));
+        Assert.Equal("High detail", Text(Engine.FindPath("UI/MenuOptions").transform, "Water/Value"));
 
+        Program.Run("click UI/MenuOptions/Water", TextWriter.Null);
+        Assert.Equal("Standard detail", Text(Engine.FindPath("UI/MenuOptions").transform, "Water/Value"));
         UI.instance.ShowPrev(false);
         Registry.ClearCache();
         Assert.Equal("hd", RegistryGame.LoadAppData()["lodShips"].text);
+        Assert.Equal("sd", RegistryGame.LoadAppData()["lodWater"].text);
     }
 
     [Fact]

@@ -64,11 +64,13 @@ public static class MonoBehaviourUtils
 	}
 
 	/// <summary>
-	/// Starts the coroutine method again, stopping its run in progress.
+	/// Starts the coroutine method again, stopping its run in progress. A script on a hidden object
+	/// (a frame that an event's earlier listener has just replaced) starts none.
 	/// </summary>
 	public static Coroutine RestartCoroutine(this MonoBehaviour script, Func<IEnumerator> coroutine)
 	{
 		script.StopCoroutine(coroutine.Method.Name);
+		if (!script.gameObject.activeInHierarchy) return null;
 		return script.StartCoroutine(coroutine.Method.Name);
 	}
 }

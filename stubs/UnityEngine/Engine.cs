@@ -21,7 +21,7 @@ namespace UnityEngine
         public static string deviceUniqueIdentifier = DefaultDeviceId();
         public static NetworkReachability? internetReachability;
         public static SystemLanguage? systemLanguage;
-        public static int screenWidth = 1280, screenHeight = 720;
+        public static int screenWidth = 1920, screenHeight = 1080;
         public static string loadedLevelName = "";
         public static bool quitRequested;
 
