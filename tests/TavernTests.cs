@@ -21,13 +21,18 @@ public class TavernTests : GameTest
     {
         EnterTavern(1000);
         Random.InitState(2);
+        var errors = 0;
+        Application.LogCallback count = (c, s, type) => { if (type == LogType.Error) errors++; };
+        Application.logMessageReceived += count;
         Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
         Engine.Frames(200);
+        Application.logMessageReceived -= count;
 
         // 1000 staked, then twice the stake and the quest's 100 won.
         Assert.Equal(2100, Profile.instance.money);
         Assert.Equal(1, Find.First<GameKnifeTavern>().luckScore);
         Assert.Equal("The dice are kind: you take 2000 gold.", Engine.FindPath("UI/Message/Text").GetComponent<UILabel>().text);
+        Assert.Equal(0, errors);
     }
 
     [Fact]
