@@ -37,7 +37,7 @@ public static class Program
     }
 
     /// <summary>
-    /// Creates the persistent objects, as the game's first scene does.
+    /// Creates the persistent objects, as the game's first scene does, and tells them the game runs.
     /// </summary>
     public static void Start()
     {
@@ -60,6 +60,8 @@ public static class Program
         Create<FacebookAnalyticsWrapper>("FacebookAnalyticsWrapper");
         Resources.Load<GameObject>("Notifications").Clone();
         Resources.Load<GameObject>("UI").Clone();
+        // A player tells its objects that the game runs (resumed) once they are awake.
+        Engine.SendApplicationPause(false);
     }
 
     /// <summary>
@@ -101,7 +103,7 @@ public static class Program
     }
 
     /// <summary>
-    /// Runs one typed command; false after quit.
+    /// Runs one typed command; false once the game has quit.
     /// </summary>
     public static bool Run(string line, TextWriter output)
     {
@@ -168,13 +170,18 @@ public static class Program
                 Show(rest, output);
                 break;
             case "quit":
-                Quit();
-                return false;
+                Application.Quit();
+                break;
             default:
                 output.WriteLine("unknown command: " + words[0]);
                 break;
         }
-        return true;
+        if (Engine.quitRequested)
+        {
+            // A quit, typed or asked by the game (Application.Quit), ends the run as it ends a player.
+            PlayerPrefs.Save();
+        }
+        return !Engine.quitRequested;
     }
 
     static void Act(string path, TextWriter output, Action<GameObject> action)

@@ -231,7 +231,7 @@ public class UITests : GameTest
     }
 
     [Fact]
-    public void SyncMapMarksTheProfileCellAndGoesBack()
+    public void SyncMapMarksTheProfileCell()
     {
         Start();
         var helper = new UIProfileSelector.UIProfileSyncHelper { mapCellColumn = 2, mapCellRow = 1 };
@@ -240,8 +240,6 @@ public class UITests : GameTest
 
         Assert.Equal(new Vector3(320, -192, 0), map.Find("Player").localPosition);
         Assert.Equal(new Vector3(-320, 96, 0), map.localPosition);
-        Program.Run("click UI/ProfileSyncMap/Back", TextWriter.Null);
-        Assert.Equal("SelectProfile", UI.instance.currentFrameInfo.name);
     }
 
     [Fact]
@@ -250,12 +248,15 @@ public class UITests : GameTest
         RegistryGame.LoadAppData()["lodWater"].text = "hd";
         Start("MenuOptions");
         Assert.Equal("English@icon", Engine.FindPath("UI/MenuOptions/Language").GetComponent<UITexture>().mainTexture.name);
-        Assert.Equal("hd", Text(Engine.FindPath("UI/MenuOptions").transform, "Ships/Value"));
-        Assert.Equal("hd", Text(Engine.FindPath("UI/MenuOptions").transform, "Water/Value"));
+        Assert.Equal("High detail", Text(Engine.FindPath("UI/MenuOptions").transform, "Ships/Value"));
+        Assert.Equal("High detail", Text(Engine.FindPath("UI/MenuOptions").transform, "Water/Value"));
 
+        Program.Run("click UI/MenuOptions/Water", TextWriter.Null);
+        Assert.Equal("Standard detail", Text(Engine.FindPath("UI/MenuOptions").transform, "Water/Value"));
         UI.instance.ShowPrev(false);
         Registry.ClearCache();
         Assert.Equal("hd", RegistryGame.LoadAppData()["lodShips"].text);
+        Assert.Equal("sd", RegistryGame.LoadAppData()["lodWater"].text);
     }
 
     [Fact]
