@@ -81,7 +81,7 @@ public class AdsTests : GameTest
         Engine.Frame();
         var quest = Assets.GetItem<QuestInfo>("MessageInABottle");
         Storeline.instance.StartPlayQuest(quest);
-        Assert.Equal(new[] { "AdMob: interstitial requested for ca-app-pub-3940256099942544/1033173712", "No video advert ready for MessageInABottle" },
+        Assert.Equal(new[] { "AdMob: interstitial requested for interstitial-key", "No video advert ready for MessageInABottle" },
             _log.Where(l => l.Contains("AdMob") || l.Contains("advert")));
         Assert.False(quest.isComplted);
 
