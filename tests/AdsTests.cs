@@ -40,7 +40,7 @@ public class AdsTests : GameTest
     {
         StartWithShipBuilding();
         Run("send Notifications OnApplicationPause true");
-        Assert.Single(_log, l => l.StartsWith("Etcetera: notification") && l.Contains("is built and ready to sail"));
+        Assert.Single(_log, l => l.StartsWith("Etcetera: notification") && l.Contains("Sloop is built and ready to sail"));
         Assert.Contains("No DailyBonus", _log);
 
         string sender = null;

@@ -48,11 +48,7 @@ public class PortTests : GameTest
     [Fact]
     public void TheSavedCellAndCameraPoseAreBackOnReturn()
     {
-        Program.Start();
-        Engine.Frames(40);
-        SceneData()["portCellInfo"].asset = Cell("Tortuga");
-        Program.Run("send Scenes LoadScene Port", TextWriter.Null);
-        Engine.Frames(40);
+        Enter(Cell("Tortuga"));
         Camera().position = new Vector3(1, 2, 3);
         Camera().rotation = Quaternion.Euler(0, 90, 0);
 

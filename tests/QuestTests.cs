@@ -157,6 +157,9 @@ public class QuestTests : GameTest
     public void ShipEntersThePortItStopsAt()
     {
         StartOnMap();
+        var ship = Map.instance.playerShip;
+        // The last provision lands the ship on the port's cell.
+        Profile.instance.travelRes = Math.Abs(6 - ship.mapCol) + Math.Abs(4 - ship.mapRow);
         Sail(6, 4);
         Engine.Frames(40);
 
@@ -246,8 +249,11 @@ public class QuestTests : GameTest
         Assert.Equal(9, cargo.GetCount(Item<GoodInfo>("Gunpowder")));
         Assert.Equal("9", Engine.FindPath("UI/Fleet/Hold/List/0/Count").GetComponent<UILabel>().text);
 
-        cargo.Remove(Item<GoodInfo>("Gunpowder"), 50);
+        Program.Run("click UI/Fleet/Hold/List/0/Remove", TextWriter.Null);
+        for (int i = 1; i < 9; i++) Program.Run("click UI/Fleet/Count/More", TextWriter.Null);
+        Program.Run("click UI/Fleet/Count/Accept", TextWriter.Null);
         Assert.Equal(0, cargo.GetCount(Item<GoodInfo>("Gunpowder")));
+        Assert.True(!active("Description") && active("Capacity"));
     }
 
     [Fact]

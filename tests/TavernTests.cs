@@ -31,6 +31,20 @@ public class TavernTests : GameTest
     }
 
     [Fact]
+    public void ARoundWithNoResultRefundsAndGivesTheScreenBackToThePlayer()
+    {
+        EnterTavern(1000);
+        Random.InitState(1);
+        Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
+        Engine.Frames(400);
+
+        Assert.Equal(1000, Profile.instance.money);
+        Assert.True(Engine.FindPath("UI/GameKnifeTavernMain/PlayerTurn").activeSelf && Engine.FindPath("UI/GameKnifeTavernMain/BetNext").activeSelf);
+        Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
+        Assert.True(Find.First<Gamecap>().rotateCapFlag);
+    }
+
+    [Fact]
     public void ABetLargerThanTheMoneyHeldAsksForMoreAndThrowsNothing()
     {
         EnterTavern(2000);

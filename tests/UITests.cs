@@ -126,6 +126,7 @@ public class UITests : GameTest
         Assert.Equal(new[] { "LinkKraken", "LinkTreasureIsland" }, new[] { list.GetChild(0).name, list.GetChild(1).name });
         Assert.Equal(2, list.childCount);
         Assert.Equal(new Vector3(100, 0, 0), list.GetChild(1).localPosition);
+        Assert.Equal("LinkKraken", list.Find("LinkKraken/Icon").GetComponent<UITexture>().mainTexture.name);
 
         var output = new StringWriter();
         var console = Console.Out;

@@ -1,9 +1,9 @@
 /*
  * The world map scene: its MapInfo grid and the player's ship. A press on the map (NGUI's last
  * touch, in cells) picks the cell the ship sails to. Each cell sailed costs a travel supply; with
- * none left the ship stops and the resource-ended frame opens. A ship that stops at a port's cell
- * enters the port (remembered as the last one visited), and at a map object's cell the map
- * object's frame opens with its quests.
+ * none left the ship stops and, off a port's cell, the resource-ended frame opens. A ship that
+ * stops at a port's cell enters the port (remembered as the last one visited), and at a map
+ * object's cell the map object's frame opens with its quests.
  */
 using UnityEngine;
 
@@ -63,8 +63,6 @@ public class Map : MonoBehaviour
 		if (profile.travelRes == 0)
 		{
 			_playerShip.StopMoving();
-			UI.instance.Show(_resourceEndedFrame, true);
-			return;
 		}
 		if (_playerShip.isMoving)
 		{
@@ -75,6 +73,11 @@ public class Map : MonoBehaviour
 		if (port != null)
 		{
 			BackToPort(port);
+			return;
+		}
+		if (profile.travelRes == 0)
+		{
+			UI.instance.Show(_resourceEndedFrame, true);
 			return;
 		}
 

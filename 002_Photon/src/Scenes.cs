@@ -3,8 +3,8 @@
  * Leaving a scene raises SceneSaveData with the scene's data node in the profile data (beside it,
  * "ui" keeps the scene's frame) and saves it, raises SceneHide and destroys the scene's objects;
  * entering one clones its objects (the prefab Scenes/<name>), raises SceneLoadData with its data
- * node, SceneParams with the arguments (when there are any) and SceneShow. Quitting saves the
- * current scene.
+ * node when it comes without arguments (restored), else SceneParams with them (a first entry), then
+ * SceneShow. Quitting saves the current scene.
  */
 using System.Collections;
 using UnityEngine;
@@ -90,8 +90,11 @@ public class Scenes : MonoBehaviour
 		_current = scene;
 		var prefab = Resources.Load("Scenes/" + scene, typeof(GameObject)) as GameObject;
 		_sceneObjects = prefab != null ? prefab.Clone() : null;
-		Messenger.Invoke(EventType.SceneLoadData, GetSceneData(scene));
-		if (args.Length > 0)
+		if (args.Length == 0)
+		{
+			Messenger.Invoke(EventType.SceneLoadData, GetSceneData(scene));
+		}
+		else
 		{
 			Messenger.Invoke(EventType.SceneParams, args);
 		}

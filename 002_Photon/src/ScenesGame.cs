@@ -22,11 +22,11 @@ public class ScenesGame : Scenes
 	}
 
 	/// <summary>
-	/// Goes back to the scene left before this one, with the arguments given.
+	/// Goes back to the scene left before this one, restored from its data unless an argument is given.
 	/// </summary>
 	public void LoadPrevGameScene(object arg)
 	{
-		LoadSceneWithArgs(PopScene(), arg);
+		LoadSceneWithArgs(PopScene(), arg == null ? new object[0] : new[] { arg });
 	}
 
 	public void LoadBattle(BattleInfo quest)

@@ -1,8 +1,8 @@
 /*
  * A UI list: one clone of an item prefab for each item, under the container. The prefab is the
  * one whose UIListItemType fits the item, else the default one; each clone is named after its
- * item (an object's name, a value, else its index). Changing the selection sends
- * SelectedItemChanged(list) up the hierarchy.
+ * item (an object's name, a value, else its index). Changing the selection, or a rebuild that
+ * loses it, sends SelectedItemChanged(list) up the hierarchy.
  */
 using System;
 using System.Collections;
@@ -74,6 +74,7 @@ public class UIListBase : MonoBehaviour
 			Destroy(old.gameObject);
 		}
 		_items.Clear();
+		var hadSelection = _selectedItem != null;
 		_selectedItem = null;
 
 		var container = _container != null ? _container : transform;
@@ -88,7 +89,7 @@ public class UIListBase : MonoBehaviour
 		}
 		Reposition();
 
-		if (selected != null)
+		if (selected != null || hadSelection)
 		{
 			selectedItem = selected;
 		}
