@@ -16,13 +16,18 @@ public class TavernTests : GameTest
         Profile.instance.money = money;
     }
 
+    static void Throw(int seed)
+    {
+        EnterTavern(1000);
+        Random.InitState(seed);
+        Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
+        Engine.Frames(400);
+    }
+
     [Fact]
     public void AWinningThrowPaysTwiceTheStake()
     {
-        EnterTavern(1000);
-        Random.InitState(2);
-        Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
-        Engine.Frames(200);
+        Throw(2);
 
         // 1000 staked, then twice the stake and the quest's 100 won.
         Assert.Equal(2100, Profile.instance.money);
@@ -33,10 +38,7 @@ public class TavernTests : GameTest
     [Fact]
     public void ARoundWithNoResultRefundsAndGivesTheScreenBackToThePlayer()
     {
-        EnterTavern(1000);
-        Random.InitState(1);
-        Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
-        Engine.Frames(400);
+        Throw(1);
 
         Assert.Equal(1000, Profile.instance.money);
         Assert.True(Engine.FindPath("UI/GameKnifeTavernMain/PlayerTurn").activeSelf && Engine.FindPath("UI/GameKnifeTavernMain/BetNext").activeSelf);
