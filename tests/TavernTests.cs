@@ -16,16 +16,21 @@ public class TavernTests : GameTest
         Profile.instance.money = money;
     }
 
+    static void Throw(int seed)
+    {
+        EnterTavern(1000);
+        Random.InitState(seed);
+        Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
+        Engine.Frames(400);
+    }
+
     [Fact]
     public void AWinningThrowPaysTwiceTheStake()
     {
-        EnterTavern(1000);
-        Random.InitState(2);
         var errors = 0;
         Application.LogCallback count = (c, s, type) => { if (type == LogType.Error) errors++; };
         Application.logMessageReceived += count;
-        Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
-        Engine.Frames(200);
+        Throw(2);
         Application.logMessageReceived -= count;
 
         // 1000 staked, then twice the stake and the quest's 100 won.
@@ -33,6 +38,17 @@ public class TavernTests : GameTest
         Assert.Equal(1, Find.First<GameKnifeTavern>().luckScore);
         Assert.Equal("The dice are kind: you take 2000 gold.", Engine.FindPath("UI/Message/Text").GetComponent<UILabel>().text);
         Assert.Equal(0, errors);
+    }
+
+    [Fact]
+    public void ARoundWithNoResultRefundsAndGivesTheScreenBackToThePlayer()
+    {
+        Throw(1);
+
+        Assert.Equal(1000, Profile.instance.money);
+        Assert.True(Engine.FindPath("UI/GameKnifeTavernMain/PlayerTurn").activeSelf && Engine.FindPath("UI/GameKnifeTavernMain/BetNext").activeSelf);
+        Program.Run("click UI/GameKnifeTavernMain/Move", TextWriter.Null);
+        Assert.True(Find.First<Gamecap>().rotateCapFlag);
     }
 
     [Fact]
