@@ -163,17 +163,17 @@ public class LanguageTests : GameTest
         System.Action changed = () => changes++;
         LanguageInfo.LanguageChanged += changed;
 
-        LanguageInfo.SetCurrentLanguage(Assets.GetItem<LanguageInfo>("Russian"));
+        LanguageInfo.SetCurrentLanguage(Assets.GetItem<LanguageInfo>("Korean"));
         LanguageInfo.LanguageChanged -= changed;
 
         Assert.Equal(1, changes);
-        Assert.Equal("Русский", Assets.GetItem<Asset>("Russian").GetTitle());
+        Assert.Equal("러시아어", Assets.GetItem<Asset>("Russian").GetTitle());
         Assert.Equal("Fills oil barrels", Assets.GetItem<Asset>("Gunpowder").GetDescription());
         Assert.Equal("Russian", Assets.GetItem<Asset>("Russian").GetDefaultTitle());
         Assert.Equal("no_such_key", "no_such_key".Localize());
         Assert.False(Assets.GetItem<Asset>("English").HasDescription());
         Registry.ClearCache();
-        Assert.Equal(SystemLanguage.Russian, Language.GetCurrentSystemLanguage());
+        Assert.Equal(SystemLanguage.Korean, Language.GetCurrentSystemLanguage());
         Engine.systemLanguage = null;
     }
 
