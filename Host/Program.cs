@@ -240,7 +240,7 @@ public static class Program
         else Show(go, 0, output);
     }
 
-    static readonly string[] _shown = { "text", "spriteName", "value", "mainTexture", "alpha", "flag", "sharedMaterial", "replacement", "clip", "volume", "isPlaying", "emit" };
+    static readonly string[] _shown = { "text", "spriteName", "value", "mainTexture", "alpha", "flag", "sharedMaterial", "replacement", "clip", "volume", "isPlaying", "emit", "radius" };
 
     /// <summary>
     /// A public property or field of a component, if it has one by that name.

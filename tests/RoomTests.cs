@@ -66,16 +66,25 @@ public class RoomTests : GameTest
     }
 
     /// <summary>
-    /// A room of the local player's with its Brig, and the others joined, started.
+    /// A room of the kind in the Battle scene, the others joined; started, the local player's with its Brig.
     /// </summary>
-    static BattleRoom StartRoom(params string[] others)
+    static BattleRoom JoinRoom(string kind, params string[] others)
     {
-        GameNetwork.instance.CreateRoom(Assets.GetItem<GameRoomInfo>("Room"), true, true, null);
+        Program.Start();
+        Engine.Frames(30);
+        Program.Run("send Scenes LoadScene Battle", TextWriter.Null);
+        Engine.Frames(40);
+        GameNetwork.instance.CreateRoom(Assets.GetItem<GameRoomInfo>(kind), true, true, null);
         Engine.Frame();
         foreach (var other in others)
             PhotonServer.Join(PhotonNetwork.room, other);
         Engine.Frame();
-        var room = BattleRoom.instance;
+        return BattleRoom.instance;
+    }
+
+    static BattleRoom StartRoom(string kind, params string[] others)
+    {
+        var room = JoinRoom(kind, others);
         room.SendLocalData(Player(GameNetworkHelper.instance.sessionGuid, "Brig"));
         room.StartGame();
         return room;
@@ -84,9 +93,7 @@ public class RoomTests : GameTest
     [Fact]
     public void MasterAddsBotsToThePlayersStrengthForTheFreeSeats()
     {
-        Program.Start();
-        Engine.Frames(30);
-        var room = StartRoom();
+        var room = StartRoom("Room");
         Assert.Equal("Waiting for captains: 1 of 4", OnlineTextGame.WaitForPlayers(room.playersCount, room.maxPlayersCount));
 
         var bots = room.playersAndBots.Where(p => p.isBot).ToArray();
@@ -97,6 +104,13 @@ public class RoomTests : GameTest
             Assert.True(bot.IsAlive() && room.GetBattlePlayer(bot.data.ownerGuid) == bot);
             // The player's Brig with skills 2 is a balance of 4; a bot gets it give or take 15 %.
             Assert.InRange(bot.data.ships.Sum(s => ShipUtils.GetShipBalance(s.shipInfo, s.skillsLevel)), 3, 5);
+            // Its ships sail in its party, with the skills of the player's smooth balance of 20.
+            foreach (var ship in bot.GetShips())
+            {
+                var sail = ship.GetComponentInChildren<OnlineSailShip>();
+                Assert.True(sail.owner == bot && !sail.isTaskBot && sail.GetComponent<SailShip>().enabled && sail.GetComponent<Target>().party == bot.party);
+                Assert.Equal(new[] { "Life 1", "Damage 1" }, ship.GetComponentsInChildren<Skill>().Select(s => s.skill.name + " " + s.value));
+            }
         }
 
         room.GetComponent<OnlineTasksShips>().CreateShip(Assets.GetItem<ShipInfo>("Sloop"), 3, "g", "Wave");
@@ -106,70 +120,51 @@ public class RoomTests : GameTest
         mirror.Init();
         Assert.All(mirror.GenerateShipsData(), s => Assert.Equal("Brig", s.shipInfo.name));
 
-        // The player's smooth balance is 20: the step tables give the bot's ship life 3 and no damage.
-        var balance = room.gameObject.AddComponent<BotSkillBalance>();
-        balance.lifeBalance = new[] { new Vector2(0, 1), new Vector2(20, 3), new Vector2(40, 5) };
-        balance.damageBalance = new[] { new Vector2(30, 2) };
-        var ship = new GameObject("Ship");
-        balance.AddSkills(ship);
-        Assert.Equal(new[] { "Life 3", "Damage 0" }, ship.GetComponentsInChildren<Skill>().Select(s => s.skill.name + " " + s.value));
-
         room.LocalPlayerDefeat();
         Assert.Equal(0, room.localBattlePlayer.dieIndex);
         Assert.True(room.isGameFinished);
     }
 
     [Fact]
+    public void LeavingTheBattleBeforeTheStartLeavesTheRoom()
+    {
+        var room = JoinRoom("Room");
+        Program.Run("send Scenes LoadScene Map", TextWriter.Null);
+        Engine.Frames(200);
+        Assert.False(GameNetwork.instance.inRoom || room || room.isGameStarted);
+    }
+
+    [Fact]
     public void OnlineTasksWinOnceTheOtherPartiesAreSunk()
     {
-        Program.Start();
-        Engine.Frames(30);
-        Program.Run("send Scenes LoadScene Battle", TextWriter.Null);
-        Engine.Frames(40);
-        var room = (InfiniteBattleRoom)StartRoom("Anne");
-        Object.Destroy(room.transform.Find("Tasks").gameObject);
-        var tasks = new GameObject("Tasks");
-        new GameObject("Radius").AddComponent<UpdateSailRadiusOnlineTask>().transform.parent = tasks.transform;
-        new GameObject("Enemies").AddComponent<DestroyEnemiesOnlineTask>().transform.parent = tasks.transform;
-        tasks.AddComponent<SailOnlineTasks>();
-        Engine.Frames(3);
+        var room = StartRoom("OnlineRoom", "Anne");
+        Engine.Frames(90);
         Assert.False(room.isGameFinished);
+        // The border shrinks with the sailing area, by 1 a second.
+        Assert.InRange(Engine.FindPath("Battle/Border").GetComponent<Circle>().radius, 96, 99);
 
-        var world = new GameObject("World");
-        world.AddComponent<PhotonView>();
         var me = ProfileSailShips.instance.currentPlayerShip;
-        world.AddComponent<OnlineSailWorld>().StartStunEffect(me, 2);
+        OnlineSailWorld.instance.StartStunEffect(me, 2);
         Assert.StartsWith("Stun", me.transform.GetChild(me.transform.childCount - 1).name);
 
-        // Anne still sails, so the sunk player may go on, for 5 of 9.
-        Profile.instance.specRes = 9;
-        room.LocalPlayerDefeat();
-        Assert.True(room.waitForContinue && Time.timeScale == 0);
-        Assert.Equal("5", Engine.FindPath("UI/OnlineInfiniteBattleLose/Continue/Price").GetComponent<UILabel>().text);
-        Program.Run("click UI/OnlineInfiniteBattleLose/Continue/Accept", TextWriter.Null);
-        Assert.True(room.localBattlePlayer.IsAlive() && Time.timeScale == 1 && !room.canUseContinue);
-        Assert.Equal(4, Profile.instance.specRes);
-
-        foreach (var other in room.playersAndBots.Where(p => p != room.localBattlePlayer))
-            other.dieIndex = 0;
+        // Anne is sunk on her client; the bots' ships by the player.
+        room.battlePlayers.Single(p => p != room.localBattlePlayer).dieIndex = 0;
+        foreach (var sail in Object.FindObjectsOfType<OnlineSailShip>())
+            sail.SendMessageUpwards("OnDamage", new Damage { power = 1000, sender = me.me });
         Engine.Frames(2);
-        Assert.True(room.isGameFinished && room.currentResult.localPlayerWin);
+        Assert.True(room.isGameFinished && room.currentResult.localPlayerWin && SailController.instance.isWin);
     }
 
     [Fact]
     public void EndlessBattleSendsBiggerWavesAndScoresTheSunk()
     {
-        Program.Start();
-        Engine.Frames(30);
-        Program.Run("send Scenes LoadScene Battle", TextWriter.Null);
-        Engine.Frames(40);
-        var room = StartRoom("Anne");
+        var room = (InfiniteBattleRoom)StartRoom("Room", "Anne");
         var task = room.GetComponentInChildren<InfiniteBattleOnlineTask>();
         var score = room.GetComponentInChildren<SmoothLabelValue>();
         Engine.Frames(3);
-        var sail = Object.FindObjectsOfType<OnlineSailShip>().Single();
+        var sail = Object.FindObjectsOfType<OnlineSailShip>().Single(s => s.isTaskBot);
         var ship = sail.GetComponent<SailShip>().info;
-        Assert.True(sail.isTaskBot && sail.GetComponent<SailShip>().enabled && sail.transform.parent == ship.transform);
+        Assert.True(sail.GetComponent<SailShip>().enabled && sail.transform.parent == ship.transform);
         Assert.Equal("InfiniteBattle Pirates", ship.transform.parent.name + " " + sail.GetComponent<Target>().party);
         Assert.True(ship.GetComponent<ShipCargo>().goods.Values.Sum() >= 2);
 
@@ -183,7 +178,16 @@ public class RoomTests : GameTest
         Engine.Frames(250);
         Assert.Equal(1, room.currentResult.customData.GetInt32("infiniteBattleScores"));
         Assert.Equal("1", score.GetComponent<UILabel>().text);
-        Assert.Equal(2, Object.FindObjectsOfType<OnlineSailShip>().Count(s => s.GetComponent<SailShip>().info.GetComponent<ShipSkills>().shipLevel == 2));
+        Assert.Equal(2, Object.FindObjectsOfType<OnlineSailShip>().Count(s => s.isTaskBot && s.GetComponent<SailShip>().info.GetComponent<ShipSkills>().shipLevel == 2));
         Assert.False(sail || task.IsFailed());
+
+        // Anne still sails, so the sunk player may go on, for 5 of 9.
+        Profile.instance.specRes = 9;
+        room.LocalPlayerDefeat();
+        Assert.True(room.waitForContinue && Time.timeScale == 0);
+        Assert.Equal("5", Engine.FindPath("UI/OnlineInfiniteBattleLose/Continue/Price").GetComponent<UILabel>().text);
+        Program.Run("click UI/OnlineInfiniteBattleLose/Continue/Accept", TextWriter.Null);
+        Assert.True(room.localBattlePlayer.IsAlive() && Time.timeScale == 1 && !room.canUseContinue);
+        Assert.Equal(4, Profile.instance.specRes);
     }
 }

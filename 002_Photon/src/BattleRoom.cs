@@ -63,7 +63,7 @@ public class BattleRoom : GameRoom
 	/// </summary>
 	public void SendLocalData(BattleRoomPlayerData data)
 	{
-		photonView.RPC(OnPlayerData, PhotonTargets.AllBuffered, data.ToJsonHash().ToString());
+		photonView.RPC(OnPlayerData, PhotonTargets.AllBuffered, data.GetJson());
 	}
 
 	public void LocalPlayerWin()
@@ -140,7 +140,7 @@ public class BattleRoom : GameRoom
 			foreach (var data in generator.GenerateBotsData(maxPlayersCount - playersCount))
 			{
 				var bot = new BattleRoomBot { botIndex = botIndex++, party = data.ownerGuid, data = data };
-				photonView.RPC(OnAddBot, PhotonTargets.AllBuffered, bot.ToJsonHash().ToString());
+				photonView.RPC(OnAddBot, PhotonTargets.AllBuffered, bot.GetJson());
 			}
 		}
 		photonView.RPC(OnStartBattle, PhotonTargets.AllBuffered, PhotonNetwork.time);
@@ -148,6 +148,12 @@ public class BattleRoom : GameRoom
 
 	protected override void OnFinishGame()
 	{
+		// Left before the start: no result, and the wait for players stops.
+		if (currentResult == null)
+		{
+			StopAllCoroutines();
+			return;
+		}
 		currentResult.players = battlePlayers.Where(p => p.HasData()).Select(p => p.data).ToArray();
 		currentResult.bots = _bots.Select(b => b.data).ToArray();
 		currentResult.localPlayer = localBattlePlayer.data;
@@ -183,6 +189,46 @@ public class BattleRoom : GameRoom
 		var bot = JsonUtils.CreateInstance<BattleRoomBot>(Hash.FromString(json));
 		bot.dieIndex = -1;
 		_bots.Add(bot);
+		bot.shipsRoot = new GameObject(bot.data.userName).transform;
+		bot.shipsRoot.parent = SailController.instance.transform;
+		bot.InitShips(bot.data.ships.Select(s => CreateBotShip(s, bot.shipsRoot)).ToArray());
+		if (isMaster)
+		{
+			foreach (var ship in bot.GetShips())
+			{
+				Vector3 position;
+				SailUtils.RandomSpawnPoint(out position);
+				OnlineSailUtils.CreateSailShip(ship, position, Quaternion.identity, bot.party, bot);
+			}
+		}
+	}
+
+	/// <summary>
+	/// A bot's ship on every client, with the skills its BotSkillBalance gives.
+	/// </summary>
+	private Ship CreateBotShip(OnlineProfileShipData data, Transform root)
+	{
+		var ship = data.shipInfo.GetShip().Clone().GetComponent<Ship>();
+		ship.shipGuid = data.shipGuid;
+		ship.transform.ResetPRS(root);
+		ship.GetComponent<ShipSkills>().shipLevel = data.skillsLevel;
+		GetComponent<BotSkillBalance>().AddSkills(ship.gameObject);
+		return ship;
+	}
+
+	/// <summary>
+	/// The master tells when a bot's last ship is sunk.
+	/// </summary>
+	private void Update()
+	{
+		if (!isMaster)
+		{
+			return;
+		}
+		foreach (var bot in _bots.Where(b => b.IsAlive() && b.shipsRoot && !b.GetShips().Any(s => s.GetComponent<Life>().isAlive)).ToArray())
+		{
+			photonView.RPC(OnPlayerDie, PhotonTargets.AllBuffered, bot.data.ownerGuid);
+		}
 	}
 
 	[RPC]

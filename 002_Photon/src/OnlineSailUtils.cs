@@ -9,10 +9,10 @@ public static class OnlineSailUtils
 	private const string SailShipPrefab = "Ships/OnlineSailShip";
 
 	/// <summary>
-	/// The ship, given its life, sails of the party for the local player; a task's ship (under
-	/// OnlineTasksShips) is a task bot.
+	/// The ship, given its life, sails of the party for the player (else the local player); a
+	/// task's ship (under OnlineTasksShips) is a task bot.
 	/// </summary>
-	public static SailShip CreateSailShip(Ship ship, Vector3 position, Quaternion rotation, string party)
+	public static SailShip CreateSailShip(Ship ship, Vector3 position, Quaternion rotation, string party, IBattleRoomPlayer player = null)
 	{
 		ShipUtils.AddLife(ship);
 		Hash hash = new Hash();
@@ -21,7 +21,7 @@ public static class OnlineSailUtils
 		hash.Set("party", party);
 		hash.Set("position", position);
 		hash.Set("rotation", rotation.eulerAngles);
-		hash.Set("player", BattleRoom.instance.localBattlePlayer.data.ownerGuid);
+		hash.Set("player", (player ?? BattleRoom.instance.localBattlePlayer).data.ownerGuid);
 		GameObject sailShip = PhotonNetwork.Instantiate(SailShipPrefab, position, rotation, 0, new object[] { hash.ToString() });
 		return sailShip.GetComponent<SailShip>();
 	}
