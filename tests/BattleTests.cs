@@ -15,19 +15,18 @@ public class BattleTests : GameTest
         Engine.Frames(40);
         Storeline.instance.StartPlayQuest(Item<QuestInfo>("SeaBattle"));
         Engine.Frames(40);
-        Program.Run("load Items/SailMain", TextWriter.Null);
     }
 
     [Fact]
     public void WonBattleWaitsForThePlayerThenWinsItsQuest()
     {
         StartBattle();
-        Assert.False(Engine.FindPath("UI/SailMain/Complete").activeSelf);
+        Assert.False(Engine.FindPath("UI/SailInput/Complete").activeSelf);
 
         SailController.instance.Win();
         SailController.instance.Defeat();
-        Assert.True(Engine.FindPath("UI/SailMain/Complete").activeSelf);
-        Program.Run("click UI/SailMain/Complete", TextWriter.Null);
+        Assert.True(Engine.FindPath("UI/SailInput/Complete").activeSelf);
+        Program.Run("click UI/SailInput/Complete", TextWriter.Null);
         Engine.Frames(40);
 
         Assert.True(Item<QuestInfo>("SeaBattle").isComplted);

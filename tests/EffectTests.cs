@@ -13,18 +13,18 @@ public class EffectTests : GameTest
         world = Resources.Load<GameObject>("Scenes/Battle").Clone().GetComponentInChildren<SailWorld>();
     }
 
-    static GameObject Load(string name) { return Resources.Load<GameObject>("Effects/" + name).Clone(); }
+    static GameObject Load(string path) { return Resources.Load<GameObject>(path).Clone(); }
 
     Transform Effect(string name) { return world.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == name + "(Clone)"); }
 
     static Target Ship(string party, Vector3 at)
     {
-        var ship = new GameObject(party, typeof(Life), typeof(SphereCollider), typeof(SailShip)).AddComponent<Target>();
+        var ship = Load("Ships/Sloop@prefab").AddComponent<Target>();
+        ship.gameObject.AddComponent<Life>();
+        ship.gameObject.AddComponent<SailShip>();
         typeof(SailMover).GetField("_speed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(ship.GetComponent<SailShip>(), 0f);
         ship.party = party;
         ship.transform.position = at;
-        ship.gameObject.AddComponent<Rigidbody>().useGravity = false;
-        ((SphereCollider)ship.collider).radius = 1;
         return ship;
     }
 
@@ -50,8 +50,9 @@ public class EffectTests : GameTest
     [Fact]
     public void BombBarrelWaitsOnTheWaterThenBlowsUpWhatTouchesIt()
     {
-        var barrel = Load("BombBarrel").GetComponent<BombBarrel>();
+        var barrel = Load("Abilities/BombBarrels@prefab").GetComponent<BombBarrel>();
         Assert.False(barrel.collider.enabled);
+        barrel.Reset(barrel.transform.position, Time.time, Vector3.zero);
         Engine.Frames(30);
         Assert.False(barrel.moving);
         Assert.True(barrel.collider.enabled);
@@ -70,13 +71,13 @@ public class EffectTests : GameTest
     {
         var me = new GameObject("Me").AddComponent<Target>();
         var ship = Ship("B", new Vector3(10, 1, 0));
-        var barrel = Load("OilBarrel").GetComponent<OilBarrel>();
+        var barrel = Load("Abilities/OilBarrels@prefab").GetComponent<OilBarrel>();
         barrel.sender = me;
         barrel.Reset(new Vector3(0, 2, 0), Time.time, new Vector3(20, 0, 0));
         Engine.Frames(15);
 
         var spot = UnityEngine.Object.FindObjectOfType<OilSpot>();
-        Assert.Equal(new Vector3(9, 0, 0), spot.transform.position);
+        Assert.Equal(new Vector3(7, 0, 0), spot.transform.position);
         Assert.Equal(new[] { 10f, 10f, 3f }, new[] { spot.damage, spot.lifeTime, spot.damageTime });
         Assert.Same(me, spot.sender);
         Assert.NotNull(Effect("BigExplosion"));
@@ -91,7 +92,7 @@ public class EffectTests : GameTest
     [Fact]
     public void KamikazeBombHitsAnotherPartyOnly()
     {
-        var bomb = Load("KamikadzaBomb");
+        var bomb = Load("Abilities/Kamikadza@prefab");
         var friend = Ship("Kamikadza", new Vector3(-1.5f, 0, 0));
         var enemy = Ship("B", new Vector3(1.5f, 0, 0));
         Engine.Frame();
@@ -106,7 +107,7 @@ public class EffectTests : GameTest
     [Fact]
     public void SmokeStartsEmittingOnItsFirstFrame()
     {
-        var smoke = Load("KamikadzaBomb").transform.Find("Smoke").particleEmitter;
+        var smoke = Load("Abilities/Kamikadza@prefab").transform.Find("Smoke").particleEmitter;
         Assert.False(smoke.emit);
         Engine.Frame();
         Assert.True(smoke.emit);
@@ -117,7 +118,7 @@ public class EffectTests : GameTest
     {
         var ship = Ship("A", Vector3.zero);
         ship.rigidbody.velocity = new Vector3(1, 0, 0);
-        var flame = Load("Flame");
+        var flame = Load("Effects/Flame");
         flame.transform.parent = ship.transform;
         Engine.Frames(61);
         Assert.InRange(ship.GetComponent<Life>().damage, 19.5f, 20.5f);
@@ -134,7 +135,7 @@ public class EffectTests : GameTest
     [Fact]
     public void DebrisFloatsSpraysAndGoesAfterItsLife()
     {
-        var debris = Load("Debris");
+        var debris = Load("Effects/Debris");
         debris.GetComponent<Floated>().life = 8;
         Engine.Frame();
         Assert.False(debris.GetComponent<Collider>().enabled);
@@ -159,7 +160,7 @@ public class EffectTests : GameTest
     {
         var me = Ship("A", Vector3.zero).GetComponent<SailShip>();
         var enemy = Ship("B", new Vector3(20, 0, 0)).GetComponent<SailShip>();
-        var hook = Load("Hook").GetComponent<HookScript>();
+        var hook = Load("Abilities/Hook@prefab").GetComponent<HookScript>();
         hook.Launch(enemy.transform.position, me);
         Engine.Frames(30);
         Assert.Equal(new Vector3(10, 0, 0), hook.transform.position);
@@ -174,7 +175,7 @@ public class EffectTests : GameTest
         Assert.Same(enemy.transform, Engine.FindPath("Stun(Clone)").transform.parent);
         Engine.Frames(60);
         Assert.True(hook == null);
-        Assert.InRange(me.transform.position.x, 17f, 20f);
+        Assert.InRange(me.transform.position.x, 16f, 20f);
     }
 
     [Fact]
@@ -184,9 +185,9 @@ public class EffectTests : GameTest
         var rock = new GameObject("Rock", typeof(BoxCollider), typeof(Rigidbody));
         rock.GetComponent<Rigidbody>().isKinematic = true;
         rock.transform.position = new Vector3(5, 0, 0);
-        var missed = Load("Hook").GetComponent<HookScript>();
+        var missed = Load("Abilities/Hook@prefab").GetComponent<HookScript>();
         missed.Launch(new Vector3(10, 0, 0), me);
-        var ended = Load("Hook").GetComponent<HookScript>();
+        var ended = Load("Abilities/Hook@prefab").GetComponent<HookScript>();
         ended.Launch(new Vector3(0, 0, 5), me);
         Engine.Frames(40);
         Assert.True(missed == null);

@@ -10,14 +10,13 @@ public class SailTests : GameTest
     static SailShip Current { get { return ProfileSailShips.instance.currentPlayerShip; } }
     static Ship Ship(string name) { return ProfileSailShips.instance.ships.First(s => s.name == name); }
 
-    // The battle with its controls shown, then the Brig made current so the views hear of it.
+    // The battle, which shows its controls, then the Brig made current.
     static void StartBattle()
     {
         Program.Start();
         Engine.Frames(30);
         Run("send Scenes LoadScene Battle");
         Engine.Frames(40);
-        Run("load Items/SailInput");
         ProfileSailShips.instance.ChangeShip(Ship("Brig"));
         Engine.Frames(2);
     }

@@ -59,7 +59,7 @@ public class Battery : MonoBehaviour
 		Target enemy = me.GetEnemies(range).FirstOrDefault(t => GetAimingPoint(t.position, t.velocity, out point));
 		if (enemy != null)
 		{
-			enemy.SendMessage("OnDamage", new Damage { power = ASkill.Damage.GetK(this.GetParentComponent<Ship>()), sender = me });
+			enemy.SendMessageUpwards("OnDamage", new Damage { power = ASkill.Damage.GetK(this.GetParentComponent<Ship>()), sender = me });
 		}
 	}
 }

@@ -4,6 +4,7 @@
  * the player's button, as the auto-complete flags say. Complete ends the battle: its quest (the
  * scene's argument) is won or lost, and the game goes back to the scene it came from. The battle
  * pauses through App; radius is the sailing area's. A quest with a room is played online in it.
+ * The scene shows its controls frame as it loads, so its views hear the first ship defined.
  */
 using UnityEngine;
 using Vellatix.Photon;
@@ -27,6 +28,7 @@ public class SailController : MonoBehaviour
 	[SerializeField] private bool _autoCompleteWin;
 	[SerializeField] private bool _autoCompleteDefeat;
 	[SerializeField] private float _radius = 100f;
+	[SerializeField] private UIFrameInfo _controls;
 
 	private BattleInfo _quest;
 	private bool _isWin;
@@ -65,6 +67,7 @@ public class SailController : MonoBehaviour
 		Messenger.AddListener<object[]>(Scenes.EventType.SceneParams, OnSceneParams);
 		Messenger.AddListener(Target.EventType.TargetsChanged, OnTargetsChanged);
 		Messenger.AddListener(Scenes.EventType.SceneHide, OnSceneHide);
+		Messenger.AddListener(Scenes.EventType.SceneShow, OnSceneShow);
 	}
 
 	private void OnDisable()
@@ -72,6 +75,12 @@ public class SailController : MonoBehaviour
 		Messenger.RemoveListener<object[]>(Scenes.EventType.SceneParams, OnSceneParams);
 		Messenger.RemoveListener(Target.EventType.TargetsChanged, OnTargetsChanged);
 		Messenger.RemoveListener(Scenes.EventType.SceneHide, OnSceneHide);
+		Messenger.RemoveListener(Scenes.EventType.SceneShow, OnSceneShow);
+	}
+
+	private void OnSceneShow()
+	{
+		UI.instance.Show(_controls);
 	}
 
 	private void OnTargetsChanged()

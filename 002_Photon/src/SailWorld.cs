@@ -1,6 +1,7 @@
 /*
  * The battle's world effects: sprays, splashes, explosions and the stun over a hooked ship. Each
- * is a prefab spawned from the pool at its point and despawned after its time.
+ * is a prefab spawned from the pool at its point and despawned after its time; the abilities'
+ * effects are launched from it too.
  */
 using PathologicalGames;
 using UnityEngine;
@@ -62,6 +63,14 @@ public class SailWorld : MonoBehaviour
 	public void StartStunEffect(SailMover ship, float time)
 	{
 		Spawn(_stun, ship.transform.position, ship.transform, time);
+	}
+
+	/// <summary>
+	/// An ability's effect, launched from the pool; it goes by itself.
+	/// </summary>
+	public Transform Launch(Transform effect, Vector3 point, Quaternion rotation)
+	{
+		return _pool.Spawn(effect, point, rotation, transform);
 	}
 
 	private void Spawn(Transform effect, Vector3 point, Transform parent, float time)
