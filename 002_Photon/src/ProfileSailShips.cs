@@ -1,11 +1,12 @@
 /*
  * The player's ships in a sailing battle: each ready ship of the fleet sails as a clone of its
  * ship prefab, with SailShip, Target (the player's party), Life (by the Life skill); its SailShip is its SailMover.
- * The current one is the ship the player steers, at first the fleet's active ship (told at Start,
- * when the scene's objects listen); ChangeShip makes another current and raises TargetDefined
+ * The current one is the ship the player steers, at first the fleet's active ship (told a frame after Start,
+ * when the scene's objects and its controls listen); ChangeShip makes another current and raises TargetDefined
  * with its Target. When the current ship sinks the
  * next living one takes over, and when none is left the battle is lost.
  */
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -50,8 +51,9 @@ public class ProfileSailShips : MonoBehaviour
 		CreateProfileShips();
 	}
 
-	private void Start()
+	private IEnumerator Start()
 	{
+		yield return null;
 		ChangeShip(_current.GetComponent<Ship>());
 	}
 
@@ -66,7 +68,7 @@ public class ProfileSailShips : MonoBehaviour
 		}
 		_ships.Clear();
 		CreateProfileShips();
-		Start();
+		ChangeShip(_current.GetComponent<Ship>());
 	}
 
 	private void CreateProfileShips()

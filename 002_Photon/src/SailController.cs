@@ -4,7 +4,7 @@
  * the player's button, as the auto-complete flags say. Complete ends the battle: its quest (the
  * scene's argument) is won or lost, and the game goes back to the scene it came from. The battle
  * pauses through App; radius is the sailing area's. A quest with a room is played online in it.
- * The scene shows its controls frame as it loads, so its views hear the first ship defined.
+ * The scene shows its controls frame as it shows.
  */
 using UnityEngine;
 using Vellatix.Photon;
