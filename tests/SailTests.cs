@@ -117,6 +117,7 @@ public class SailTests : GameTest
 
         Run("click " + item + "Fire");
         Assert.Equal(0, cargo.GetCount(gunpowder));
+        Assert.Same(Current.me, Object.FindObjectOfType<OilBarrel>().sender);
         Assert.True(Find(item + "Inactive").activeSelf);
 
         Profile.instance.specRes = 5;
