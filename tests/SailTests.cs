@@ -131,5 +131,7 @@ public class SailTests : GameTest
         Assert.Equal(0, Profile.instance.specRes);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("GetMoreSpecRes", UI.instance.currentFrameInfo.name);
+        Run("click UI/GetMoreSpecRes/Ok");
+        Assert.Equal(1f, Time.timeScale);
     }
 }
