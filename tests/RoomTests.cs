@@ -173,8 +173,13 @@ public class RoomTests : GameTest
         Assert.Equal("InfiniteBattle Pirates", ship.transform.parent.name + " " + sail.GetComponent<Target>().party);
         Assert.True(ship.GetComponent<ShipCargo>().goods.Values.Sum() >= 2);
 
-        // Sunk by the player, its state goes through the stream and back: it dies once, gone 2 s later.
-        sail.SendMessageUpwards("OnDamage", new Damage { power = 1000, sender = ProfileSailShips.instance.currentPlayerShip.me });
+        // Sunk by the player's cannon, its state goes through the stream and back: it dies once, gone 2 s later.
+        var me = ProfileSailShips.instance.currentPlayerShip;
+        for (int i = 0; i < 30 && ship.GetComponent<Life>().isAlive; i++, Engine.Frames(130))
+        {
+            me.transform.position = sail.transform.position - me.transform.right * 10;
+            Messenger.Invoke(SailInput.EventType.Fire);
+        }
         var stream = new PhotonStream(true);
         sail.OnPhotonSerializeView(stream, null);
         stream.isWriting = false;
