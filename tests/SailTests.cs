@@ -10,14 +10,13 @@ public class SailTests : GameTest
     static SailShip Current { get { return ProfileSailShips.instance.currentPlayerShip; } }
     static Ship Ship(string name) { return ProfileSailShips.instance.ships.First(s => s.name == name); }
 
-    // The battle with its controls shown, then the Brig made current so the views hear of it.
+    // The battle, which shows its controls, then the Brig made current.
     static void StartBattle()
     {
         Program.Start();
         Engine.Frames(30);
         Run("send Scenes LoadScene Battle");
         Engine.Frames(40);
-        Run("load Items/SailInput");
         ProfileSailShips.instance.ChangeShip(Ship("Brig"));
         Engine.Frames(2);
     }
@@ -118,6 +117,7 @@ public class SailTests : GameTest
 
         Run("click " + item + "Fire");
         Assert.Equal(0, cargo.GetCount(gunpowder));
+        Assert.Same(Current.me, Object.FindObjectOfType<OilBarrel>().sender);
         Assert.True(Find(item + "Inactive").activeSelf);
 
         Profile.instance.specRes = 5;
@@ -131,5 +131,7 @@ public class SailTests : GameTest
         Assert.Equal(0, Profile.instance.specRes);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("GetMoreSpecRes", UI.instance.currentFrameInfo.name);
+        Run("click UI/GetMoreSpecRes/Ok");
+        Assert.Equal(1f, Time.timeScale);
     }
 }
