@@ -42,12 +42,13 @@ public class BattleTests : GameTest
         Messenger.AddListener(QuestInfo.EventType.QuestLose, onLose);
 
         SailController.instance.Defeat();
-        Messenger.RemoveListener(QuestInfo.EventType.QuestLose, onLose);
         Engine.Frames(40);
+        Messenger.RemoveListener(QuestInfo.EventType.QuestLose, onLose);
 
         Assert.Same(Item<QuestInfo>("SeaBattle"), Assert.Single(lost));
         Assert.False(Item<QuestInfo>("SeaBattle").isComplted);
         Assert.Equal("Map", Scenes.instance.current);
+        Assert.Equal("Battle off Tortuga is lost.", Engine.FindPath("UI/" + UI.instance.currentFrameInfo.name + "/Text").GetComponent<UILabel>().text);
     }
 
     [Fact]

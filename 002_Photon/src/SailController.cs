@@ -1,9 +1,9 @@
 /*
  * The sailing battle. It is won when its tasks are done or no enemy of the player's ship is left
  * (Win), and lost when the player's side is (Defeat); WinBattle and DefeatBattle tell the UI, which completes the battle at once or through
- * the player's button, as the auto-complete flags say. Complete ends the battle: its quest (the
- * scene's argument) is won or lost, and the game goes back to the scene it came from. The battle
- * pauses through App; radius is the sailing area's. A quest with a room is played online in it.
+ * the player's button, as the auto-complete flags say. Complete ends the battle: the game goes
+ * back to the scene it came from, and once that shows, the quest (the scene's argument) is won or
+ * lost. The battle pauses through App; radius is the sailing area's. A quest with a room is played online in it.
  * The scene shows its controls frame as it shows.
  */
 using UnityEngine;
@@ -139,7 +139,17 @@ public class SailController : MonoBehaviour
 		_isCompleted = true;
 		if (_quest != null)
 		{
-			Messenger.Invoke(_isWin ? QuestInfo.EventType.QuestWin : QuestInfo.EventType.QuestLose, (QuestInfo)_quest);
+			// The quest's result is told once the scene gone back to shows, so its message or
+			// rewards stay up over that scene's frame.
+			var result = _isWin ? QuestInfo.EventType.QuestWin : QuestInfo.EventType.QuestLose;
+			var quest = (QuestInfo)_quest;
+			System.Action shown = null;
+			shown = () =>
+			{
+				Messenger.RemoveListener(Scenes.EventType.SceneShow, shown);
+				Messenger.Invoke(result, quest);
+			};
+			Messenger.AddListener(Scenes.EventType.SceneShow, shown);
 		}
 		ScenesGame.instance.LoadPrevGameScene(null);
 	}
