@@ -90,6 +90,19 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void TheSailingAreaHoldsEveryShip()
+    {
+        StartBattle();
+        SailController.instance.radius = 40;
+        Engine.Frames(300);
+
+        // The fleet sails north onto the border and is held there, as the Corvette is where it shrank past.
+        Assert.All(Object.FindObjectsOfType<SailMover>(), s => Assert.InRange(s.transform.position.magnitude, 0f, 40.001f));
+        Assert.Equal(new Vector3(0, 0, 40), Engine.FindPath("Battle/Ships/Corvette").transform.position);
+        Assert.Equal(40f, ProfileSailShips.instance.currentPlayerShip.transform.position.z, 2);
+    }
+
+    [Fact]
     public void SinkingTheLastEnemyWinsTheBattle()
     {
         StartBattle();

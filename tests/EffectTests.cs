@@ -100,7 +100,7 @@ public class EffectTests : GameTest
         Assert.Equal(0f, friend.GetComponent<Life>().damage);
         Assert.Equal(100f, enemy.GetComponent<Life>().damage);
         Assert.Equal(new Vector3(0, 0, 4), enemy.velocity);
-        Assert.False(bomb.GetComponent<Life>().isAlive);
+        Assert.True(bomb == null);
         Assert.NotNull(Effect("VeryBigExplosion"));
     }
 

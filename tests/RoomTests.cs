@@ -170,6 +170,9 @@ public class RoomTests : GameTest
 
         // Sunk by the player's cannon, its state goes through the stream and back: it dies once, gone 2 s later.
         var me = ProfileSailShips.instance.currentPlayerShip;
+        // The others' ships, held in the sailing area beside it, are kept out of the volleys.
+        foreach (var other in Object.FindObjectsOfType<Target>().Where(t => t.party != me.me.party && t != sail.GetComponent<Target>()))
+            other.enabled = false;
         for (int i = 0; i < 30 && ship.GetComponent<Life>().isAlive; i++, Engine.Frames(130))
         {
             me.transform.position = sail.transform.position - me.transform.right * 10;

@@ -1,7 +1,7 @@
 /*
  * Detonates on touching a Target of another party. It plays a very big explosion, knocks the other
  * rigidbody along its own forward direction, and sends the same Damage to the other object and to
- * itself.
+ * itself; it is gone once that kills it.
  */
 using UnityEngine;
 
@@ -48,5 +48,11 @@ public class KamikadzaBomb : MonoBehaviour
                 this.gameObject.SendMessageUpwards("OnDamage", d, SendMessageOptions.DontRequireReceiver);
             }
         }
+    }
+
+    // Its own blast kills it (its Life): the bomb is spent.
+    void OnDie()
+    {
+        Destroy(this.gameObject);
     }
 }

@@ -1,7 +1,7 @@
 /*
  * What sails a ship in a battle: forward at speed, turning when asked (Turn(-1) to port,
  * Turn(1) to starboard, one frame's worth). A stunned ship (a hook's catch) waits until the stun
- * is over.
+ * is over. No ship leaves the sailing area (SailController's radius).
  */
 using UnityEngine;
 
@@ -30,6 +30,13 @@ public class SailMover : MonoBehaviour
 		if (!isStunned)
 		{
 			transform.position += transform.forward * (_speed * Time.deltaTime);
+		}
+
+		// The sailing area (round the origin) holds the ship.
+		var sail = SailController.instance;
+		if (sail != null && transform.position.magnitude > sail.radius)
+		{
+			transform.position = transform.position.normalized * sail.radius;
 		}
 	}
 
