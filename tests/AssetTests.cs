@@ -178,6 +178,14 @@ public class LanguageTests : GameTest
     }
 
     [Fact]
+    public void RussianHoldsEveryEnglishString()
+    {
+        System.Func<string, System.Collections.IDictionary> strings = name => (System.Collections.IDictionary)Vellatix.Json.MiniJSON.jsonDecode(Assets.GetItem<Language>(name).Load<TextAsset>("text").text);
+        var russian = strings("Russian");
+        Assert.Empty(strings("English").Keys.Cast<string>().Where(key => !russian.Contains(key)));
+    }
+
+    [Fact]
     public void BadFormatGivesTheKey()
     {
         Assert.Equal("{0} {1}", "{0} {1}".Localize(1));
