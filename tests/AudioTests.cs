@@ -137,6 +137,7 @@ public class AudioTests : GameTest
         Assert.Equal(1f, loop.volume);
 
         Sfx.Pause = true;
+        Sfx.Pause = true;
         Assert.False(Sfx.Enabled);
         Assert.False(switched.enabled);
         Assert.Equal(0f, loop.volume);
@@ -223,6 +224,7 @@ public class AudioTests : GameTest
 
         Engine.Frames(25);
         Assert.True(source && source.isPlaying);
+        Assert.Equal(0.5f, source.volume);
         Engine.Frames(6);
         Assert.False(source);
         Assert.Null(GameObject.Find("One shot audio"));

@@ -107,6 +107,12 @@ public class RegistryTests : GameTest
         Assert.True(global["purchases"]["pack1"].boolean);
         Assert.False(Registry.HasRoot("cryptPrchs"));
         Assert.True(Registry.HasRoot("cryptGlbl"));
+
+        // The new root is the one that later loads return, so its edits are saved.
+        global["purchases"]["pack2"].boolean = true;
+        RegistryGame.SaveGlobalData();
+        Registry.ClearCache();
+        Assert.True(RegistryGame.GetPurchasesData()["pack2"].boolean);
     }
 
     [Fact]

@@ -175,7 +175,7 @@ public class EffectTests : GameTest
         Assert.Same(enemy.transform, Engine.FindPath("Stun(Clone)").transform.parent);
         Engine.Frames(60);
         Assert.True(hook == null);
-        Assert.InRange(me.transform.position.x, 16f, 20f);
+        Assert.InRange(me.transform.position.x, 17f, 20f);
     }
 
     [Fact]

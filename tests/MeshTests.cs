@@ -40,10 +40,9 @@ public class MeshTests : GameTest
         Assert.True(mesh == null);
         circle.enabled = true;
         Engine.Frame();
-        Assert.True(circle.GetComponent<MeshFilter>().sharedMesh == null);
-
-        circle.CreateMeshObject();
-        Assert.Equal(198, circle.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+        var rebuilt = circle.GetComponent<MeshFilter>().sharedMesh;
+        Assert.True(rebuilt != null);
+        Assert.Equal(198, rebuilt.vertices.Length);
     }
 
     [Fact]
@@ -74,6 +73,7 @@ public class MeshTests : GameTest
         Assert.Equal(8, vertices.Length);
         Near(new Vector3(2.5f, 4.330127f, 0), vertices[0]);
         Near(new Vector3(0, 10, 0), vertices[7]);
+        Assert.Equal(new Vector2(1, 3), mesh.uv[7]);
         Assert.Same(material, sector.renderer.sharedMaterial);
 
         sector.color = Color.red;

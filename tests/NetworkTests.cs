@@ -116,6 +116,9 @@ public class NetworkTests : GameTest
         Assert.True(room.isGameStarted && room.isGameInited && room.gameInitTime >= 0);
         Assert.False(room.isGameFinished);
         Engine.Frame();
+        var initTime = room.gameInitTime;
+        room.StartGame();
+        Assert.Equal(initTime, room.gameInitTime);
         room.FinishGame();
         Assert.True(room.isGameFinished && room.gameFinishTime > room.gameInitTime);
 
@@ -144,6 +147,13 @@ public class NetworkTests : GameTest
         Assert.Equal(new[] { "closed False" }, results);
         Assert.True(GameRoom.instance == null);
         Assert.True(network.CanJoinRoom());
+
+        // A room of an unknown kind is left again, the join failed.
+        PhotonServer.CreateRoom("Unknown", 4, true, new Hashtable { { "RID", 99 } });
+        Assert.True(network.JoinRoom("Unknown", Result("unknown")));
+        Engine.Frames(2);
+        Assert.Equal(new[] { "closed False", "unknown False" }, results);
+        Assert.False(network.inRoom);
     }
 
     [Fact]

@@ -116,9 +116,11 @@ public class RoomTests : GameTest
         room.GetComponent<OnlineTasksShips>().CreateShip(Assets.GetItem<ShipInfo>("Sloop"), 3, "g", "Wave");
         Assert.Equal("Wave", room.GetComponent<OnlineTasksShips>().GetShip("g").transform.parent.name);
 
+        // With no skills, the player's Brig is a smooth balance of 14: a bot's 12 to 16 gives it at most 1 skill.
+        room.localBattlePlayer.data.ships[0].skillsLevel = 0;
         var mirror = room.gameObject.AddComponent<BotDataGenerator2>();
         mirror.Init();
-        Assert.All(mirror.GenerateShipsData(), s => Assert.Equal("Brig", s.shipInfo.name));
+        Assert.All(mirror.GenerateShipsData(), s => Assert.True(s.shipInfo.name == "Brig" && s.skillsLevel <= 1));
 
         room.LocalPlayerDefeat();
         Assert.Equal(0, room.localBattlePlayer.dieIndex);

@@ -59,6 +59,11 @@ public class SailTests : GameTest
         Assert.InRange(early, 10f, full - 1f);
         Engine.Frames(30);
         Assert.InRange(sectors.Min(s => s.outerRadius), early + 1f, full);
+
+        // The pause closes the controls, and their arcs go with them.
+        Run("load Items/SailPause");
+        Engine.Frame();
+        Assert.Empty(Object.FindObjectsOfType<Sector>());
     }
 
     [Fact]

@@ -38,7 +38,7 @@ public class BotDataGenerator2 : BotDataGenerator {
             var shipData = sourceShipsData[i%sourceShipsData.Length];
             var sourceBalance = ShipUtils.GetSmoothShipBalance(shipData.shipInfo, shipData.skillsLevel);
             var randomDelta = UnityEngine.Random.Range(_botsMinLevelDelta, _botsMaxLevelDelta);
-            var generatedBalance = Mathf.RoundToInt(sourceBalance * (1 + randomDelta));
+            var generatedBalance = ShipUtils.FromSmoothBalance(Mathf.RoundToInt(sourceBalance * (1 + randomDelta)));
             // The level cap uses the unscaled sourceBalance. The random delta only changes
             // generatedBalance.
             var shipLevel = ShipUtils.FromSmoothBalance(sourceBalance);

@@ -2,7 +2,8 @@
  * Builds a flat ring mesh centred on the object in its local XZ plane. Vertex colors are white
  * along the centre line and clear at the inner and outer edges, so a material that uses vertex
  * alpha fades at both edges. Start builds the mesh, CreateMeshObject can be called again to
- * rebuild it after radius or width change, and the mesh is destroyed on disable.
+ * rebuild it after radius or width change, and the mesh is destroyed on disable and built again
+ * on enable.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -112,11 +113,21 @@ public class Circle : MonoBehaviour
         CreateMeshObject();
     }
     
+    void OnEnable()
+    {
+        // Enabled again after a disable, the ring gets a new mesh.
+        if (_meshFilter != null)
+        {
+            CreateMeshObject();
+        }
+    }
+
     void OnDisable()
     {
         if (_mesh)
         {
             Object.Destroy(_mesh);
+            _mesh = null;
         }
     }
     

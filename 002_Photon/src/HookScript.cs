@@ -192,6 +192,12 @@ public class HookScript : MonoBehaviour
 	/// <param name="other">Other.</param>
 	void OnTriggerEnter(Collider other)
     {
+        // Once caught, the hook rides the caught ship, and what it touches then is ignored.
+        if (_isGotcha)
+        {
+            return;
+        }
+
         _targetShip = this.GetTarget(other);
 
         if (_targetShip)

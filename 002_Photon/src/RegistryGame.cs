@@ -25,7 +25,8 @@ public static class RegistryGame
 			return Registry.GetRoot("cryptGlbl", true);
 		}
 		
-		var result = new Node("cryptGlbl");
+		// A new, empty root, cached as the one later loads return.
+		var result = Registry.GetRoot("cryptGlbl", true);
 
 		// Purchases kept under the standalone cryptPrchs root are copied into the new global
 		// node's purchases child, and that root is then deleted.

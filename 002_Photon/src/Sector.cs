@@ -187,13 +187,13 @@ public class Sector : MonoBehaviour
         //UVs
         Vector2[] uvs = new Vector2[verts.Count];
         
-        for (int i = 0; i < verts.Count - 2; i += 2)
+        for (int i = 0; i < verts.Count; i += 2)
         {
             //Left side of the UV
             uvs[i] = new Vector2(0, i / 2);
                 
             //Right side of the UV
-            uvs[i + 2] = new Vector2(1, i / 2);
+            uvs[i + 1] = new Vector2(1, i / 2);
         }
 
         //Triangles

@@ -64,6 +64,10 @@ public class Sfx : MonoBehaviour {
 			return _paused;
 		}
 		set {
+			// Pausing twice would save the switch already turned off.
+			if(_paused == value) {
+				return;
+			}
 			_paused = value;
 			if(value) {
 				_wasEnabled = Enabled;

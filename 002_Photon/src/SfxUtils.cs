@@ -27,7 +27,8 @@ public static class SfxUtils
         source.volume = volume;
         source.Play();
         UnityEngine.Object.Destroy(gameObject, clip.length * Time.timeScale);
-        gameObject.AddComponent<Sfx>();
+        // Switched on and off with the effects; its volume stays the one asked for.
+        gameObject.AddComponent<Sfx>().disableAudio = true;
         return source;
     }
 }

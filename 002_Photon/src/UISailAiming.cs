@@ -87,6 +87,8 @@ public class UISailAiming : MonoBehaviour
 
     private void OnDestroy()
     {
+        // The sectors stand in the scene, not under this object, so they are destroyed here.
+        clear();
         if (_root != null)
         {
             Destroy(_root.gameObject);

@@ -154,8 +154,9 @@ public class Web {
                 completed(tex);
             } else {
                 Get(web => {
-                    cachePut(url, web.texture);
-                    completed(web.texture);
+                    var texture = web.texture;
+                    cachePut(url, texture);
+                    completed(texture);
                 });
             }
         });

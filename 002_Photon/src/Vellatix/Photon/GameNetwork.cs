@@ -323,8 +323,8 @@ namespace Vellatix.Photon
         }
 
         /// <summary>
-        /// Joins by the room's name after the open/full check. In this overload the callback is
-        /// finished only by OnJoinedRoom or OnPhotonJoinRoomFailed.
+        /// Joins by the room's name after the open/full check. If Photon refuses the request, the
+        /// callback gets false at once.
         /// </summary>
         public bool JoinRoom(RoomInfo roomInfo, Action<bool> callback)
         {
@@ -333,7 +333,11 @@ namespace Vellatix.Photon
 
             _joinRoomAsync.Start(callback);
 
-            PhotonNetwork.JoinRoom(roomInfo.name);
+            if (!PhotonNetwork.JoinRoom(roomInfo.name))
+            {
+                _joinRoomAsync.Finish(false);
+            }
+
             return true;
         }
 
@@ -535,6 +539,12 @@ namespace Vellatix.Photon
             if (gameRoomInfo == null)
             {
                 Debug.LogError("Unknown GameRoomInfo");
+                // The join has failed, and it is finished first so that the leave is allowed.
+                if (_joinRoomAsync.executed)
+                {
+                    _joinRoomAsync.Finish(false);
+                }
+
                 // No caller waits on this leave, so no callback is given.
                 LeaveRoom(null);
                 return;

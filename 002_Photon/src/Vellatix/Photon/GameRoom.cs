@@ -216,6 +216,7 @@ namespace Vellatix.Photon
             _gameInitTime = -1;
             _gameFinishTime = -1;
             _isGameStarted = false;
+            _gameInited = false;
 
             OnClearState();
         }
@@ -276,6 +277,7 @@ namespace Vellatix.Photon
             if (isGameStarted)
             {
                 Debug.LogWarning("Game already started");
+                return;
             }
 
             room.open = false;
