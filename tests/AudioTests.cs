@@ -74,6 +74,11 @@ public class AudioTests : GameTest
     [Fact]
     public void MusicSwitchIsSavedInAppDataAndBackAfterRestart()
     {
+        Music.Pause = true;
+        Music.Pause = true;
+        Music.Pause = false;
+        Assert.True(Music.Enabled);
+
         var changes = new List<bool>();
         Action<bool> changed = changes.Add;
         Messenger.AddListener(Music.EventType.MusicEnableChanged, changed);

@@ -60,10 +60,13 @@ public class SailTests : GameTest
         Engine.Frames(30);
         Assert.InRange(sectors.Min(s => s.outerRadius), early + 1f, full);
 
-        // The pause closes the controls, and their arcs go with them.
+        // The pause closes the controls, and their arcs go with them; back from it, they aim again.
         Run("load Items/SailPause");
         Engine.Frame();
         Assert.Empty(Object.FindObjectsOfType<Sector>());
+        UI.instance.ShowPrev(false);
+        Engine.Frames(2);
+        Assert.Equal(2, Object.FindObjectsOfType<Sector>().Length);
     }
 
     [Fact]

@@ -51,6 +51,10 @@ public class Music : MonoBehaviour {
 			return _paused;
 		}
 		set {
+			// Pausing twice would save the switch already turned off.
+			if(_paused == value) {
+				return;
+			}
 			_paused = value;
 			if(value) {
 				_wasEnabled = Enabled;

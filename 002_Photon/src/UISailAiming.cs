@@ -75,6 +75,16 @@ public class UISailAiming : MonoBehaviour
         TransformUtils.RecreateChild(_transform, ref _root, "aiming");
     }
 
+    private void Start()
+    {
+        // Shown again after the pause, the controls aim at once for the ship already current.
+        var ships = ProfileSailShips.instance;
+        if (ships != null && ships.currentPlayerShip != null)
+        {
+            OnTargetDefined(ships.currentPlayerShip.me);
+        }
+    }
+
     private void OnEnable()
     {
         Messenger.AddListener<Target>(ProfileSailShips.EventType.TargetDefined, OnTargetDefined);
