@@ -123,14 +123,14 @@ public class AnalyticsTests : GameTest
     }
 
     [Fact]
-    public void AppSeeAndFlooryTakeTheirEventsAndDropThem()
+    public void AppSeeAndFlurryTakeTheirEventsAndDropThem()
     {
         new GameObject("AppSee").AddComponent<AppSeeWrapper>();
-        new GameObject("Floory").AddComponent<FlooryAnalytics>();
+        new GameObject("Flurry").AddComponent<FlurryAnalytics>();
         var log = Log(() =>
         {
             Messenger.Invoke(AnalyticsHelper.EventType.AppSee, new GAEvent { category = "Screen", action = "Map" });
-            Messenger.Invoke(FlooryAnalytics.EventType.Event, new FAEvent { value = "Map" });
+            Messenger.Invoke(FlurryAnalytics.EventType.Event, new FAEvent { value = "Map" });
         });
         Assert.All(log, l => Assert.StartsWith("Event ", l));
     }

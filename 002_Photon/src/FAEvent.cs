@@ -1,5 +1,5 @@
 /// <summary>
-/// Payload for FlooryAnalytics.EventType.Event. It carries a single string value.
+/// Payload for FlurryAnalytics.EventType.Event. It carries a single string value.
 /// </summary>
 public class FAEvent
 {

@@ -1,11 +1,11 @@
 using UnityEngine;
 
-public class FlooryAnalytics : MonoBehaviour
+public class FlurryAnalytics : MonoBehaviour
 {
     public enum EventType
     {
 	    /// <summary> 
-		/// Event (FAEvent) fired when sending any event to Floory.  
+		/// Event (FAEvent) fired when sending any event to Flurry.  
 		/// </summary>
         Event
     }
