@@ -5,7 +5,6 @@
  * enabled, the object writes the flag into scene save data and reads it back through the Scenes
  * events.
  */
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -137,7 +136,7 @@ public class App : MonoBehaviour
 
     public Coroutine CheckInternet()
     {
-        return this.StartCoroutine(new Func<IEnumerator>(CoCheckInternet));
+        return this.StartCoroutine(CoCheckInternet);
     }
     
     private IEnumerator CoCheckInternet()
