@@ -134,9 +134,9 @@ public class ActionMessage : MonoBehaviour {
         } else {
             // GetComponentsInChildren includes the receiver itself, so it gets the message once as
             // well.
-            var components = receiverGO.GetComponentsInChildren<Transform>(includeInactive);
-            foreach(var component in components)
-                component.gameObject.SendMessage(function, messageOptions);
+            var children = receiverGO.GetComponentsInChildren<Transform>(includeInactive);
+            foreach(var child in children)
+                child.gameObject.SendMessage(function, messageOptions);
         }
     }
 
