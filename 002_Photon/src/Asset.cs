@@ -89,8 +89,8 @@ public class Asset : ScriptableObject
         string path = GetResourcePath(key);
         // Loads the prefab asset itself, not an instance, so the returned component belongs to the
         // prefab.
-        GameObject gameObject = Resources.Load(path, typeof(GameObject)) as GameObject;
-        return gameObject != null ? gameObject.GetComponent<T>() : null;
+        GameObject prefab = Resources.Load(path, typeof(GameObject)) as GameObject;
+        return prefab != null ? prefab.GetComponent<T>() : null;
     }
     
     public string GetTextKey(string key)
@@ -106,8 +106,7 @@ public class Asset : ScriptableObject
 
     public string GetString(string key)
     {
-        string resultKey = GetTextKey(key);
-        return resultKey.Localize();
+        return GetTextKey(key).Localize();
     }
     
     public string GetDefaultString(string key)
