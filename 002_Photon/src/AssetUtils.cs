@@ -36,9 +36,7 @@ public static class AssetUtils
     
     public static AtlasSpriteInfo LoadSprite(this Asset asset)
     {
-        AtlasSpriteInfo sprite = null;
-        sprite = asset.Load<AtlasSpriteInfo>("sprite");
-        return sprite;        
+        return asset.Load<AtlasSpriteInfo>("sprite");
     }
 
     public static AtlasSpriteInfo LoadSpriteOrDefault(this Asset asset)
