@@ -20,16 +20,15 @@ public class AssetResource : MonoBehaviour
             return null;
         }
 
-        var go = asset.Load<GameObject>(key).Clone();
-        return go;
+        return asset.Load<GameObject>(key).Clone();
     }
 }
 
 public static class AssetResourceUtils
 {
-    public static T GetAsset<T>(this GameObject obj) where T : Asset
+    public static T GetAsset<T>(this GameObject go) where T : Asset
     {
-        AssetResource assetResource = obj.GetComponent<AssetResource>();
+        AssetResource assetResource = go.GetComponent<AssetResource>();
         if (assetResource == null)
         {
             return null;
@@ -50,8 +49,8 @@ public static class AssetResourceUtils
         return null;
     }
     
-    public static T GetAsset<T>(this Component obj) where T : Asset
+    public static T GetAsset<T>(this Component component) where T : Asset
     {
-        return obj.gameObject.GetAsset<T>();
+        return component.gameObject.GetAsset<T>();
     }
 }
