@@ -68,7 +68,7 @@ public class Assets : Asset
         {
             // The first catalogue item of type T becomes the singleton and stays cached for later
             // calls.
-            instance = (GetItems<T>().First());
+            instance = GetItems<T>().First();
             _singletons.Add(typeof(T), instance);
         }
 
