@@ -188,25 +188,25 @@ public class AsyncCoroutine : IEnumerable, IAsyncAction
 
 	#region CoCoroutine
 
-	public static IEnumerator CoCoroutine (MonoBehaviour script, Func<Coroutine> coroutine)
+	public static IEnumerator CoCoroutine (MonoBehaviour script, Func<Coroutine> coFunc)
 	{
 		// A null coroutine from the function finishes at once.
-		yield return script.StartCoroutine (CoCoroutine (coroutine ()));
+		yield return script.StartCoroutine (CoCoroutine (coFunc ()));
 	}
 	
-	public static IEnumerator CoCoroutine<T> (MonoBehaviour script, Func<T, Coroutine> coroutine, T arg)
+	public static IEnumerator CoCoroutine<T> (MonoBehaviour script, Func<T, Coroutine> coFunc, T arg)
 	{
-		yield return script.StartCoroutine (CoCoroutine (coroutine (arg)));
+		yield return script.StartCoroutine (CoCoroutine (coFunc (arg)));
 	}
 	
-	public static IEnumerator CoCoroutine<T1, T2> (MonoBehaviour script, Func<T1, T2, Coroutine> coroutine, T1 arg1, T2 arg2)
+	public static IEnumerator CoCoroutine<T1, T2> (MonoBehaviour script, Func<T1, T2, Coroutine> coFunc, T1 arg1, T2 arg2)
 	{
-		yield return script.StartCoroutine (CoCoroutine (coroutine (arg1, arg2)));
+		yield return script.StartCoroutine (CoCoroutine (coFunc (arg1, arg2)));
 	}
 	
-	public static IEnumerator CoCoroutine<T1, T2, T3> (MonoBehaviour script, Func<T1, T2, T3, Coroutine> coroutine, T1 arg1, T2 arg2, T3 arg3)
+	public static IEnumerator CoCoroutine<T1, T2, T3> (MonoBehaviour script, Func<T1, T2, T3, Coroutine> coFunc, T1 arg1, T2 arg2, T3 arg3)
 	{
-		yield return script.StartCoroutine (CoCoroutine (coroutine (arg1, arg2, arg3)));
+		yield return script.StartCoroutine (CoCoroutine (coFunc (arg1, arg2, arg3)));
 	}
 	
 	public static IEnumerator CoCoroutine(Coroutine coroutine)
