@@ -105,15 +105,15 @@ public class AsyncDelegate : IEnumerable, IAsyncAction
 		yield break;
 	}
 	
-	static IEnumerator CoDelagate<T1, T2> (Action<T1, T2> coroutine, T1 arg1, T2 arg2)
+	static IEnumerator CoDelagate<T1, T2> (Action<T1, T2> action, T1 arg1, T2 arg2)
 	{
-		coroutine (arg1, arg2);
+		action (arg1, arg2);
 		yield break;
 	}
 	
-	static IEnumerator CoDelagate<T1, T2, T3> (Action<T1, T2, T3> coroutine, T1 arg1, T2 arg2, T3 arg3)
+	static IEnumerator CoDelagate<T1, T2, T3> (Action<T1, T2, T3> action, T1 arg1, T2 arg2, T3 arg3)
 	{
-		coroutine (arg1, arg2, arg3);
+		action (arg1, arg2, arg3);
 		yield break;
 	}
 	
