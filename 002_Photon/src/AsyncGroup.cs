@@ -13,7 +13,7 @@ public class AsyncGroup : IEnumerable, IAsyncAction
 	/// </summary>
 	class GroupSyncObject 
 	{
-		public int index;
+		public int count;
 	}
 
 	readonly IEnumerator _enumerator;
@@ -86,12 +86,12 @@ public class AsyncGroup : IEnumerable, IAsyncAction
 		foreach (var enumerator in enumerators) {
 			// The count goes up before each start, so an element that ends immediately cannot
 			// bring it to zero early.
-			++syncObject.index;
+			++syncObject.count;
 			script.StartCoroutine(CoGroupElement(script, enumerator, syncObject));
 		}
 		
 		// With no enumerators the count is zero and the group ends on its first step.
-		while (syncObject.index > 0) {
+		while (syncObject.count > 0) {
 			yield return null;
 		}
 	}
@@ -100,7 +100,7 @@ public class AsyncGroup : IEnumerable, IAsyncAction
 	{
 		yield return script.StartCoroutine(enumerator);
 		// Not reached if the element is stopped, which keeps the group waiting.
-		--syncObject.index;
+		--syncObject.count;
 	}
 	
 	/// <summary>
