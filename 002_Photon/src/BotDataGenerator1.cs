@@ -18,34 +18,34 @@ public class BotDataGenerator1 : BotDataGenerator {
     private float _botsMaxLevelDelta = 0.15f;
 
     private BattleRoom _room;
-    private int _maxLevel;
+    private int _sourceBalance;
     private ShipInfo[] _sourceShips;
 
     /// <summary>
     /// Requires at least one player with data, each with ships. The target is the average of each
-    /// player's strongest smooth balance, so strongest ships of 40 and 50 give _maxLevel 45.
+    /// player's strongest smooth balance, so strongest ships of 40 and 50 give _sourceBalance 45.
     /// </summary>
     public override void Init() {
         _room = BattleRoom.instance;
-        var battlePlayers = _room.battlePlayers.Where(p => p.HasData()).Select(p => p.data).ToArray();
-        float totalSumLevel = battlePlayers.Sum(p => p.ships.Max(s => ShipUtils.GetSmoothShipBalance(s.shipInfo, s.skillsLevel)));
-        _maxLevel = Mathf.RoundToInt(totalSumLevel / battlePlayers.Length);
+        var playersData = _room.battlePlayers.Where(p => p.HasData()).Select(p => p.data).ToArray();
+        float balanceSum = playersData.Sum(p => p.ships.Max(s => ShipUtils.GetSmoothShipBalance(s.shipInfo, s.skillsLevel)));
+        _sourceBalance = Mathf.RoundToInt(balanceSum / playersData.Length);
 
-        var battlePlayerShips = battlePlayers.SelectMany(p => p.ships.Select(s => s.shipInfo));
+        var battlePlayerShips = playersData.SelectMany(p => p.ships.Select(s => s.shipInfo));
         var sortedShips = battlePlayerShips.ToArraySorted(s => -s.level);
         var minSourceShip = sortedShips.MinElement(s => s.level);
         var maxSourceShip = sortedShips.MaxElement(s => s.level);
         // Candidates are buyable ships between 0.7x and 2x the highest player ship level, floored.
         // A max level of 10 gives levels 7 to 20.
         var minShipLevel = Mathf.FloorToInt(maxSourceShip.level*_botsMinShipDelta);
-        var maxShipLevel = Mathf.FloorToInt((maxSourceShip.level*_botsMaxShipDelta));
+        var maxShipLevel = Mathf.FloorToInt(maxSourceShip.level*_botsMaxShipDelta);
         _sourceShips = Assets.GetItems<ShipInfo>()
             .Where(s => s.groupInfo.canBuy)
             .Where(s => s.level >= minShipLevel && s.level <= maxShipLevel).ToArray();
     }
 
     protected override IEnumerable<GeneratedShip> CreateGeneratedShips() {
-        return CreateGeneratedShips(_sourceShips, _maxLevel);
+        return CreateGeneratedShips(_sourceShips, _sourceBalance);
     }
 
     private IEnumerable<GeneratedShip> CreateGeneratedShips(IEnumerable<ShipInfo> sourceShips, int sourceBalance) {
