@@ -41,9 +41,8 @@ public class BotDataGenerator2 : BotDataGenerator {
             var generatedBalance = ShipUtils.FromSmoothBalance(Mathf.RoundToInt(sourceBalance * (1 + randomDelta)));
             // The level cap uses the unscaled sourceBalance. The random delta only changes
             // generatedBalance.
-            var shipLevel = ShipUtils.FromSmoothBalance(sourceBalance);
+            var maxLevel = ShipUtils.FromSmoothBalance(sourceBalance);
             var minLevel = shipData.shipInfo.level;
-            var maxLevel = shipLevel;
             var sourceShips = Assets.GetItems<ShipInfo>()
                 .Where(s => s.groupInfo.canBuy)
                 .Where(s => s.level >= minLevel && s.level <= maxLevel).ToArray();
