@@ -49,9 +49,9 @@ namespace Vellatix
         {
 			if (_jo != null)
 			{
-				AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+				AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 				// The activity is read again on every call rather than cached once.
-				_objActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+				_objActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 				
 				// Loads through the values stored by Init; if Init was never called, nulls are
 				// passed.
