@@ -38,19 +38,19 @@ public class JsonHash : Dictionary<string, object> {
     /// <summary>
     /// Enums are stored as their Int32 value and read back through GetEnum.
     /// </summary>
-    public void Set(string key, Enum value) { this.AddOrSet(key, (object)Convert.ToInt32(value)); }
-    public void Set(string key, byte[] bytes) { Set(key, (object)Convert.ToBase64String(bytes)); }
+    public void Set(string key, Enum value) { this.AddOrSet(key, Convert.ToInt32(value)); }
+    public void Set(string key, byte[] bytes) { Set(key, Convert.ToBase64String(bytes)); }
     /// <summary>
     /// Colors are packed into one Int32 by ConvertUtils and unpacked by the Color TryGet.
     /// </summary>
-    public void Set(string key, Color color) { Set(key, (object)ConvertUtils.ColorToInt32(color)); }
+    public void Set(string key, Color color) { Set(key, ConvertUtils.ColorToInt32(color)); }
     public void Set(string key, Vector3 vector3) {
         // A Vector3 is stored as a three-element float list [x, y, z].
         var list = new List<float> { vector3.x, vector3.y, vector3.z };
-        Set(key, (object)list);
+        Set(key, list);
     }
-    public void Set(string key, Asset asset) { Set(key, (object)asset.name); }
-    public void Set(string key, Node node) { Set(key, (object)node.ToArray()); }
+    public void Set(string key, Asset asset) { Set(key, asset.name); }
+    public void Set(string key, Node node) { Set(key, node.ToArray()); }
 
     /// <summary>
     /// A missing key and an explicit null are both treated as absent and yield the default.
