@@ -221,14 +221,14 @@ public class JsonHash : Dictionary<string, object> {
     /// <summary>
     /// T must have a constructor taking a Node. Activator throws otherwise.
     /// </summary>
-    public bool TryGetCodingNode<T>(string key, out T encode, [Optional] T defaultValue) where T : ICoding {
+    public bool TryGetCodingNode<T>(string key, out T value, [Optional] T defaultValue) where T : ICoding {
         Node node;
         if(!TryGet(key, out node)) {
-            encode = defaultValue;
+            value = defaultValue;
             return false;
         }
 
-        encode = (T)Activator.CreateInstance(typeof(T), node);
+        value = (T)Activator.CreateInstance(typeof(T), node);
         return true;
     }
 
@@ -321,12 +321,12 @@ public class JsonHash : Dictionary<string, object> {
     }
 
     public IList<T> GetList<T>(string key) {
-        var l = new List<T>();
+        var items = new List<T>();
         // Throws if the key is missing, because GetList returns null without create.
-        foreach (var node in GetList(key).Cast<JsonHash>()) {
-            l.Add((T)Activator.CreateInstance(typeof(T), node));
+        foreach (var hash in GetList(key).Cast<JsonHash>()) {
+            items.Add((T)Activator.CreateInstance(typeof(T), hash));
         }
-        return l;
+        return items;
     }
 
     public T GetObject<T>(string key) {
@@ -334,8 +334,8 @@ public class JsonHash : Dictionary<string, object> {
     }
 
     public T GetCodingNode<T>(string key) where T:ICoding {
-        T node;
-        GetNode(key).Decode(out node);
-        return node;
+        T value;
+        GetNode(key).Decode(out value);
+        return value;
     }
 }
