@@ -64,15 +64,12 @@ public class FlurryWrapper : MonoBehaviour
 	{
 		string eventName = string.Format( "{0}.{1}", e.category, e.action.ToString() );
 
- 	    string eventString = null;
 		// Tutorial steps are logged as "action label" with no parameters. All other events are
 		// logged as "category.action" with label and value parameters.
 		if ( e is GATutorial && e.action.Equals(GATutorial.ActionType.Tutorial))
         {
             eventName = string.Format("{0} {1}", e.action, e.label);
 			SendSimpleEvent( eventName );
-			
-            eventString = string.Format("Flurry event {0} sended", eventName );
         }
         else // eventos normales
         {
