@@ -65,14 +65,13 @@ public class FacebookAnalyticsWrapper : MonoBehaviour
             dict.Add("NumItems", 1);
             // The label must be non-null here. A label containing "money" in any case is reported
             // as Gold, and anything else as Trophies.
-            string type = (e.label.ToLower().Contains("money")) ? "Gold" : "Trophies";
-            dict.Add("ContentType", type);
+            dict.Add("ContentType", (e.label.ToLower().Contains("money")) ? "Gold" : "Trophies");
             dict.Add("ContentID", e.label);
             dict.Add("Currency", "USD");
 
             // e.value is the item cost in USD, and one cent is taken off. For example, 5 is sent
             // as 4.99.
-            double valueToSum = (e.value * 1.0) - 0.01; //e.value es el coste del item en USD
+            double valueToSum = e.value - 0.01; //e.value es el coste del item en USD
 
 			FacebookAndroid.logEvent( e.action.ToString(), valueToSum, dict );
 
