@@ -33,9 +33,9 @@ public class GameNotifications : MonoBehaviour
 		NotificationController.remoteNotificationReceived -= OnRemoteNotificationReceived;
 	}
 
-	private void OnRemoteNotificationReceived(object obj)
+	private void OnRemoteNotificationReceived(object notification)
 	{
-		var dict = (Dictionary<string, object>)obj;
+		var dict = (Dictionary<string, object>)notification;
 		if (dict.ContainsKey("mpInvite"))
 		{
 			string senderName = dict["senderName"].ToString();
@@ -52,7 +52,7 @@ public class GameNotifications : MonoBehaviour
 			string.Empty);
 	}
 
-	private void OnShipChanged()
+	private void ScheduleShipNotifications()
 	{
 		var profile = Profile.instance;
 		// Each ship whose creation timer is not ready gets a reminder that fires after its
@@ -73,10 +73,9 @@ public class GameNotifications : MonoBehaviour
 			return;
 		}
 		
-		var lastTime = dailyBonus.timeToDailyBonus;
 		// Cut down to whole seconds; 0 or less means the bonus is ready now, so no reminder is
 		// set.
-		int seconds = (int)lastTime;
+		int seconds = (int)dailyBonus.timeToDailyBonus;
 		if (seconds <= 0)
 		{
 			Debug.Log("DailyBonus ready");
@@ -96,7 +95,7 @@ public class GameNotifications : MonoBehaviour
 		// Clearing first keeps reminders from piling up, because ship reminders are rescheduled on
 		// both pause and resume.
 		_notificationController.RemoveNotifications();
-		OnShipChanged();
+		ScheduleShipNotifications();
 		if (pause)
 		{
 			DailyBonusNotification();
