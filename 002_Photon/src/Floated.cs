@@ -19,7 +19,7 @@ public class Floated : MonoBehaviour
 
     private bool _inWater;
     private float _radius;
-    private float _circle;
+    private float _lastSprayTime;
 
     private float _createTime;
 
@@ -32,9 +32,7 @@ public class Floated : MonoBehaviour
         _rigidbody = this.rigidbody;
         _createTime = Time.time;
 
-        var sphere = this.GetComponent<SphereCollider>();
-
-        _radius = sphere.radius;
+        _radius = this.GetComponent<SphereCollider>().radius;
     }
 
     /// <summary>
@@ -87,10 +85,11 @@ public class Floated : MonoBehaviour
             _rigidbody.AddForceAtPosition(Vector3.up * Mathf.Sin(Time.time * 0.25f), _transform.position, ForceMode.Acceleration);
         }
 
-        // _circle holds the time of the last spray, so the spray repeats at most every 2 seconds.
-        if (_transform.position.y < 1f && Time.time > _circle + 2)
+        // _lastSprayTime holds the time of the last spray, so the spray repeats at most every 2
+        // seconds.
+        if (_transform.position.y < 1f && Time.time > _lastSprayTime + 2)
         {
-            _circle = Time.time;
+            _lastSprayTime = Time.time;
 
             SailWorld.instance.WaterSpray(_transform.position);
         }
