@@ -73,11 +73,11 @@ public class FlurryWrapper : MonoBehaviour
         }
         else // eventos normales
         {
-            SendEvent2(eventName, e.label, e.value.ToString() );
+            SendEventWithParameters(eventName, e.label, e.value.ToString() );
         }
     }
 
-    public void SendEvent2(string eventName, string label, string value)
+    public void SendEventWithParameters(string eventName, string label, string value)
     {
         Dictionary<string, string> eventParameters = new Dictionary<string, string>();
         if (label != null)
