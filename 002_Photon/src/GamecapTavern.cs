@@ -54,11 +54,10 @@ public class GamecapTavern : MonoBehaviour
 	{
 		print("OnMiniGameWin");
 		
-		Profile prof = Profile.instance;
 		// The payout is double the stake, so after the start debit the net gain equals the stake:
 		// staking 50 debits 50 and then credits 100.
 		int quantity = moneyBit * 2;
-		prof.money += quantity;
+		Profile.instance.money += quantity;
 		Debug.Log("U win");
 		Find.First<Gamecap>().Restart();
 		UIGame.instance.ShowMessage(TextGame.WinGamecap(quantity), ShowOptions.None);
@@ -77,10 +76,9 @@ public class GamecapTavern : MonoBehaviour
 	private void OnMiniGameStart()
 	{
 		print("OnMiniGameStart");
-		Profile prof = Profile.instance;
 		// Every cup rotation raises this, on either player's turn, so each throw takes the stake
 		// again.
-		prof.money -= moneyBit;
+		Profile.instance.money -= moneyBit;
 
 		AnalyticsHelper.CheckResourceReplenished("Start Dice Game");
 	}
@@ -89,10 +87,9 @@ public class GamecapTavern : MonoBehaviour
 	private void OnMiniGameNone()
 	{
 		print("OnMiniGameNone");
-		Profile prof = Profile.instance;
 		// Refunds the stake taken at this round's start, so a throw with no result leaves money
 		// unchanged.
-		prof.money += moneyBit;
+		Profile.instance.money += moneyBit;
 
 	}
 
