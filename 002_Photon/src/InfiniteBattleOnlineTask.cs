@@ -24,8 +24,7 @@ public class InfiniteBattleOnlineTask : InfiniteBattleTask
 	{
 		if (!GameNetwork.instance.inRoom)
 			return true;
-		bool failed = base.IsFailed();
-		if (failed)
+		if (base.IsFailed())
 			return true;
 
 		BattleRoom room = BattleRoom.instance;
@@ -53,8 +52,7 @@ public class InfiniteBattleOnlineTask : InfiniteBattleTask
 
 	protected override Ship CreateBotShip(ShipInfo shipInfo, int level, string party, Transform root)
 	{
-		BattleRoom battleRoom = BattleRoom.instance;
-		OnlineTasksShips onlineTaskShips = battleRoom.GetComponent<OnlineTasksShips>();
+		OnlineTasksShips onlineTaskShips = BattleRoom.instance.GetComponent<OnlineTasksShips>();
 
 		string guid = Guid.NewGuid().ToString();
 		onlineTaskShips.CreateShip(shipInfo, level, guid, "InfiniteBattle");
