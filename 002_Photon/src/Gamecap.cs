@@ -186,55 +186,46 @@ public class Gamecap : MonoBehaviour
 	/// </summary>
 	private byte GetRezult()
 	{
-		byte val = 0;
 		if (rez1 == rez2 && rez1 == 6)
 		{
-			val = 1;
-			return val;
+			return 1;
 		}
 
 		if (rez1 == rez2 && rez1 == 5)
 		{
-			val = 1;
-			return val;
+			return 1;
 		}
 
 		if (rez1 == rez2 && rez1 == 4)
 		{
-			val = 1;
-			return val;
+			return 1;
 		}
 
 		if (rez1 == 5 && rez2 == 6 || rez1 == 6 && rez2 == 5)
 		{
-			val = 1;
-			return val;
+			return 1;
 		}
 
 		if (rez1 == rez2 && rez1 == 1)
 		{
-			val = 2;
-			return val;
+			return 2;
 		}
 
 		if (rez1 == rez2 && rez1 == 2)
 		{
-			val = 2;
-			return val; 
+			return 2;
 		}
 
 		if (rez1 == rez2 && rez1 == 3)
 		{
-			val = 2;
-			return val;
+			return 2;
 		}
 
 		if (rez1 == 1 && rez2 == 2 || rez1 == 2 && rez2 == 1)
 		{
-			val = 2;
-			return val;
+			return 2;
 		}
-		return val;
+		return 0;
 	}
 
 	private void DiceOff()
@@ -256,10 +247,9 @@ public class Gamecap : MonoBehaviour
 	/// rotateCapFlag so the next cup can start. Values 1 and 2 are returned as given, and any other
 	/// value returns 3.
 	/// </summary>
-	private byte GameManager(byte strikeRez)
+	private byte FinishRound(byte strikeRez)
 	{
-		byte val = strikeRez;
-		if (val==0)
+		if (strikeRez==0)
 		{
 			ChangePlayer();
 			rotateCapFlag = false;
@@ -268,14 +258,14 @@ public class Gamecap : MonoBehaviour
 		}
 		else
 		{
-			if (val == 1)
+			if (strikeRez == 1)
 			{
 				DiceOff();
 				return 1;
 			}
 			else
 			{
-				if (val == 2)
+				if (strikeRez == 2)
 				{
 					DiceOff();
 					return 2;
@@ -359,7 +349,7 @@ public class Gamecap : MonoBehaviour
 			}
 			// This is reached only on a 0 result, so it always passes the turn and clears the
 			// dice.
-			GameManager(rezultStrike);
+			FinishRound(rezultStrike);
 		}
 
 	}
