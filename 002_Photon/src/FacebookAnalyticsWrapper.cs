@@ -75,8 +75,7 @@ public class FacebookAnalyticsWrapper : MonoBehaviour
 
 			FacebookAndroid.logEvent( e.action.ToString(), valueToSum, dict );
 
-            string eventString = string.Format("Event {0} with params {1} ; valueToSum: {2} sended to FB", e.action, PrintUtils.PrintAll<KeyValuePair<string, object>, string>(dict, kvp => string.Format("{0} : {1}", kvp.Key, kvp.Value)), valueToSum);
-            Debug.Log(eventString);
+            Debug.Log(string.Format("Event {0} with params {1} ; valueToSum: {2} sended to FB", e.action, PrintUtils.PrintAll<KeyValuePair<string, object>, string>(dict, kvp => string.Format("{0} : {1}", kvp.Key, kvp.Value)), valueToSum));
         }
     }
 
