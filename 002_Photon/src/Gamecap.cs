@@ -97,13 +97,13 @@ public class Gamecap : MonoBehaviour
 
 	private IEnumerator ShootOneDice()
 	{
-		float timer1 = 0.0f;
-		while (timer1 < 0.2f )
+		float timer = 0.0f;
+		while (timer < 0.2f )
 		{
 			diceOne.rigidbody.AddForce(startPoint.forward * velocity, ForceMode.Force);
 			Vector3 torqedir = Vector3.Cross(startPoint.forward, startPoint.right);
 			diceOne.rigidbody.AddTorque(torqedir, ForceMode.Force);
-			timer1 += Time.deltaTime;
+			timer += Time.deltaTime;
 			yield return null;
 		}
 	}
