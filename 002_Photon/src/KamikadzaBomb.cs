@@ -12,13 +12,13 @@ public class KamikadzaBomb : MonoBehaviour
 {
     public float damage;
 
-    private Target tt;
+    private Target _ownTarget;
 
     void Start()
     {
         // A Target is needed on the same object, because its party and identity are used for every
         // hit.
-        tt = this.GetComponent<Target>();
+        _ownTarget = this.GetComponent<Target>();
     }
 
     void OnTriggerEnter(Collider other)
@@ -27,9 +27,7 @@ public class KamikadzaBomb : MonoBehaviour
 
         if (target)
         {
-            string party = target.party;
-
-            if (party != tt.party)
+            if (target.party != _ownTarget.party)
             {
                 SailWorld.instance.VeryBigExplode(this.transform.position);
                 Rigidbody r = other.attachedRigidbody;
@@ -41,7 +39,7 @@ public class KamikadzaBomb : MonoBehaviour
 
                 Damage d = new Damage();
                 d.power = this.damage;
-                d.sender = tt;
+                d.sender = _ownTarget;
                 d.point = this.transform.position;
 
                 other.SendMessageUpwards("OnDamage", d, SendMessageOptions.DontRequireReceiver);
