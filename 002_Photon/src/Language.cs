@@ -30,9 +30,9 @@ public class Language : Asset
 			return language;
 		}
 
-		var lng = Assets.GetItem<Language>(Application.systemLanguage.ToString());
-		if (lng != null) {
-			return lng;
+		var deviceLanguage = Assets.GetItem<Language>(Application.systemLanguage.ToString());
+		if (deviceLanguage != null) {
+			return deviceLanguage;
 		}
 		return Assets.GetItem<Language>(defaultLanguage.ToString());
 	}
