@@ -24,9 +24,9 @@ public static class LanguageUtils
 		var newLocales = MiniJSON.jsonDecode(languageText.text) as IDictionary; 
 
 		// A text that does not decode to a dictionary adds nothing.
-		var localesTO = newLocales != null ? new Hashtable(newLocales) : new Hashtable();
-		foreach (string key in localesTO.Keys) {
-			locales[key] = (string)localesTO[key];
+		var entries = newLocales != null ? new Hashtable(newLocales) : new Hashtable();
+		foreach (string key in entries.Keys) {
+			locales[key] = (string)entries[key];
 		}
 	}
 
