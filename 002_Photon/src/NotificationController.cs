@@ -34,8 +34,7 @@ public class NotificationController : MonoBehaviour
 	{
 		List<int> ids = new List<int>();
 
-		var list = RegistryGame.LoadAppData()[NOTIFICATION]["List"].int32Array;
-		ids.AddRange(list);
+		ids.AddRange(RegistryGame.LoadAppData()[NOTIFICATION]["List"].int32Array);
 		ids.Add(id);		
 		RegistryGame.LoadAppData()[NOTIFICATION]["List"].int32Array = ids.ToArray();
 		RegistryGame.SaveAppData();
@@ -61,9 +60,9 @@ public class NotificationController : MonoBehaviour
 		GoogleCloudMessagingManager.notificationReceivedEvent -= OnNotificationReceivedEvent;
 	}
 
-	private void OnNotificationReceivedEvent(Dictionary<string, object> obj)
+	private void OnNotificationReceivedEvent(Dictionary<string, object> payload)
 	{
-		remoteNotificationReceived.SafeInvoke(obj);
+		remoteNotificationReceived.SafeInvoke(payload);
 	}
 
 	public void ShowNotification(int seconds, string title, string subtitle, string tickerText, string extraData)
