@@ -28,9 +28,8 @@ public static class PlatformsDataUtils
 	/// Extension shortcut that asks an IPlatformed for its data and checks it against the running
 	/// platform.
 	/// </summary>
-	public static bool Supported(this IPlatformed platfomed)
+	public static bool Supported(this IPlatformed platformed)
 	{
-		var platformsData = platfomed.GetPlatformsData();
-		return platformsData.enabled;
+		return platformed.GetPlatformsData().enabled;
 	}
 }
