@@ -53,10 +53,10 @@ public class OnlineSailShip : Photon.MonoBehaviour
 
     private void OnPhotonInstantiate(PhotonMessageInfo messageInfo)
     {
-        object[] objectArray = _photonView.instantiationData;
+        object[] instantiationData = _photonView.instantiationData;
         // The first instantiation value is the spawn Hash in string form, and Init reads every
         // setting from it.
-        var hash = Hash.FromString(objectArray[0].ToString());
+        var hash = Hash.FromString(instantiationData[0].ToString());
         Init(hash);
     }
 
@@ -68,11 +68,11 @@ public class OnlineSailShip : Photon.MonoBehaviour
         string party = hash.GetString("party", string.Empty);
         Vector3 position = hash.GetVector3("position", Vector3.zero);
         Quaternion rotation = Quaternion.Euler(hash.GetVector3("rotation", Vector3.zero));
-        string battlePlayer = hash.GetString("player", string.Empty);
+        string playerGuid = hash.GetString("player", string.Empty);
 
         BattleRoom battleRoom = BattleRoom.instance;
         OnlineTasksShips tasksShips = battleRoom.GetComponent<OnlineTasksShips>();
-        _player = battleRoom.GetBattlePlayer(battlePlayer);
+        _player = battleRoom.GetBattlePlayer(playerGuid);
         bool isLocalPlayer = _player.IsLocal();
         bool isBot = _player.isBot;
 
@@ -143,8 +143,8 @@ public class OnlineSailShip : Photon.MonoBehaviour
     {
         if (_photonView.isMine)
         {
-            Target target = damage.sender;
-            _lastDamageSenderParty = target != null ? target.party : string.Empty;
+            Target sender = damage.sender;
+            _lastDamageSenderParty = sender != null ? sender.party : string.Empty;
         }
 
         // When the owning player can update, the damage stands; otherwise, or with no player, it
