@@ -13,9 +13,9 @@ public class MaterialCopier : MonoBehaviour {
     public Func<Material, Material> copierFunc;
     public bool includeInactive;
     List<Material> m_materials = null;
-    bool m_isInitialize = false;
+    bool m_isInitialized = false;
 
-    static Func<Material, bool> whereCopiePred = (m) => m != null;
+    static Func<Material, bool> whereCopyPred = (m) => m != null;
     static Action<Material> renameMaterialPred = (m) => { m.name += "_Copy"; };
     static Action<Material> destroyPred = (m) => { Destroy(m); };
 
@@ -26,7 +26,7 @@ public class MaterialCopier : MonoBehaviour {
     public void Initialize() {
         // Guards against a second copy pass. Without it, a call after Start would copy the copies
         // and leak the first set.
-        if (m_isInitialize) return;
+        if (m_isInitialized) return;
 
         // Priority order is custom copier, then shader asset, then shader name, then a plain
         // duplicate. Only the first one set is used.
@@ -35,7 +35,7 @@ public class MaterialCopier : MonoBehaviour {
         else if (!string.IsNullOrEmpty(copyShaderName)) m_materials = SetCopyMaterials(gameObject, copyShaderName, includeInactive);
         else m_materials = SetCopyMaterials(gameObject, includeInactive);
 
-        m_isInitialize = true;
+        m_isInitialized = true;
     }
 
     static List<Material> SetCopyMaterials(GameObject go, bool includeInactive = false) {
@@ -65,7 +65,7 @@ public class MaterialCopier : MonoBehaviour {
         var copiedMaterials = new List<Material>();
 
         foreach(var r in renderers) {
-            var materials = r.sharedMaterials.Where(whereCopiePred).Select(copier).ToArray();
+            var materials = r.sharedMaterials.Where(whereCopyPred).Select(copier).ToArray();
             // Assigning sharedMaterials rather than materials avoids the per-renderer instance
             // Unity would create, so only the copies made here exist.
             r.sharedMaterials = materials;
