@@ -52,8 +52,7 @@ public class UIActiveAbilityItem : UIListItem
 		{
 			_header.text = AssetUtils.GetTitle(asset);
 		}
-		int getMoreAbilityPrice = Profile.instance.getMoreAbilityPrice;
-		_getMorePrice.text = getMoreAbilityPrice.ToString();
+		_getMorePrice.text = Profile.instance.getMoreAbilityPrice.ToString();
 		_coolDownCount.gameObject.SetActive(value: false);
 		UpdateActive();
 	}
@@ -70,12 +69,12 @@ public class UIActiveAbilityItem : UIListItem
 			return;
 		}
 		AAbility asset = AssetResourceUtils.GetAsset<AAbility>(ability);
-		Profile instance = Profile.instance;
-		int getMoreAbilityPrice = instance.getMoreAbilityPrice;
-		int getMoreAbilityCount = instance.getMoreAbilityCount;
-		if (instance.specRes >= getMoreAbilityPrice)
+		Profile profile = Profile.instance;
+		int getMoreAbilityPrice = profile.getMoreAbilityPrice;
+		int getMoreAbilityCount = profile.getMoreAbilityCount;
+		if (profile.specRes >= getMoreAbilityPrice)
 		{
-			instance.specRes -= getMoreAbilityPrice;
+			profile.specRes -= getMoreAbilityPrice;
 			AnalyticsHelper.SpendCurrency(GACurrencuSpending.ActionType.Trophies, "Get More Special weapons in battle", getMoreAbilityPrice);
 			ability.extraCount = getMoreAbilityCount;
 			UpdateActive();
@@ -125,39 +124,39 @@ public class UIActiveAbilityItem : UIListItem
 
 	private void UpdateActive(bool refresh = false)
 	{
-		Profile instance = Profile.instance;
-		bool flag = false;
-		if (instance != null)
+		Profile profile = Profile.instance;
+		bool active = false;
+		if (profile != null)
 		{
-			ProfileCargo component = instance.GetComponent<ProfileCargo>();
+			ProfileCargo cargo = profile.GetComponent<ProfileCargo>();
 			Ability ability = (Ability)base.item;
 			if (ability.goodCount > 0)
 			{
 				// Uses are the whole batches of the good in cargo plus the bought extras. For
 				// example, 7 goods at goodCount 3 with extraCount 1 give 2 + 1 = 3.
-				int num = component.GetCount(ability.good) / ability.goodCount + ability.extraCount;
-				_count.text = num.ToString();
-				flag = num > 0;
+				int uses = cargo.GetCount(ability.good) / ability.goodCount + ability.extraCount;
+				_count.text = uses.ToString();
+				active = uses > 0;
 			}
 			else
 			{
 				// An ability that needs no good shows no count and always counts as active.
 				_count.text = string.Empty;
-				flag = true;
+				active = true;
 			}
 		}
 		else
 		{
-			flag = true;
+			active = true;
 			_count.text = string.Empty;
 		}
 		// Restarts the cooldown when ChangeActive returns true while the entry is active, or
 		// whenever a fire requests a refresh.
-		if ((GameObjectUtils.ChangeActive(_activeRoot, flag) && flag) || refresh)
+		if ((GameObjectUtils.ChangeActive(_activeRoot, active) && active) || refresh)
 		{
 			RefreshCooldown();
 		}
-		_inactiveRoot.SetActive(!flag);
+		_inactiveRoot.SetActive(!active);
 	}
 
 	private void RefreshCooldown()
@@ -167,9 +166,9 @@ public class UIActiveAbilityItem : UIListItem
 		// The remaining seconds scale with the part that is not yet ready. With cooldown 10 and
 		// percentToReady 0.3 this gives 7. The sweep then runs from 0.7 to 0 and the counter from
 		// 7 to 0, with 7 passed as the length of both changes.
-		float num = ability.cooldown * (1f - percentToReady);
-		_coolDownValue.ChangeFromTo(1f - percentToReady, 0f, num);
+		float seconds = ability.cooldown * (1f - percentToReady);
+		_coolDownValue.ChangeFromTo(1f - percentToReady, 0f, seconds);
 		_coolDownCount.gameObject.SetActive(value: true);
-		_coolDownCount.ChangeFromTo(num, 0f, num);
+		_coolDownCount.ChangeFromTo(seconds, 0f, seconds);
 	}
 }
