@@ -38,7 +38,7 @@ public class UIAchievementItem : UIListItem
 		UIGameUtils.UpdateSpriteByAsset(_iconSprite, achievement);
 		// Multiplying by 100f first makes the division floating point, and the result is floored,
 		// so 7 of 9 shows 77%.
-		int num = Mathf.FloorToInt(100f * achievement.currentValue / achievement.maxValue);
-		_progressLabel.text = $"{num}%";
+		int percent = Mathf.FloorToInt(100f * achievement.currentValue / achievement.maxValue);
+		_progressLabel.text = $"{percent}%";
 	}
 }
