@@ -11,7 +11,7 @@ public class UIAbilityQuestItem : UIListItem
 
 	protected override void UpdateItem()
 	{
-		QuestInfo asset = (QuestInfo)base.item;
-		_header.text = AssetUtils.GetTitle(asset);
+		QuestInfo quest = (QuestInfo)base.item;
+		_header.text = AssetUtils.GetTitle(quest);
 	}
 }
