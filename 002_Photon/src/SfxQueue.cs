@@ -13,7 +13,7 @@ public class SfxQueue : MonoBehaviour {
 	private static SfxQueue instance;
 	
 	private int size = 20;
-	private Dictionary<AudioClip, float> _info = new Dictionary<AudioClip, float>();
+	private Dictionary<AudioClip, float> _lastPlayTimes = new Dictionary<AudioClip, float>();
     private Queue<AudioSource> sources = new Queue<AudioSource>();
 	
 	public static SfxQueue Instance {
@@ -45,7 +45,7 @@ public class SfxQueue : MonoBehaviour {
 	//======================================================================
 	private bool canPlay(AudioClip clip) {
 		float time;
-		if(_info.TryGetValue(clip, out time)) {
+		if(_lastPlayTimes.TryGetValue(clip, out time)) {
 			// For example, a clip played at 5.00 is refused at 5.05 and allowed at 5.12.
 			if(time + minDelay > Time.time) {
 				return false;
@@ -61,7 +61,7 @@ public class SfxQueue : MonoBehaviour {
 	//======================================================================
 	public void Play(AudioClip clip, Vector3 point) {
 		if(Sfx.Enabled && canPlay(clip)) {
-			_info[clip] = Time.time;
+			_lastPlayTimes[clip] = Time.time;
 			
 			AudioSource source;
 			// Reused sources are queued again, so the one dequeued is the least recently started,
