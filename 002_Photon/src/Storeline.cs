@@ -41,7 +41,7 @@ public class Storeline : MonoBehaviour
 		_playMethods = new MethodDictionary (this, "PlayQuest");
 	}
 
-	void Decode(Node node)
+	void ActivatePlayableQuests(Node node)
 	{
 		foreach (var q in Assets.GetItems<QuestInfo>()) {
 			// Only locked quests that have a previous quest and can be played are activated.
@@ -88,7 +88,7 @@ public class Storeline : MonoBehaviour
 	{
 		// A won quest is completed, and the quests it opens are activated.
 		questInfo.state = QuestState.Completed;
-		Decode (RegistryGame.LoadProfileData ());
+		ActivatePlayableQuests (RegistryGame.LoadProfileData ());
 		StartCoroutine (CoCompleteQuest (questInfo));
 	}
 
@@ -131,9 +131,9 @@ public class Storeline : MonoBehaviour
 
 	public void PlayQuest(BattleInfo quest)
 	{
-		var p = Profile.instance;
+		var profile = Profile.instance;
 		// Zero or negative battle resource blocks the battle and shows a message instead.
-		if (p.battleRes <= 0) {
+		if (profile.battleRes <= 0) {
 			UIGame.instance.ShowMessage(TextGame.NeedBattleRes(0), ShowOptions.Force);
 			return;
 		}
@@ -141,7 +141,7 @@ public class Storeline : MonoBehaviour
 		// The profile is saved before the battle scene loads only once the start quest is
 		// completed.
 		if (DefaultAssets.startQuest.state == QuestState.Completed) {
-			p.Save();
+			profile.Save();
 		}
 
 		ScenesGame.instance.LoadBattle(quest);
@@ -155,23 +155,23 @@ public class Storeline : MonoBehaviour
 
 	public void PlayQuest(QuestPayInfo quest)
 	{
-		var mPrice = quest.payMoney;
-		var rPrice = quest.paySpecialResource;
+		var moneyPrice = quest.payMoney;
+		var specResPrice = quest.paySpecialResource;
 
-		var p = Profile.instance;
+		var profile = Profile.instance;
 		// Both prices are checked before either is taken, so a shortfall in one never spends the
 		// other.
-		if (p.money < mPrice) {
+		if (profile.money < moneyPrice) {
 			UIGame.instance.ShowGetMoreMoney(ShowOptions.HideImmediate|ShowOptions.Force);
 			return;
 		}
-		if (p.specRes < rPrice) {
+		if (profile.specRes < specResPrice) {
 			UIGame.instance.ShowGetMoreSpecRes(ShowOptions.HideImmediate|ShowOptions.Force);
 			return;
 		}
 
-		p.money -= mPrice;
-		p.specRes -= rPrice;
+		profile.money -= moneyPrice;
+		profile.specRes -= specResPrice;
 
 		AnalyticsHelper.CheckResourceReplenished ("Pay Quest");
 		Messenger.Invoke (QuestInfo.EventType.QuestWin, (QuestInfo)quest);
@@ -182,21 +182,20 @@ public class Storeline : MonoBehaviour
 	/// </summary>
 	public void PlayQuest(QuestMiniGameInfo quest)
 	{
-		var m = quest.moneyPrice;
-		var r = quest.specResPrice;
+		var moneyPrice = quest.moneyPrice;
+		var specResPrice = quest.specResPrice;
 
-		var p = Profile.instance;
-		if (p.money < m) {
+		var profile = Profile.instance;
+		if (profile.money < moneyPrice) {
 			UIGame.instance.ShowGetMoreMoney(ShowOptions.HideImmediate|ShowOptions.Force);
 			return;
 		}
-		if (p.specRes < r) {
+		if (profile.specRes < specResPrice) {
 			UIGame.instance.ShowGetMoreSpecRes(ShowOptions.HideImmediate|ShowOptions.Force);
 			return;
 		}
 
-		var s = quest.scene;
-		Scenes.instance.LoadSceneWithArgs (s, quest);
+		Scenes.instance.LoadSceneWithArgs (quest.scene, quest);
 	}
 
 	public void PlayQuest(QuestVideoAdvertInfo quest)
