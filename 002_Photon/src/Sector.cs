@@ -173,16 +173,16 @@ public class Sector : MonoBehaviour
             
             // Converts the child's world up direction back into this object's local space, where
             // the mesh vertices live.
-            Vector3 normal = _transform.InverseTransformDirection(_serviceTransform.up);
-            verts.Add(normal * _innerRadius);
-            verts.Add(normal * _outerRadius);
+            Vector3 direction = _transform.InverseTransformDirection(_serviceTransform.up);
+            verts.Add(direction * _innerRadius);
+            verts.Add(direction * _outerRadius);
         }
 
         _serviceTransform.localEulerAngles = new Vector3(0, 0, _startAngle + _angle);
 
-        Vector3 lastNormal = _transform.InverseTransformDirection(_serviceTransform.up);
-        verts.Add(lastNormal * _innerRadius);
-        verts.Add(lastNormal * _outerRadius);
+        Vector3 lastDirection = _transform.InverseTransformDirection(_serviceTransform.up);
+        verts.Add(lastDirection * _innerRadius);
+        verts.Add(lastDirection * _outerRadius);
 
         //UVs
         Vector2[] uvs = new Vector2[verts.Count];
