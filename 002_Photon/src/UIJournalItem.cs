@@ -32,9 +32,9 @@ public class UIJournalItem : UIListItem
 	{
 		QuestInfo questInfo = (QuestInfo)base.item;
 		_questName.text = AssetUtils.GetTitle(questInfo);
-		bool flag = Storeline.instance.activeQuest == questInfo;
-		GameObjectUtils.ChangeActive(_mapActive, flag);
-		GameObjectUtils.ChangeActive(_mapInactive, !flag);
+		bool isActiveQuest = Storeline.instance.activeQuest == questInfo;
+		GameObjectUtils.ChangeActive(_mapActive, isActiveQuest);
+		GameObjectUtils.ChangeActive(_mapInactive, !isActiveQuest);
 		_specResIcon.SetActive(questInfo.specRes > 0);
 		_battleResIcon.SetActive(questInfo.battleRes > 0);
 		_travelResIcon.SetActive(questInfo.travelRes > 0);
