@@ -40,15 +40,15 @@ public class UIMapShipItem : UIListItem
 	protected override void UpdateItem()
 	{
 		Ship ship = (Ship)base.item;
-		ShipInfo asset = AssetResourceUtils.GetAsset<ShipInfo>(ship);
+		ShipInfo shipInfo = AssetResourceUtils.GetAsset<ShipInfo>(ship);
 		UIGameUtils.UpdateSpriteByAsset(_icon, AssetResourceUtils.GetAsset<ShipInfo>(ship));
-		ASkill aSkill = ASkill.Sails;
-		_mobilityLabel.text = aSkill.GetPrint(aSkill.GetK(ship, 0f));
-		ASkill aSkill2 = ASkill.Life;
-		_vitalityLabel.text = aSkill2.GetPrint(aSkill2.GetK(ship, 0f));
-		ASkill aSkill3 = ASkill.Damage;
-		_damageLabel.text = aSkill3.GetPrint(aSkill3.GetK(ship, 0f));
-		_battleResLabel.text = asset.battleRes.ToString();
+		ASkill sails = ASkill.Sails;
+		_mobilityLabel.text = sails.GetPrint(sails.GetK(ship, 0f));
+		ASkill life = ASkill.Life;
+		_vitalityLabel.text = life.GetPrint(life.GetK(ship, 0f));
+		ASkill damage = ASkill.Damage;
+		_damageLabel.text = damage.GetPrint(damage.GetK(ship, 0f));
+		_battleResLabel.text = shipInfo.battleRes.ToString();
 		_capacityLabel.text = ship.GetComponent<ShipCargo>().capacity.ToString();
 		_mainShipRoot.SetActive(Profile.instance.GetActiveShip() == ship);
 		// Restarting drops any wait still running for a ship this entry showed earlier.
@@ -83,7 +83,7 @@ public class UIMapShipItem : UIListItem
 			return;
 		}
 		Ship activeShip = Profile.instance.GetActiveShip();
-		if (!(activeShip == ship))
+		if (activeShip != ship)
 		{
 			Profile.instance.SetActiveShip(ship);
 			list.UpdateViews();
