@@ -21,7 +21,7 @@ public class UIMapQuestItem : UIListItem
 		}
 		if (_icon != null)
 		{
-			_icon.mainTexture = ((!(questInfo.author != null)) ? Assets.defaultIcon : questInfo.author.GetActorIcon());
+			_icon.mainTexture = ((questInfo.author == null) ? Assets.defaultIcon : questInfo.author.GetActorIcon());
 		}
 	}
 
