@@ -59,11 +59,10 @@ public class UIMapObject : MonoBehaviour {
 	}
 	
 	private void SelectedItemChanged(UIListBase list) {
-		object item = list.selectedItem;
-		QuestInfo q = item as QuestInfo;
-		if (q != null)
+		QuestInfo quest = list.selectedItem as QuestInfo;
+		if (quest != null)
 		{
-			ShowQuest(q);
+			ShowQuest(quest);
 		}
 	}
 	
