@@ -14,43 +14,43 @@ public class UIMapGameResourceEnded : MonoBehaviour {
 
 	private void OnShow()
 	{
-		var s = Profile.instance;
-        bool travelResFlag = s.travelRes <= 0;
-        bool battleResFlag = s.battleRes <= 0;
-		if (!travelResFlag && !battleResFlag) { //if resource restored
+		var profile = Profile.instance;
+        bool noTravelRes = profile.travelRes <= 0;
+        bool noBattleRes = profile.battleRes <= 0;
+		if (!noTravelRes && !noBattleRes) { //if resource restored
 			Debug.Log("U don't need resources");
 			UI.instance.ShowPrev(ShowOptions.HideImmediate | ShowOptions.Force);
 			return;
 		}
 		
-		_priceContinueLabel.text = string.Format("-{0}", s.continueMapPrice);
+		_priceContinueLabel.text = string.Format("-{0}", profile.continueMapPrice);
 
-		PortCellInfo resInfo = Map.instance.GetLastVisitedPort();
+		PortCellInfo lastPort = Map.instance.GetLastVisitedPort();
         // When both supplies are out, the battle message and battle icon are the ones shown.
-        _messageLabel.text = battleResFlag ? TextGame.NoMoreBattleResource(resInfo) : TextGame.NoMoreTravelResource(resInfo);
-        this._resourceTexture.mainTexture = battleResFlag ? this._noBattleResourceIconAsset.LoadTexIcon() : _noTravelResourceIconAsset.LoadTexIcon();
+        _messageLabel.text = noBattleRes ? TextGame.NoMoreBattleResource(lastPort) : TextGame.NoMoreTravelResource(lastPort);
+        this._resourceTexture.mainTexture = noBattleRes ? this._noBattleResourceIconAsset.LoadTexIcon() : _noTravelResourceIconAsset.LoadTexIcon();
 	}
 
 	private void Accept() {
-		var s = Profile.instance;
-		int price = s.continueMapPrice;
+		var profile = Profile.instance;
+		int price = profile.continueMapPrice;
 		// With too little special resource the purchase screen opens and this prompt stays up; for
 		// example, specRes 3 against a price of 5.
-		if (s.specRes < price) {
+		if (profile.specRes < price) {
 			UIGame.instance.ShowGetMoreSpecRes(ShowOptions.None);
 			return;
 		}
 
-		s.specRes -= price;
+		profile.specRes -= price;
 		// Both supplies are refilled to their maximums, not just the one that ran out.
-		s.battleRes = s.maxBattleRes;
-		s.travelRes = s.maxTravelRes;
+		profile.battleRes = profile.maxBattleRes;
+		profile.travelRes = profile.maxTravelRes;
 		UI.instance.ShowPrev(ShowOptions.HideImmediate | ShowOptions.Force);
 	}
 	
 	private void Discard() {
 		UI.instance.ShowPrev(ShowOptions.HideImmediate | ShowOptions.Force);
-		var m = Map.instance;
-		m.BackToPort(m.GetLastVisitedPort());
+		var map = Map.instance;
+		map.BackToPort(map.GetLastVisitedPort());
 	}
 }
