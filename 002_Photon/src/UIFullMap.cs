@@ -17,10 +17,10 @@ public class UIFullMap : UIBaseMap {
 
     protected override void InitMinimap()
     {
-        var p = map.playerShip;
+        var ship = map.playerShip;
         // Column and row become fractions of the map size; for example, column 8 on a 40-column
         // map gives 8*1.25/40 = 0.25.
-        this.UpdateMinimap(new Vector2(p.mapCol*1.25f / this.mapCols, p.mapRow*0.75f / this.mapRows));
+        this.UpdateMinimap(new Vector2(ship.mapCol*1.25f / this.mapCols, ship.mapRow*0.75f / this.mapRows));
     }
 
     private void PlayerMove() {
@@ -28,10 +28,10 @@ public class UIFullMap : UIBaseMap {
 	}
 	
 	public override void UpdatePlayerPosition() {
-		Vector3 ms = new Vector3(mapScale.x * 1f, mapScale.y * 1f, 1);
+		Vector3 scale = new Vector3(mapScale.x, mapScale.y, 1);
 
-        var p = map.playerShip;
-        TransformUtils.ChangeLocalPosition(playerTransform, CellPosition(p.mapCol, p.mapRow));
-		TransformUtils.ChangeLocalScale(playerTransform, ms);
+        var ship = map.playerShip;
+        TransformUtils.ChangeLocalPosition(playerTransform, CellPosition(ship.mapCol, ship.mapRow));
+		TransformUtils.ChangeLocalScale(playerTransform, scale);
 	}
 }
