@@ -40,9 +40,9 @@ public class UIProfileSyncMap : UIBaseMap
 
 	public override void UpdatePlayerPosition()
 	{
-		Vector3 ms = new Vector3(mapScale.x * 1f, mapScale.y * 1f, 1);
+		Vector3 scale = new Vector3(mapScale.x, mapScale.y, 1);
 		TransformUtils.ChangeLocalPosition(playerTransform, CellPosition(_profileHelper.mapCellColumn, _profileHelper.mapCellRow));
-		TransformUtils.ChangeLocalScale(playerTransform, ms);
+		TransformUtils.ChangeLocalScale(playerTransform, scale);
 	}
 
 	private void PressBack()
