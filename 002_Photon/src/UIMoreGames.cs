@@ -11,7 +11,7 @@ public class UIMoreGames : MonoBehaviour {
 	private AGameLink[] _aGameLinks;
 	private void OnShow() {
 		var links = Assets.GetItems<AGameLink>().Where(l => l.enabled && l.hasUrl);
-		AGameLink[] _aGameLinks = links.ToArraySorted(l => l.index);
-		_linkList.UpdateList(_aGameLinks);
+		AGameLink[] sortedLinks = links.ToArraySorted(l => l.index);
+		_linkList.UpdateList(sortedLinks);
 	}
 }
