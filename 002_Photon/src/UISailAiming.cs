@@ -256,23 +256,23 @@ public class UISailAiming : MonoBehaviour
             bool canFire = false;
             foreach (Battery battery in _batteries)
             {
-                Vector3 p;
+                Vector3 aimPoint;
                 // Only the first battery that returns an aiming point is used, because of the
                 // break below.
-                if (battery.GetAimingPoint(target.position, target.velocity, out p))
+                if (battery.GetAimingPoint(target.position, target.velocity, out aimPoint))
                 {
                     // Pins the point to a fixed height before the marker is created or smoothed
                     // toward it.
-                    p.y = 1f;
+                    aimPoint.y = 1f;
                     if (aimData == null)
                     {
-                        var res = _aimSource.Clone();
-                        res.parent = _root;
-                        res.position = p;
+                        var marker = _aimSource.Clone();
+                        marker.parent = _root;
+                        marker.position = aimPoint;
                         aimData = new AimData
                         {
                             target = target,
-                            transform = res
+                            transform = marker
                         };
                         _aimList.Add(aimData);
                     }
@@ -280,7 +280,7 @@ public class UISailAiming : MonoBehaviour
                     // Moves a quarter of the way-per-second toward the new point (rate
                     // deltaTime*4), so the marker glides instead of jumping. Its height is then
                     // forced to 0.1.
-                    aimTransform.position = Vector3.Lerp(aimTransform.position, p, Time.deltaTime * 4).ChangeY(0.1f);
+                    aimTransform.position = Vector3.Lerp(aimTransform.position, aimPoint, Time.deltaTime * 4).ChangeY(0.1f);
                     direction.y = 0;
                     aimTransform.rotation = Quaternion.Slerp(
                         aimTransform.rotation,
@@ -294,8 +294,8 @@ public class UISailAiming : MonoBehaviour
                     {
                         if (a.target == target)
                         {
-                            Vector3 p2;
-                            if (battery.GetFirePoint(target.position, target.velocity, out p2))
+                            Vector3 firePoint;
+                            if (battery.GetFirePoint(target.position, target.velocity, out firePoint))
                             {
                                 if (battery.ship.me.GetEnemies(battery.range).Contains(target))
                                 {
