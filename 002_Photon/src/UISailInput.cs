@@ -56,13 +56,13 @@ public class UISailInput : MonoBehaviour, IGetActive
             return false;
         }
 
-        var psailShips = ProfileSailShips.instance;
-        if (psailShips == null)
+        var sailShips = ProfileSailShips.instance;
+        if (sailShips == null)
         {
             return false;
         }
 
-        var ship = psailShips.currentPlayerShip;
+        var ship = sailShips.currentPlayerShip;
         if (ship == null)
         {
             return false;
