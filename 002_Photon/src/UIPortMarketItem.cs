@@ -47,24 +47,24 @@ public class UIPortMarketItem : UIListItem
 		this._countLabel.text = marketItem.count.ToString();
 		// Takes the first unlocked ability whose good matches this entry's good; when there is
 		// none, all skill widgets are hidden.
-		AAbility aAbility = ClrUnityUtils.FirstOrDefault<AAbility>(
-			ClrUnityUtils.Where<AAbility>(Assets.GetItems<AAbility>(), (AAbility a) => a.good == marketItem.good),
-			(AAbility a) => a.isUnlock);
-		if ((bool)aAbility)
+		AAbility ability = Assets.GetItems<AAbility>()
+			.Where(a => a.good == marketItem.good)
+			.FirstOrDefault(a => a.isUnlock);
+		if (ability)
 		{
-			UIGameUtils.UpdateSpriteByAsset(this._skill, aAbility);
+			UIGameUtils.UpdateSpriteByAsset(this._skill, ability);
 			this._skill.gameObject.SetActive(true);
-			UIGameUtils.UpdateSpriteByAsset(this._skillShadow, aAbility);
+			UIGameUtils.UpdateSpriteByAsset(this._skillShadow, ability);
 			this._skillShadow.gameObject.SetActive(true);
 			this._skillLabel.gameObject.SetActive(true);
 			if (marketItem.isMarket)
 			{
-				this._skillLabel.text = string.Format("x{0}", aAbility.goodCount);
+				this._skillLabel.text = string.Format("x{0}", ability.goodCount);
 			}
 			else
 			{
 				// Integer division counts only whole uses, so 7 goods at goodCount 3 shows 2.
-				this._skillLabel.text = string.Format("{0}", marketItem.count / aAbility.goodCount);
+				this._skillLabel.text = string.Format("{0}", marketItem.count / ability.goodCount);
 			}
 		}
 		else
