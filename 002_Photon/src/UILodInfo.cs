@@ -31,8 +31,7 @@ public class UILodInfo : Asset
 
 	public static IEnumerable<UILodInfo> GetSupportedLods()
 	{
-		var lods = Assets.GetItems<UILodInfo>()
+		return Assets.GetItems<UILodInfo>()
 		.Where(l => l.supported);
-		return lods;
 	}
 }
