@@ -53,10 +53,10 @@ public class UIGameLinkItem : UIListItem
 
 	protected override void UpdateItem()
 	{
-		AGameLink aGameLink = (AGameLink)base.item;
-		appName = AssetUtils.GetTitle(aGameLink);
-		appURL = aGameLink.appURL;
-		appTexture = aGameLink.appTexture;
+		AGameLink link = (AGameLink)base.item;
+		appName = AssetUtils.GetTitle(link);
+		appURL = link.appURL;
+		appTexture = link.appTexture;
 	}
 
 	private void GoToGamePage()
