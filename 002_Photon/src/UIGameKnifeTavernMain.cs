@@ -100,11 +100,11 @@ public class UIGameKnifeTavernMain : MonoBehaviour
 		UpdateControls();
 	}
 
-	private void OnResourceCountChange( GameResourceInfo gr )
+	private void OnResourceCountChange( GameResourceInfo resource )
 	{
 		var profile = Profile.instance;
 		// Only money changes trigger a refresh; other resources are ignored.
-		if ( gr == profile.moneyGameResource )
+		if ( resource == profile.moneyGameResource )
 		{
 			UpdateControls();
 		}
