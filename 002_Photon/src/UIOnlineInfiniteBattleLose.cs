@@ -28,7 +28,7 @@ public class UIOnlineInfiniteBattleLose : MonoBehaviour
         
         // The _meRoot panel shows when no ship is alive or battleRes is zero or less; otherwise
         // _friendRoot shows.
-        bool me = !ProfileSailShips.instance.anyAliveShip || !(Profile.instance.battleRes > 0);
+        bool me = !ProfileSailShips.instance.anyAliveShip || Profile.instance.battleRes <= 0;
         GameObjectUtils.ChangeActive(_meRoot, me);
         GameObjectUtils.ChangeActive(_friendRoot, !me);
 
@@ -70,9 +70,7 @@ public class UIOnlineInfiniteBattleLose : MonoBehaviour
 
         // Spends specRes only if the room reports that the continue succeeded; the screen closes
         // either way.
-        bool bought = room.ContinueBattle();
-
-        if (bought)
+        if (room.ContinueBattle())
         {
             profile.specRes -= continuePrice;
         }
