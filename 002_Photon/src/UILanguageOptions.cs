@@ -19,8 +19,7 @@ public class UILanguageOptions : MonoBehaviour {
         {
 			LanguageInfo.SetCurrentLanguage(lang);
 
-            string label = string.Format("Set lang to {0}", lang.name);
-            AnalyticsHelper.FireGoogleAnalyticEvent(new GAClick() { action = GAClick.ActionType.Settings, label = label });
+            AnalyticsHelper.FireGoogleAnalyticEvent(new GAClick() { action = GAClick.ActionType.Settings, label = string.Format("Set lang to {0}", lang.name) });
 		}
 	}
 }
