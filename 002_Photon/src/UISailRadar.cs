@@ -101,12 +101,12 @@ public class UISailRadar : MonoBehaviour
             {
                 // A new marker is added to _markerList only after it has been set up below.
                 // Existing markers are reset and re-coloured on every rebuild.
-                Transform obj = _indicatorSource.Clone();
+                Transform newMarker = _indicatorSource.Clone();
                 markerData = new MarkerData
                 {
                     target = target,
-                    marker = obj,
-                    sprite = obj.GetComponent<UISprite>()
+                    marker = newMarker,
+                    sprite = newMarker.GetComponent<UISprite>()
                 };
             }
             
@@ -215,7 +215,7 @@ public class UISailRadar : MonoBehaviour
         Transform markerTransform = data.marker;
 
         //convert the positions to viewport points
-        Vector3 distance = currentCamera.WorldToViewportPoint(target.position);
+        Vector3 viewportPoint = currentCamera.WorldToViewportPoint(target.position);
 
         // A target inside the viewport gets an in-place sprite: a health bar 100*lifebar wide
         // sitting just below the target if it has a Life, otherwise an upside-down marker just
@@ -223,26 +223,26 @@ public class UISailRadar : MonoBehaviour
         string spriteName = string.Empty;
 
         //checks if x and y are within frustum
-        if (distance.x > 0.0f && distance.x < 1.0f && distance.y > 0.0f && distance.y < 1.0f)
+        if (viewportPoint.x > 0.0f && viewportPoint.x < 1.0f && viewportPoint.y > 0.0f && viewportPoint.y < 1.0f)
         {
             var life = target.GetParentComponent<Life>();
             if (life)
             {
                 spriteName = _indicatorSprite;
-                distance.y -= 0.05f;
+                viewportPoint.y -= 0.05f;
                 markerTransform.localRotation = Quaternion.identity;
                 markerTransform.ChangeLocalScale(new Vector3(100f*life.lifebar, 7f, 1f));
             }
             else
             {
                 spriteName = _markerSprite;
-                distance.y += 0.05f;
+                viewportPoint.y += 0.05f;
                 markerTransform.ChangeLocalAngles(new Vector3(0f, 0f, 180f));
                 markerTransform.ChangeLocalScale(new Vector3(25f, 20f, 1f));
             }
 
             //calculate the world position of where the marker should be
-            Vector3 relativePosition = _uiCamera.ViewportToWorldPoint(distance);
+            Vector3 relativePosition = _uiCamera.ViewportToWorldPoint(viewportPoint);
             //set the  marker position
             markerTransform.position = relativePosition.ChangeZ(markerTransform.parent.position.z);
         }
