@@ -24,8 +24,7 @@ public class UIServerEvents : MonoBehaviour
 
     void SelectedItemChanged(UIListBase list)
     {
-        object item = list.selectedItem;
-        var serverEventBattle = item as ServerEventBattle;
+        var serverEventBattle = list.selectedItem as ServerEventBattle;
         UIGame.instance.ShowStartBattleServerEvent(serverEventBattle, ShowOptions.None);
     }
 }
