@@ -34,15 +34,15 @@ public class UISmallShipItem : UIListItem
 		UIGameUtils.UpdateSpriteByAsset(_icon, shipInfo);
 		if(_offerRoot != null)
 		{
-			SpecialOfferShip so = SpecialOffers.instance.GetSpecialOffer<SpecialOfferShip>();
+			SpecialOfferShip shipOffer = SpecialOffers.instance.GetSpecialOffer<SpecialOfferShip>();
 			// With no ship offer, the badge is hidden.
-			if(so == null)
+			if(shipOffer == null)
 			{
 				GameObjectUtils.ChangeActive(_offerRoot, false);
 			}
 			else
 			{
-				GameObjectUtils.ChangeActive(_offerRoot, shipInfo == so.targetShipInfo);
+				GameObjectUtils.ChangeActive(_offerRoot, shipInfo == shipOffer.targetShipInfo);
 			}
 		}
 	}
