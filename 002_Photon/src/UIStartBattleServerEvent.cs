@@ -18,7 +18,7 @@ public class UIStartBattleServerEvent : MonoBehaviour
     private UILabel _specResourcesLabel;
 
     private ServerEventBattle _serverEvent;
-    private ServerProfile _sp;
+    private ServerProfile _profile;
 
     bool _waiting;
 
@@ -36,14 +36,14 @@ public class UIStartBattleServerEvent : MonoBehaviour
 
         MapGameServer.instance.blockEventsLoading = true;
 
-        _sp = _serverEvent.senderProfile;
-        if(_sp == null)
+        _profile = _serverEvent.senderProfile;
+        if(_profile == null)
         {
             this.StartCoroutine(CoGetProfile);
         }
         else
         {
-            BroadcastMessage("SetProfile", _sp);
+            BroadcastMessage("SetProfile", _profile);
             SetReward();
         }
     }
@@ -68,23 +68,23 @@ public class UIStartBattleServerEvent : MonoBehaviour
         _waiting = true;
         yield return UIGame.instance.ShowWaiting();
 
-        yield return GameServerManager.instance.LoadProfile(_serverEvent.senderId, sp =>
+        yield return GameServerManager.instance.LoadProfile(_serverEvent.senderId, profile =>
         {
-            _sp = sp;
+            _profile = profile;
         });
         // The loaded profile is cached on the event even when it is null; a null result sends the
         // player back once the overlay is hidden.
-        _serverEvent.senderProfile = _sp;
-        if(_sp != null)
+        _serverEvent.senderProfile = _profile;
+        if(_profile != null)
         {
-            BroadcastMessage("SetProfile", _sp);
+            BroadcastMessage("SetProfile", _profile);
             SetReward();
         }
 
         yield return UIGame.instance.HideWaiting();
         _waiting = false;
 
-        if(_sp == null)
+        if(_profile == null)
         {
             UI.instance.ShowPrev(false);
         }
@@ -107,7 +107,7 @@ public class UIStartBattleServerEvent : MonoBehaviour
     {
         // revenge money = 150% of the money lost by the player
         _moneyLabel.text = (_serverEvent.amount*1.5f).ToString();
-        _specResourcesLabel.text = _sp.maxSteelSpecResources.ToString();
+        _specResourcesLabel.text = _profile.maxSteelSpecResources.ToString();
     }
 
     void Discard()
@@ -128,7 +128,7 @@ public class UIStartBattleServerEvent : MonoBehaviour
             return;
         }
 
-        if(_sp == null)
+        if(_profile == null)
         {
             Debug.Log("No profile");
             return;
@@ -138,7 +138,7 @@ public class UIStartBattleServerEvent : MonoBehaviour
         // event.
         UI.instance.ShowPrev(ShowOptions.HideImmediate | ShowOptions.Force);
 
-        ScenesGame.instance.LoadBattleServerProfile(_sp, _serverEvent);
+        ScenesGame.instance.LoadBattleServerProfile(_profile, _serverEvent);
         AnalyticsHelper.FireGoogleAnalyticEvent(new GAGamePlayGeneral() {
             action = GAGamePlayGeneral.ActionType.Social,
             label="Start avenge battle."});

@@ -13,19 +13,19 @@ public class UIStartBattleServerProfile : MonoBehaviour
     [SerializeField]
     private UILabel _specResourcesLabel;
 
-    private ServerProfile _sp;
+    private ServerProfile _profile;
 
     void OnParams(object[] args)
     {
-        _sp = (ServerProfile)args[0];
+        _profile = (ServerProfile)args[0];
     }
 
     void OnShow()
     {
-        _moneyLabel.text = _sp.maxSteelMoney.ToString();
-        _specResourcesLabel.text = _sp.maxSteelSpecResources.ToString();
+        _moneyLabel.text = _profile.maxSteelMoney.ToString();
+        _specResourcesLabel.text = _profile.maxSteelSpecResources.ToString();
 
-        BroadcastMessage("SetProfile", _sp);
+        BroadcastMessage("SetProfile", _profile);
     }
 
     void Discard()
@@ -37,7 +37,7 @@ public class UIStartBattleServerProfile : MonoBehaviour
     {
         UI.instance.ShowPrev(ShowOptions.HideImmediate | ShowOptions.Force);
 
-        ScenesGame.instance.LoadBattleServerProfile(_sp, null);
+        ScenesGame.instance.LoadBattleServerProfile(_profile, null);
         AnalyticsHelper.FireGoogleAnalyticEvent(new GAGamePlayGeneral()
         {
             action = GAGamePlayGeneral.ActionType.Social,
