@@ -403,10 +403,10 @@ namespace Vellatix.Photon
         /// Builds a unique name as "Room &lt;playerName&gt; &lt;new Guid&gt;", so two rooms from
         /// the same player never collide.
         /// </summary>
-        public bool CreateRoom(GameRoomInfo item, bool isVisiable, bool isOpen, Action<bool> callback)
+        public bool CreateRoom(GameRoomInfo item, bool isVisible, bool isOpen, Action<bool> callback)
         {
             var roomName = "Room " + PhotonNetwork.playerName + " " + Guid.NewGuid();
-            return CreateRoom(item, roomName, isVisiable, isOpen, callback);
+            return CreateRoom(item, roomName, isVisible, isOpen, callback);
         }
 
         /// <summary>
@@ -414,7 +414,7 @@ namespace Vellatix.Photon
         /// creates the room with them, listing every key for the lobby so clients can read them
         /// from RoomInfo before joining.
         /// </summary>
-        public bool CreateRoom(GameRoomInfo item, string roomName, bool isVisiable, bool isOpen, Action<bool> callback)
+        public bool CreateRoom(GameRoomInfo item, string roomName, bool isVisible, bool isOpen, Action<bool> callback)
         {
             if (!CheckError(debug: true, getError: CheckCreateRoomError))
                 return false;
@@ -424,20 +424,20 @@ namespace Vellatix.Photon
             var roomPrefab = item.Load<GameRoom>("prefab");
 
             // Always carries the "RID" key set last in GameRoom.GetDefaultRoomProperties.
-            var hashtable = roomPrefab.GetDefaultRoomProperties();
+            var roomProperties = roomPrefab.GetDefaultRoomProperties();
             var roomOptions = new RoomOptions
             {
-                customRoomProperties = hashtable,
-                customRoomPropertiesForLobby = ((Dictionary<object, object>)hashtable).Keys.Cast<string>().ToArray(),
+                customRoomProperties = roomProperties,
+                customRoomPropertiesForLobby = roomProperties.Keys.Cast<string>().ToArray(),
                 maxPlayers = item.maxPlayers,
-                isVisible = isVisiable,
+                isVisible = isVisible,
                 isOpen = isOpen,
             };
             // Keys are cast to string for the lobby list, so every key a prefab adds must be a
             // string or Cast throws.
             var success = PhotonNetwork.CreateRoom(
-                roomName, isVisiable, isOpen, item.maxPlayers, 
-                hashtable, ((Dictionary<object, object>)hashtable).Keys.Cast<string>().ToArray());
+                roomName, isVisible, isOpen, item.maxPlayers, 
+                roomProperties, roomProperties.Keys.Cast<string>().ToArray());
 
             // A refused request finishes the callback with false now; success is reported in
             // OnCreatedRoom.
