@@ -250,12 +250,12 @@ namespace Vellatix.Photon
         /// </summary>
         public ExitGames.Client.Photon.Hashtable GetDefaultRoomProperties()
         {
-            var hashtable = new ExitGames.Client.Photon.Hashtable();
-            OnGetDefaultRoomProperties(hashtable);
+            var properties = new ExitGames.Client.Photon.Hashtable();
+            OnGetDefaultRoomProperties(properties);
 
-            hashtable.AddOrSet("RID", gameObject.GetAsset<GameRoomInfo>().roomTypeId);
+            properties.AddOrSet("RID", gameObject.GetAsset<GameRoomInfo>().roomTypeId);
             
-            return hashtable;
+            return properties;
         }
 
         protected virtual void OnGetDefaultRoomProperties(ExitGames.Client.Photon.Hashtable hashtable)
