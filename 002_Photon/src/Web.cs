@@ -76,14 +76,14 @@ public class Web {
 
         var form = new WWWForm();
 
-        foreach(var i in args) {
+        foreach(var arg in args) {
             // Byte arrays go as binary form parts, ints as numeric fields, and everything else as
             // its ToString. A null value throws here.
-            if (i.Value is byte[]) {
-                form.AddBinaryData(i.Key, (byte[])i.Value);
+            if (arg.Value is byte[]) {
+                form.AddBinaryData(arg.Key, (byte[])arg.Value);
             }
-            else if (i.Value is int) form.AddField(i.Key, (int)i.Value);
-            else form.AddField(i.Key, i.Value.ToString());
+            else if (arg.Value is int) form.AddField(arg.Key, (int)arg.Value);
+            else form.AddField(arg.Key, arg.Value.ToString());
         }
 
     	execute(new WWW(uri.AbsoluteUri, form), completed);
@@ -131,10 +131,10 @@ public class Web {
         var builder = new StringBuilder(server + "/" + path, 255);
         if(_args.Count > 0) {
             var separator = "?";
-            foreach (var i in _args) {
+            foreach (var arg in _args) {
                 // Only values are escaped. Keys are appended as given. Example: {a:1, b:"x y"}
                 // gives "?a=1&b=x+y".
-                builder.AppendFormat("{0}{1}={2}", separator, i.Key, WWW.EscapeURL(Convert.ToString(i.Value)));
+                builder.AppendFormat("{0}{1}={2}", separator, arg.Key, WWW.EscapeURL(Convert.ToString(arg.Value)));
                 separator = "&";
             }
         }
@@ -172,8 +172,7 @@ public class Web {
         // The file name comes from the URL's string hash, so two URLs with equal hashes share a
         // file.
         var pngName = url.GetHashCode().ToString() + ".png";
-        var path = Path.Combine(dir, pngName);
-        return path;
+        return Path.Combine(dir, pngName);
     }
 
     void cacheGet(string uri, Action<Texture2D> completed) {
