@@ -86,8 +86,7 @@ public class UIShipSwitcher : MonoBehaviour
                     return false;
                 }
 
-                var life = s.GetComponent<Life>();
-                return life.isAlive;
+                return s.GetComponent<Life>().isAlive;
             })
             .ToArray();
 
@@ -97,8 +96,7 @@ public class UIShipSwitcher : MonoBehaviour
             _shipsList.UpdateList(_ships);
             _ships.ForEach(s =>
             {
-                var item = _shipsList.GetListItem(s);
-                item.SendMessage("OnSelect", current == s);
+                _shipsList.GetListItem(s).SendMessage("OnSelect", current == s);
             });
         }
         else
