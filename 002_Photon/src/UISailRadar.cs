@@ -258,15 +258,15 @@ public class UISailRadar : MonoBehaviour
             spriteName = _markerSprite;
             // The world XZ direction to the target is mapped to screen XY. For example, a target
             // due east (+x) gives (1, 0).
-            Vector3 disposition = (target.position.ChangeY(0f) - _mePosition.ChangeY(0f)).normalized;
-            Vector3 _2Ddisposition = new Vector3(disposition.x, disposition.z).normalized;
+            Vector3 worldDirection = (target.position.ChangeY(0f) - _mePosition.ChangeY(0f)).normalized;
+            Vector3 screenDirection = new Vector3(worldDirection.x, worldDirection.z).normalized;
 
             // The marker is placed 0.3 viewport units from the screen centre along that direction.
             // Due east, that is viewport (0.8, 0.5).
-            Vector3 relativePosition = _uiCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f) + _2Ddisposition*0.3f);
+            Vector3 relativePosition = _uiCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f) + screenDirection*0.3f);
             
             markerTransform.position = relativePosition.ChangeZ(markerTransform.position.z);
-            markerTransform.localRotation = MathUtils.DirectionToRotation(Vector3.forward, _2Ddisposition);
+            markerTransform.localRotation = MathUtils.DirectionToRotation(Vector3.forward, screenDirection);
             // Size shrinks with distance: 1.2 at 100 units or closer, 0.5 at 300 or beyond, and
             // 0.85 at 200, which gives a 17 by 25.5 marker.
             markerTransform.ChangeLocalScale(new Vector3(20f, 30f, 1f) * 
