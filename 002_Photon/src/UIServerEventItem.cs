@@ -13,14 +13,14 @@ public class UIServerEventItem : UIListItem
 
 	protected override void UpdateItem()
 	{
-		ServerEvent ev = (ServerEvent)item;
+		ServerEvent serverEvent = (ServerEvent)item;
 		if(_titleLabel != null)
 		{
-			_titleLabel.text = ev.senderName;
+			_titleLabel.text = serverEvent.senderName;
 		}
 		if(_icon != null)
 		{
-			SetIcon(GameServerManager.instance.LoadFlagTexture(ev.senderCountryCode));
+			SetIcon(GameServerManager.instance.LoadFlagTexture(serverEvent.senderCountryCode));
 		}
 	}
 
